@@ -1,0 +1,87 @@
+using System;
+using UnityEngine;
+
+[RequireComponent(typeof(BoxCollider))]
+public class DragLungsScalpel : MonoBehaviour
+{
+	private Vector3 screenPoint;
+
+	private Vector3 offset;
+
+	public GameObject ScalCollider;
+
+	public GameObject Pointer;
+
+	public GameObject Cut;
+
+	public GameObject NextTool;
+
+	public GameObject Lines;
+
+	public GameObject StarParticle;
+
+	public GameObject Blood;
+
+	private bool isCollide;
+
+	private bool IsDrag;
+
+	private void OnMouseDown()
+	{
+		if (!isCollide)
+		{
+			IsDrag = false;
+			screenPoint = Camera.main.WorldToScreenPoint(base.gameObject.transform.position);
+			offset = base.gameObject.transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f));
+			base.gameObject.GetComponent<ScaleTo>().enabled = false;
+			Pointer.transform.position = Cut.transform.position;
+			iTween.RotateTo(base.gameObject, new Vector3(0f, 0f, 0f), 0.2f);
+			iTween.ScaleTo(base.gameObject, new Vector3(1f, 1f, 1f), 0.2f);
+			Pointer.SetActive(value: true);
+		}
+	}
+
+	private void OnMouseUp()
+	{
+		if (!IsDrag)
+		{
+			iTween.RotateTo(base.gameObject, new Vector3(0f, 0f, 43f), 0.2f);
+			base.gameObject.GetComponent<ScaleTo>().enabled = true;
+			iTween.MoveTo(base.gameObject, new Vector3(0f, -4.08f, 0f), 0.2f);
+			Pointer.SetActive(value: false);
+		}
+	}
+
+	private void OnMouseDrag()
+	{
+		if (IsDrag)
+		{
+			return;
+		}
+		Vector3 vector = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
+		Vector3 position = Camera.main.ScreenToWorldPoint(vector) + offset;
+		base.transform.position = position;
+		if (ScalCollider.GetComponent<BoxCollider>().bounds.Intersects(Pointer.GetComponent<BoxCollider>().bounds))
+		{
+			IsDrag = true;
+			isCollide = true;
+			Pointer.SetActive(value: false);
+			base.gameObject.GetComponent<AudioSource>().enabled = true;
+			base.gameObject.transform.position = new Vector3(Pointer.transform.position.x + 1.1f, Pointer.transform.position.y - 0.95f, 0f);
+			iTween.MoveTo(base.gameObject, iTween.Hash("y", Pointer.transform.position.y - 6.3f, "time", 3f, "easetype", iTween.EaseType.linear));
+			iTween.ScaleTo(Cut, iTween.Hash("x", 1f, "y", 1f, "time", 3f, "easetype", iTween.EaseType.linear, "oncompletetarget", base.gameObject, "oncomplete", "onComplete"));
+		}
+	}
+
+	private void onComplete()
+	{
+		Lines.SetActive(value: false);
+		iTween.ScaleTo(Blood, iTween.Hash("x", 1f, "time", 1f, "easetype", iTween.EaseType.linear));
+		base.gameObject.GetComponent<AudioSource>().enabled = false;
+		StarParticle.SetActive(value: false);
+		StarParticle.SetActive(value: true);
+		iTween.MoveTo(base.gameObject, iTween.Hash("x", -8f, "time", 0.5f, "easetype", iTween.EaseType.linear));
+		iTween.MoveTo(NextTool, iTween.Hash("x", 0f, "time", 0.5f, "easetype", iTween.EaseType.linear));
+		UnityEngine.Object.Destroy(base.gameObject.GetComponent<DragScalpel>());
+	}
+}

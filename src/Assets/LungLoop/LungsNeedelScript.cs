@@ -1,0 +1,106 @@
+using UnityEngine;
+
+public class LungsNeedelScript : MonoBehaviour {
+
+	public GameObject StarParticles;
+	public GameObject Bandage;
+	public GameObject NeedelPoint;
+	public GameObject WoundS;
+	public GameObject Cut;
+	private int stitchcount = 0;
+	private int WoundCount= 1;
+	private Vector3 ScreenPoint;
+	private Vector3 Offset;
+	public int count = 0;
+	private bool IsDone;
+	private bool isDragging;
+	
+	void Start ()
+	{
+	}
+	
+	
+	void Update () 
+	{
+
+	}
+	
+	  void OnMouseDown()
+	{
+		if(!IsDone)
+		{
+			if(stitchcount == 0)
+				NeedelPoint.transform.position = Cut.transform.position;
+			NeedelPoint.SetActive (true);
+			WoundS.SetActive (true);
+			IsDone = false;
+			isDragging = false;
+			iTween.ScaleTo(gameObject,iTween.Hash("x",1f,"y",1f,"time",0.2f,"easetype",iTween.EaseType.linear));
+			ScreenPoint = Camera.main.WorldToScreenPoint(gameObject.transform.position);
+			Offset = gameObject.transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0));
+			gameObject.GetComponent<ScaleTo>().enabled = false;
+		}
+	}
+
+	 void OnMouseUp()
+	{
+		if(!IsDone)
+		{
+			NeedelPoint.SetActive(false);
+			iTween.ScaleTo(gameObject,iTween.Hash("x",1f,"y",1f,"time",0.2f,"easetype",iTween.EaseType.linear));
+			iTween.RotateTo(gameObject,iTween.Hash("z",50f,"time",0.2f,"easetype",iTween.EaseType.linear));
+			gameObject.transform.position = new Vector3(0,-4.35f,0f);
+			gameObject.GetComponent<ScaleTo>().enabled = true;
+		}
+	}
+	
+	void OnMouseDrag()
+	{
+		if(isDragging) return;
+		Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0);
+		Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenPoint) + Offset;
+		transform.position = curPosition;
+		if(gameObject.GetComponent<BoxCollider>().bounds.Intersects(NeedelPoint.GetComponent<BoxCollider>().bounds) && NeedelPoint.GetComponent<BoxCollider>().enabled == true)
+		{
+			gameObject.GetComponent<AudioSource>().enabled = true;
+			gameObject.transform.localRotation = Quaternion.Euler(0,0,90);
+			IsDone = true;
+			isDragging = true;
+			NeedelPoint.transform.position = new Vector3(NeedelPoint.transform.position.x,NeedelPoint.transform.position.y-1f,0f);
+			NeedelPoint.SetActive(false);
+			gameObject.transform.position = new Vector3(NeedelPoint.transform.position.x+1.5f,NeedelPoint.transform.position.y+0.8f,0);
+			iTween.MoveTo(gameObject,iTween.Hash("x",gameObject.transform.position.x-2.7f,"time",0.5f,"easetype",iTween.EaseType.linear));
+			Invoke("RotateObject",0.2f);
+		}
+	}
+	public void RotateObject()
+	{
+		iTween.RotateTo(gameObject,iTween.Hash("z",160f,"time",0.32f,"easetype", iTween.EaseType.linear,"islocal",true,"oncomplete","onComplete","oncompletetarget",gameObject));
+	}
+	public void onComplete()
+	{
+		Cut.SetActive(false);
+		gameObject.GetComponent<AudioSource>().enabled = false;
+		WoundS.transform.GetChild(stitchcount).gameObject.SetActive(false);
+		stitchcount++;
+		count++;
+		WoundS.transform.GetChild(stitchcount).gameObject.SetActive(true);
+		
+		if(count == 6)
+		{
+			StarParticles.SetActive(false);
+			StarParticles.SetActive(true);
+			gameObject.SetActive(false);
+			Bandage.SetActive(true);
+			iTween.MoveTo(Bandage,iTween.Hash("x",0f,"time",0.7f,"easetype", iTween.EaseType.linear));
+		}
+		else
+		{
+			iTween.ScaleTo(gameObject,iTween.Hash("x",1f,"y",1f,"time",0.2f,"easetype",iTween.EaseType.linear));
+			iTween.RotateTo(gameObject,iTween.Hash("z",50f,"time",0.2f,"easetype",iTween.EaseType.linear));
+			gameObject.transform.position = new Vector3(0,-4.35f,0f);
+			IsDone = false;
+			gameObject.GetComponent<ScaleTo>().enabled = true;
+		}
+	}
+}

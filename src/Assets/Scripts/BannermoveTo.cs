@@ -1,0 +1,456 @@
+using UnityEngine;
+
+public class BannermoveTo : MonoBehaviour
+{
+	public float CustomXPos;
+
+	public float CustomYPos;
+
+	public float xPos;
+
+	public float yPos;
+
+	public float time;
+
+	public bool setCustomStartingPosition;
+
+	public bool freezYpos;
+
+	public bool freezXpos;
+
+	public bool MoveToFlag;
+
+	public bool MoveByFlag;
+
+	public bool MoveOutOfScreen;
+
+	public bool MoveOutOfScreenRight;
+
+	public bool MoveByFlagInLoop;
+
+	public bool MoveToFlagInLoop;
+
+	private void Start()
+	{
+		if (this.MoveByFlag)
+		{
+			if (this.freezYpos)
+			{
+				iTween.MoveBy(base.gameObject, iTween.Hash(new object[]
+				{
+					"x",
+					this.xPos,
+					"y",
+					base.gameObject.transform.position.y,
+					"time",
+					this.time,
+					"easeType",
+					iTween.EaseType.linear
+				}));
+			}
+			else if (this.freezXpos)
+			{
+				iTween.MoveBy(base.gameObject, iTween.Hash(new object[]
+				{
+					"x",
+					base.gameObject.transform.position.x,
+					"y",
+					this.yPos,
+					"time",
+					this.time,
+					"easeType",
+					iTween.EaseType.linear
+				}));
+			}
+			else
+			{
+				iTween.MoveBy(base.gameObject, iTween.Hash(new object[]
+				{
+					"x",
+					this.xPos,
+					"y",
+					this.yPos,
+					"time",
+					this.time,
+					"easeType",
+					iTween.EaseType.linear
+				}));
+			}
+		}
+		else if (this.MoveByFlagInLoop)
+		{
+			if (this.freezYpos)
+			{
+				iTween.MoveBy(base.gameObject, iTween.Hash(new object[]
+				{
+					"x",
+					this.xPos,
+					"y",
+					base.gameObject.transform.position.y,
+					"time",
+					this.time,
+					"easeType",
+					iTween.EaseType.linear,
+					"loopType",
+					iTween.LoopType.pingPong
+				}));
+			}
+			else if (this.freezXpos)
+			{
+				iTween.MoveBy(base.gameObject, iTween.Hash(new object[]
+				{
+					"x",
+					base.gameObject.transform.position.x,
+					"y",
+					this.yPos,
+					"time",
+					this.time,
+					"easeType",
+					iTween.EaseType.linear,
+					"loopType",
+					iTween.LoopType.pingPong
+				}));
+			}
+			else
+			{
+				iTween.MoveBy(base.gameObject, iTween.Hash(new object[]
+				{
+					"x",
+					this.xPos,
+					"y",
+					this.yPos,
+					"time",
+					this.time,
+					"easeType",
+					iTween.EaseType.linear,
+					"loopType",
+					iTween.LoopType.pingPong
+				}));
+			}
+		}
+		else if (this.MoveToFlagInLoop)
+		{
+			if (this.freezYpos)
+			{
+				iTween.MoveTo(base.gameObject, iTween.Hash(new object[]
+				{
+					"x",
+					this.xPos,
+					"y",
+					base.gameObject.transform.position.y,
+					"time",
+					this.time,
+					"easeType",
+					iTween.EaseType.linear,
+					"loopType",
+					iTween.LoopType.pingPong
+				}));
+			}
+			else if (this.freezXpos)
+			{
+				iTween.MoveTo(base.gameObject, iTween.Hash(new object[]
+				{
+					"x",
+					base.gameObject.transform.position.x,
+					"y",
+					this.yPos,
+					"time",
+					this.time,
+					"easeType",
+					iTween.EaseType.linear,
+					"loopType",
+					iTween.LoopType.pingPong
+				}));
+			}
+			else
+			{
+				iTween.MoveTo(base.gameObject, iTween.Hash(new object[]
+				{
+					"x",
+					this.xPos,
+					"y",
+					this.yPos,
+					"time",
+					this.time,
+					"easeType",
+					iTween.EaseType.linear,
+					"loopType",
+					iTween.LoopType.pingPong
+				}));
+			}
+		}
+		else if (this.MoveToFlag)
+		{
+			if (this.freezYpos)
+			{
+				iTween.MoveTo(base.gameObject, iTween.Hash(new object[]
+				{
+					"x",
+					this.xPos,
+					"y",
+					base.gameObject.transform.position.y,
+					"time",
+					this.time,
+					"easeType",
+					iTween.EaseType.linear
+				}));
+			}
+			else if (this.freezXpos)
+			{
+				iTween.MoveTo(base.gameObject, iTween.Hash(new object[]
+				{
+					"x",
+					base.gameObject.transform.position.x,
+					"y",
+					this.yPos,
+					"time",
+					this.time,
+					"easeType",
+					iTween.EaseType.linear
+				}));
+			}
+			else
+			{
+				iTween.MoveTo(base.gameObject, iTween.Hash(new object[]
+				{
+					"x",
+					this.xPos,
+					"y",
+					this.yPos,
+					"time",
+					this.time,
+					"easeType",
+					iTween.EaseType.linear
+				}));
+			}
+		}
+	}
+
+	private void OnEnable()
+	{
+		if (this.setCustomStartingPosition)
+		{
+			base.gameObject.transform.localPosition = new Vector3(this.CustomXPos, this.CustomYPos, 0f);
+		}
+		if (this.MoveByFlag)
+		{
+			if (this.freezYpos)
+			{
+				iTween.MoveBy(base.gameObject, iTween.Hash(new object[]
+				{
+					"x",
+					this.xPos,
+					"y",
+					base.gameObject.transform.position.y,
+					"time",
+					this.time,
+					"easeType",
+					iTween.EaseType.linear
+				}));
+			}
+			else if (this.freezXpos)
+			{
+				iTween.MoveBy(base.gameObject, iTween.Hash(new object[]
+				{
+					"x",
+					base.gameObject.transform.position.x,
+					"y",
+					this.yPos,
+					"time",
+					this.time,
+					"easeType",
+					iTween.EaseType.linear
+				}));
+			}
+			else
+			{
+				iTween.MoveBy(base.gameObject, iTween.Hash(new object[]
+				{
+					"x",
+					this.xPos,
+					"y",
+					this.yPos,
+					"time",
+					this.time,
+					"easeType",
+					iTween.EaseType.linear
+				}));
+			}
+		}
+		else if (this.MoveByFlagInLoop)
+		{
+			if (this.freezYpos)
+			{
+				iTween.MoveBy(base.gameObject, iTween.Hash(new object[]
+				{
+					"x",
+					this.xPos,
+					"y",
+					base.gameObject.transform.position.y,
+					"time",
+					this.time,
+					"easeType",
+					iTween.EaseType.linear,
+					"loopType",
+					iTween.LoopType.pingPong
+				}));
+			}
+			else if (this.freezXpos)
+			{
+				iTween.MoveBy(base.gameObject, iTween.Hash(new object[]
+				{
+					"x",
+					base.gameObject.transform.position.x,
+					"y",
+					this.yPos,
+					"time",
+					this.time,
+					"easeType",
+					iTween.EaseType.linear,
+					"loopType",
+					iTween.LoopType.pingPong
+				}));
+			}
+			else
+			{
+				iTween.MoveBy(base.gameObject, iTween.Hash(new object[]
+				{
+					"x",
+					this.xPos,
+					"y",
+					this.yPos,
+					"time",
+					this.time,
+					"easeType",
+					iTween.EaseType.linear,
+					"loopType",
+					iTween.LoopType.pingPong
+				}));
+			}
+		}
+		else if (this.MoveToFlagInLoop)
+		{
+			if (this.freezYpos)
+			{
+				iTween.MoveTo(base.gameObject, iTween.Hash(new object[]
+				{
+					"x",
+					this.xPos,
+					"y",
+					base.gameObject.transform.position.y,
+					"time",
+					this.time,
+					"easeType",
+					iTween.EaseType.linear,
+					"loopType",
+					iTween.LoopType.pingPong
+				}));
+			}
+			else if (this.freezXpos)
+			{
+				iTween.MoveTo(base.gameObject, iTween.Hash(new object[]
+				{
+					"x",
+					base.gameObject.transform.position.x,
+					"y",
+					this.yPos,
+					"time",
+					this.time,
+					"easeType",
+					iTween.EaseType.linear,
+					"loopType",
+					iTween.LoopType.pingPong
+				}));
+			}
+			else
+			{
+				iTween.MoveTo(base.gameObject, iTween.Hash(new object[]
+				{
+					"x",
+					this.xPos,
+					"y",
+					this.yPos,
+					"time",
+					this.time,
+					"easeType",
+					iTween.EaseType.linear,
+					"loopType",
+					iTween.LoopType.pingPong
+				}));
+			}
+		}
+		else if (this.MoveToFlag)
+		{
+			if (this.freezYpos)
+			{
+				iTween.MoveTo(base.gameObject, iTween.Hash(new object[]
+				{
+					"x",
+					this.xPos,
+					"y",
+					base.gameObject.transform.position.y,
+					"time",
+					this.time,
+					"easeType",
+					iTween.EaseType.linear
+				}));
+			}
+			else if (this.freezXpos)
+			{
+				iTween.MoveTo(base.gameObject, iTween.Hash(new object[]
+				{
+					"x",
+					base.gameObject.transform.position.x,
+					"y",
+					this.yPos,
+					"time",
+					this.time,
+					"easeType",
+					iTween.EaseType.linear
+				}));
+			}
+			else
+			{
+				iTween.MoveTo(base.gameObject, iTween.Hash(new object[]
+				{
+					"x",
+					this.xPos,
+					"y",
+					this.yPos,
+					"time",
+					this.time,
+					"easeType",
+					iTween.EaseType.linear
+				}));
+			}
+		}
+		if (this.MoveOutOfScreen)
+		{
+			iTween.MoveTo(base.gameObject, iTween.Hash(new object[]
+			{
+				"x",
+				-10f,
+				"y",
+				base.gameObject.transform.position.y,
+				"time",
+				1f,
+				"easeType",
+				iTween.EaseType.linear
+			}));
+		}
+		if (this.MoveOutOfScreenRight)
+		{
+			iTween.MoveTo(base.gameObject, iTween.Hash(new object[]
+			{
+				"x",
+				5f,
+				"y",
+				base.gameObject.transform.position.y,
+				"time",
+				1f,
+				"easeType",
+				iTween.EaseType.linear
+			}));
+		}
+	}
+}

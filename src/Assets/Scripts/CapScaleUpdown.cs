@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class CapScaleUpdown : MonoBehaviour
+{
+	private Vector3 ScreenPoint;
+	private Vector3 Offset;
+	public GameObject Picker;
+	// Use this for initialization
+	void Start ()
+	{
+		iTween.ScaleTo(gameObject,iTween.Hash("x",0.9f,"y",0.9f,"time",0.5f,"easetype",iTween.EaseType.linear,"looptype",iTween.LoopType.pingPong));
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		
+	}
+	
+	void OnMouseDown ()
+	{
+		ScreenPoint = Camera.main.WorldToScreenPoint (this.gameObject.transform.position);
+		Offset = gameObject.transform.position - Camera.main.ScreenToWorldPoint (new Vector3 (Input.mousePosition.x, Input.mousePosition.y, 0));
+		gameObject.SetActive(false);
+		Picker.GetComponent<BoxCollider>().enabled=true;
+		Picker.GetComponent<ScaleTo>().enabled=true;
+	}
+}

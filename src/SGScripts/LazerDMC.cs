@@ -1,0 +1,145 @@
+using UnityEngine;
+using System.Collections;
+
+[RequireComponent(typeof(BoxCollider))]
+[RequireComponent(typeof(AudioSource))]
+public class LazerDMC : MonoBehaviour
+{
+
+	public HeartCleaning HeartCleaning_Objects;
+
+	private Vector3 screenPoint;
+	
+	private Vector3 offset;
+	
+	private Quaternion startRotation;
+	
+	public GameObject collidingObject;
+
+	public GameObject targetObject;
+
+	public string targetFunction;
+	
+	public string targetFunctionOnClick;
+
+	public AudioClip Pressing;
+
+	public float XPos_moveOnActive;
+
+	public float rotationDegree_OnClick;
+
+	public float delayTime;
+
+	public float time;
+
+	public bool isDragging;
+
+	public bool rotateFlag;
+
+	public bool sizeFlag;
+
+	public bool changeToolFlag;
+	
+	Vector3 startPosition;
+	
+	private int BumpsCount=0;
+	
+	public GameObject[] collisionObjects;
+	
+	public GameObject[] Bumps;
+
+	void Start ()
+	{
+		if (gameObject.GetComponent<AudioSource> () == null) {
+			gameObject.AddComponent<AudioSource> ();
+		}	
+		gameObject.GetComponent<AudioSource> ().playOnAwake = false;
+		gameObject.GetComponent<AudioSource> ().clip = Pressing;
+		startRotation = gameObject.transform.localRotation;
+		iTween.MoveTo (gameObject, iTween.Hash ("x", XPos_moveOnActive, "y", gameObject.transform.position.y, "time", 1.0f, "easeType", iTween.EaseType.linear));
+	
+	}
+
+	void OnMouseDown ()
+	{
+		gameObject.GetComponent<AudioSource> ().Play ();
+		startPosition = gameObject.transform.position;
+
+		targetObject.SendMessage (targetFunctionOnClick);
+
+		screenPoint = Camera.main.WorldToScreenPoint (gameObject.transform.position);
+		offset = gameObject.transform.position - Camera.main.ScreenToWorldPoint (new Vector3 (Input.mousePosition.x, Input.mousePosition.y, 0.0f));
+		iTween.Pause (gameObject, "ScaleTo");
+		if (changeToolFlag) {
+			gameObject.GetComponent<MeshRenderer> ().enabled = false;
+			gameObject.transform.GetChild (0).gameObject.SetActive (true);
+		} else {
+			gameObject.transform.localScale = new Vector3 (1.2f, 1.2f);
+		}
+		if (rotateFlag) {
+			iTween.RotateTo (gameObject, iTween.Hash ("x", gameObject.transform.localRotation.x, "y", gameObject.transform.localRotation.y, "z", rotationDegree_OnClick, "time", time, "easeType", iTween.EaseType.linear));
+		}
+	}
+
+	void OnMouseUp ()
+	{
+		if (isDragging)
+			return;
+		iTween.Resume (gameObject, "ScaleTo");
+		gameObject.transform.position = startPosition;
+		gameObject.transform.localScale = new Vector3 (1.0f, 1.0f);
+		gameObject.transform.rotation = startRotation;
+	}
+
+	void OnMouseDrag ()
+	{
+		if (isDragging == false) {
+			Vector3 position = new Vector3 (Input.mousePosition.x, Input.mousePosition.y, (0.0f));
+			Vector3 curPosition = Camera.main.ScreenToWorldPoint (position) + offset;   
+			transform.position = curPosition;
+
+			for (int i = 0; i <= collisionObjects.Length - 1; i++) {
+				if (collisionObjects [i].activeSelf && collisionObjects [i].GetComponent<BoxCollider> () != null && collisionObjects [i].GetComponent<BoxCollider> ().enabled) {
+					if (gameObject.GetComponent<BoxCollider> ().bounds.Intersects (collisionObjects [i].GetComponent<BoxCollider> ().bounds)) {
+					
+						Debug.Log ("colliding" + i);
+						collisionObjects [i].SetActive (false);
+						HeartCleaning_Objects.gpTools [0].GetComponent<AudioSource> ().Play ();
+						Bumps [i].transform.GetChild (0).GetComponent<ScaleUpDown> ().enabled = true;
+						BumpsCount++;
+						if (BumpsCount >= 4) {
+								
+							StartCoroutine (MoveLazerOut ());
+				
+						}
+					}	
+				}
+			}
+
+		}
+	}
+
+	public void CallTargetFunction ()
+	{
+		isDragging = false;
+		gameObject.transform.position = startPosition;
+	}
+
+
+	IEnumerator MoveLazerOut ()
+	{
+		yield return new WaitForSeconds(3.0f);
+		HeartCleaning_Objects.Pointers.SetActive (false);
+		for (int i = 0; i <= collisionObjects.Length - 1; i++) {
+			collisionObjects [i].SetActive (true);
+		}	
+		isDragging = true;
+		gameObject.GetComponent<moveTo> ().MoveOutOfScreen = true;
+		gameObject.GetComponent<moveTo> ().enabled = true;
+		
+		yield return new WaitForSeconds(1.1f);
+		HeartCleaning_Objects.callShowNextTool ();	
+		
+		
+	}
+}

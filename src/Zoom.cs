@@ -1,0 +1,6 @@
+public enum Zoom
+{
+	zoomIn = 0,
+	zoomOut = 1,
+	none = 2
+}
