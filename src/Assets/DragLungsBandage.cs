@@ -81,6 +81,6 @@ public class DragLungsBandage : MonoBehaviour
 		StarParticle.SetActive(value: true);
 		iTween.MoveTo(NextButton, iTween.Hash("x", 2.52f, "time", 1f, "easetype", iTween.EaseType.linear));
 		iTween.MoveTo(base.gameObject, iTween.Hash("x", -8f, "time", 1f, "easetype", iTween.EaseType.linear));
-		UnityEngine.Object.Destroy(base.gameObject.GetComponent<DragBandage>());
+		UnityEngine.Object.Destroy(base.gameObject.GetComponent<DragLungsBandage>());
 	}
 }

@@ -1,0 +1,87 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityHost;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// The host's part for the tests: each test starts from an empty world with a main camera,
+// builds just the objects its scripts reach, and plays the job through frames, the mouse and messages.
+public abstract class World
+{
+	int far;
+
+	protected World()
+	{
+		Engine.Reset();
+		typeof(GameManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		RemoteTuningVariables.testBool = false;
+		Engine.MainCamera();
+	}
+
+	protected static GameManager Game => GameManager.Instance;
+
+	protected static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, bool active = true)
+	{
+		GameObject o = new GameObject(name);
+		if (parent != null) o.transform.SetParent(parent.transform);
+		o.transform.position = new Vector3(x, y, 0);
+		o.SetActive(active);
+		return o;
+	}
+
+	// An object the mouse and the bounds tests can reach (a 1 x 1 BoxCollider).
+	protected static GameObject Box(string name, GameObject parent = null, float x = 0, float y = 0, bool active = true)
+	{
+		GameObject o = Obj(name, parent, x, y, active);
+		o.AddComponent<BoxCollider>();
+		return o;
+	}
+
+	// Children named "0", "1", ... each a Box at its own place along x.
+	protected static GameObject[] Kids(GameObject parent, int count, float x = 0, float y = 0, float dx = 2f, bool active = true)
+	{
+		GameObject[] kids = new GameObject[count];
+		for (int i = 0; i < count; i++) kids[i] = Box(i.ToString(), parent, x + dx * i, y, active);
+		return kids;
+	}
+
+	// A script on a new Box, each of its GameObject fields not yet set given an object of its own, far from the play area,
+	// with the parts the scripts ask of scene objects (sprite, renderer, sound, animator, collider).
+	protected T Script<T>(string name, float x = 0, float y = 0, GameObject on = null) where T : MonoBehaviour, new()
+	{
+		GameObject o = on ?? Box(name, null, x, y);
+		Parts(o);
+		T script = o.AddComponent<T>();
+		foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			if (f.FieldType == typeof(GameObject) && f.GetValue(script) == null)
+				f.SetValue(script, Parts(Box(f.Name, null, 1000 + 10 * far++, 1000)));
+		return script;
+	}
+
+	protected static GameObject Parts(GameObject o)
+	{
+		if (o.GetComponent<BoxCollider>() == null) o.AddComponent<BoxCollider>();
+		if (o.GetComponent<tk2dSprite>() == null) o.AddComponent<tk2dSprite>();
+		if (o.GetComponent<MeshRenderer>() == null) o.AddComponent<MeshRenderer>();
+		if (o.GetComponent<AudioSource>() == null) o.AddComponent<AudioSource>();
+		if (o.GetComponent<Animator>() == null) o.AddComponent<Animator>();
+		if (o.GetComponent<ScaleTo>() == null) o.AddComponent<ScaleTo>();
+		return o;
+	}
+
+	protected static T Field<T>(object script, string name) =>
+		(T)script.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(script);
+
+	protected static void Set(object script, string name, object value) =>
+		script.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(script, value);
+
+	protected static void Click(GameObject target, string handler, object argument = null)
+	{
+		if (argument == null) target.SendMessage(handler); else target.SendMessage(handler, argument);
+		Engine.Frame();
+	}
+
+	protected static void NoErrors() => Assert.Empty(Engine.errors);
+}
