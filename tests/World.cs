@@ -17,7 +17,7 @@ public abstract class World
 		Engine.Reset();
 		typeof(GameManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		RemoteTuningVariables.testBool = false;
-		Engine.MainCamera();
+		UnityEngine.Object.DontDestroyOnLoad(Engine.MainCamera().gameObject);
 	}
 
 	protected static GameManager Game => GameManager.Instance;
