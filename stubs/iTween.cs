@@ -114,7 +114,7 @@ public class iTween : MonoBehaviour
 		if (args["looptype"] is LoopType loop && loop == LoopType.pingPong)
 		{
 			forward = !forward;
-			elapsed = 0;
+			elapsed -= duration;
 		}
 		else Destroy(this);
 		if (args["oncomplete"] is string message)

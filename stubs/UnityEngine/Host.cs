@@ -89,7 +89,11 @@ namespace UnityHost
 			foreach (MonoBehaviour b in Behaviours())
 				if (!b.started && Live(b) && b.enabled) { b.started = true; Call(b, "Start", null, false); }
 			foreach (MonoBehaviour b in Behaviours())
-				if (b.started && Live(b) && b.enabled) Call(b, "Update", null, false);
+			{
+				if (!Live(b) || !b.enabled) continue;
+				if (!b.started) { b.started = true; Call(b, "Start", null, false); }
+				if (Live(b) && b.enabled) Call(b, "Update", null, false);
+			}
 			if (pressed != null && pressed.activeInHierarchy) Mouse(pressed, "OnMouseDrag");
 			foreach (Timer t in timers.ToArray())
 			{
