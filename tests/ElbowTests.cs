@@ -1,0 +1,136 @@
+using UnityEngine;
+using UnityHost;
+using Xunit;
+
+// J12-J15: the four elbow surgery steps.
+public class ElbowTests : World
+{
+	// Press on the tool, bring it to a point and hold it there for some frames, let go.
+	static void Hold(GameObject tool, Vector3 to, int frames)
+	{
+		Engine.Press(tool.transform.position);
+		Engine.Move(to);
+		Engine.Frame(frames);
+		Engine.Release();
+		Engine.Run(0.4f);
+	}
+
+	static GameObject[] Slots(GameObject parent, int count, float x, float y, float dx)
+	{
+		GameObject[] kids = Kids(parent, count, x, y, dx);
+		foreach (GameObject k in kids) Parts(Obj("mark", k, k.transform.position.x, k.transform.position.y, false));
+		return kids;
+	}
+
+	// J12: machine over 2 wounds, tissue wipe, injection on 4 swellings, droper 2 wounds x 3 taps -> X-ray -> Next;
+	// cream on 3 wound parts -> blanket in; Next -> next scene.
+	[Fact]
+	public void ElbowCleaningMachineTissueInjectionDroperThenCream()
+	{
+		Engine.AddScene("ElbowCleaningScene", 12);
+		Application.LoadLevel(12);
+		Engine.Frame();
+		ElbowCleaningScene scene = Script<ElbowCleaningScene>("Scene", 50, 50);
+		DragMachine machine = Script<DragMachine>("Machine", 0, -4.08f);
+		DragETissue tissue = Script<DragETissue>("Tissue", 7.91f, -3.26f);
+		DragInjSuck injection = Script<DragInjSuck>("Injection", 8, -4);
+		DragDroper droper = Script<DragDroper>("Droper", 8, -4);
+		machine.NextTool = tissue.TissueBox;
+		tissue.TissueBox.transform.position = new Vector3(8, -4);
+		tissue.transform.SetParent(tissue.TissueBox.transform);
+		tissue.NextTool = injection.gameObject;
+		injection.gameObject.SetActive(false);
+		injection.Droper = droper.gameObject;
+		droper.gameObject.SetActive(false);
+		machine.MachineCollider = Box("MachineCollider", machine.gameObject, 0, -4.08f);
+		injection.InjectionCollider = Box("InjectionCollider", injection.gameObject, 8, -4);
+		GameObject[] bumps = Kids(machine.Wound, 2, -1, 1, 2);
+		Kids(machine.Pointers, 2, -1, 1, 2);
+		tissue.Blood.transform.position = new Vector3(0, 1);
+		Kids(tissue.pbar, 1);
+		GameObject[] swellings = Slots(injection.Wounds, 4, -4.5f, 1, 3);
+		GameObject[] wounds = Kids(droper.Wounds, 2, -2, 1, 4);
+		foreach (GameObject w in wounds) Parts(w);
+		Kids(droper.Pointers, 2, -2, 1, 4);
+		for (int i = 0; i < 3; i++) Obj("part" + i, droper.gameObject, 8, -4);
+		droper.transform.GetChild(0).gameObject.AddComponent<tk2dButton>();
+		droper.XrayMachine.transform.position = new Vector3(0, 8);
+		Obj("XrayImage", droper.XrayMachine, 0, 8, false);
+		droper.Baloons.SetActive(false);
+		Engine.Frame();
+		Assert.Contains("Level_2_2_1", Engine.events);
+
+		// The machine let go away from the wounds goes back and nothing shrinks.
+		Engine.Drag(machine.gameObject, new Vector3(4, 2, 0));
+		Engine.Run(0.5f);
+		Assert.Equal(-4.08f, machine.transform.position.y, 2);
+		Assert.Equal(1f, bumps[0].transform.localScale.x);
+		Assert.False(machine.Pointers.activeSelf);
+
+		Hold(machine.gameObject, bumps[0].transform.position, 90);
+		Assert.Equal(0f, bumps[0].transform.localScale.x);
+		Hold(machine.gameObject, bumps[1].transform.position, 90);
+		Engine.Run(1.1f);
+		Assert.True(machine == null);
+		Assert.Equal(0f, tissue.TissueBox.transform.position.x, 2);
+
+		Hold(tissue.gameObject, tissue.Blood.transform.position, 80);
+		Assert.False(tissue.Blood.activeSelf);
+		Engine.Run(0.6f);
+		Assert.True(tissue.TissueBox == null);
+		Assert.True(injection.gameObject.activeSelf);
+		Assert.Equal(0f, injection.transform.position.x, 2);
+
+		foreach (GameObject s in swellings)
+		{
+			Engine.Drag(injection.gameObject, s.transform.position);
+			Assert.False(s.transform.GetChild(0).GetComponent<MeshRenderer>().enabled);
+			Engine.Run(1.4f);
+			Assert.Equal(0f, s.transform.localScale.x, 2);
+		}
+		Engine.Run(0.6f);
+		Assert.True(injection == null);
+		Assert.Equal(0f, droper.transform.position.x, 2);
+
+		foreach (GameObject w in wounds)
+		{
+			Engine.Drag(droper.gameObject, w.transform.position);
+			Assert.Equal(w.transform.position.x + 0.7f, droper.transform.position.x, 2);
+			for (int tap = 0; tap < 3; tap++)
+			{
+				Click(droper.gameObject, "onDroperClick");
+				Engine.Run(0.4f);
+			}
+			Assert.True(w.GetComponent<tk2dSprite>().color.a <= 0f);
+			Engine.Run(0.4f);
+		}
+		Engine.Run(1.6f);
+		Assert.True(droper.XrayMachine.transform.GetChild(0).gameObject.activeSelf);
+		Engine.Run(3f);
+		Assert.False(droper.Clock.activeSelf);
+		Assert.True(droper.Baloons.activeSelf);
+		Assert.Equal(2.55f, droper.Next.transform.position.x, 2);
+		Assert.True(droper == null);
+
+		DragECreame cream = Script<DragECreame>("Cream", 0, -4.04f);
+		GameObject[] parts = Slots(cream.Wound, 3, -3, 1, 3);
+		foreach (GameObject p in parts) Parts(p);
+		Obj("Glow", cream.gameObject, 0, -4.04f, false);
+		cream.Blanket.SetActive(false);
+		foreach (GameObject p in parts)
+		{
+			Engine.Drag(cream.gameObject, p.transform.position);
+			Assert.False(p.transform.GetChild(0).GetComponent<MeshRenderer>().enabled);
+			Engine.Run(2.5f);
+		}
+		Engine.Run(1.2f);
+		Assert.True(cream == null);
+		Assert.True(cream.Wound == null);
+		Assert.True(cream.Blanket.activeSelf);
+		Assert.Equal(0f, cream.Blanket.transform.position.x, 2);
+
+		Click(scene.gameObject, "onNextClick");
+		Assert.Equal(13, Application.loadedLevel);
+		NoErrors();
+	}
+}
