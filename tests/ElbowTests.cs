@@ -133,4 +133,77 @@ public class ElbowTests : World
 		Assert.Equal(13, Application.loadedLevel);
 		NoErrors();
 	}
+
+	// J13: marker -> scalpel -> retractor to both sides -> skin open, balloons, Next; Next -> next scene.
+	[Fact]
+	public void ElbowSkinCuttingMarkerScalpelTwoRetractors()
+	{
+		Engine.AddScene("ElbowSkinCutting", 13);
+		Application.LoadLevel(13);
+		Engine.Frame();
+		ElbowSkinCutting scene = Script<ElbowSkinCutting>("Scene", 50, 50);
+		DragMarker marker = Script<DragMarker>("Marker", 0, -4.08f);
+		DragScalpel scalpel = Script<DragScalpel>("Scalpel", 8, -4.06f);
+		DragLRetractor retractor = Script<DragLRetractor>("Retractor", 8, -4.28f);
+		marker.Scalpel = scalpel.gameObject;
+		scalpel.Retracter = retractor.gameObject;
+		scalpel.MarkerLines = marker.MarkerLine;
+		marker.MarkerCollider = Box("MarkerTip", marker.gameObject, 0, -4.08f);
+		scalpel.ScalCollider = Box("ScalpelTip", scalpel.gameObject, 8, -4.06f);
+		marker.MarkerLine.transform.position = new Vector3(-2, 1);
+		marker.MarkerLine.transform.localScale = new Vector3(0, 1, 1);
+		scalpel.Cut.transform.position = new Vector3(-2, 1);
+		scalpel.Cut.transform.localScale = new Vector3(0, 1, 1);
+		marker.Pointer.SetActive(false);
+		retractor.Retracter1.transform.position = new Vector3(0, 2);
+		retractor.Retracter2.transform.position = new Vector3(0, 0);
+		retractor.Retracter1.SetActive(false);
+		retractor.Retracter2.SetActive(false);
+		retractor.SkinOpening.SetActive(false);
+		retractor.Baloons.SetActive(false);
+		Engine.Frame();
+		Assert.Contains("Level_2_2_2", Engine.events);
+
+		// The marker let go away from its line goes back; no line is drawn and the scalpel stays out.
+		Engine.Drag(marker.gameObject, new Vector3(4, 2, 0));
+		Engine.Run(0.4f);
+		Assert.Equal(0f, marker.transform.position.x, 2);
+		Assert.Equal(-4.08f, marker.transform.position.y, 2);
+		Assert.False(marker.Pointer.activeSelf);
+		Assert.Equal(0f, marker.MarkerLine.transform.localScale.x);
+		Assert.Equal(8f, scalpel.transform.position.x, 2);
+
+		Engine.Drag(marker.gameObject, new Vector3(-2, 1, 0));
+		Engine.Run(2.2f);
+		Assert.Equal(1f, marker.MarkerLine.transform.localScale.x, 2);
+		Assert.True(marker == null);
+		Assert.Equal(0f, scalpel.transform.position.x, 2);
+
+		Engine.Drag(scalpel.gameObject, new Vector3(-2, 1, 0));
+		Engine.Run(2.2f);
+		Assert.Equal(1f, scalpel.Cut.transform.localScale.x, 2);
+		Assert.False(scalpel.MarkerLines.activeSelf);
+		Assert.True(scalpel == null);
+		Assert.Equal(0f, retractor.transform.position.x, 2);
+
+		Engine.Drag(retractor.gameObject, new Vector3(0, 1.5f, 0));
+		Assert.True(retractor.Retracter1.activeSelf);
+		Assert.False(retractor.Retracter2.activeSelf);
+		Engine.Run(1.2f);
+		Engine.Drag(retractor.gameObject, new Vector3(0, 0.5f, 0));
+		Assert.True(retractor.Retracter2.activeSelf);
+		Engine.Run(1.5f);
+		Assert.True(retractor.SkinOpening.activeSelf);
+		Assert.Equal(1.3f, retractor.Retracter1.transform.position.y, 2);
+		Assert.Equal(0.7f, retractor.Retracter2.transform.position.y, 2);
+		Assert.False(retractor.Cut.activeSelf);
+		Assert.False(retractor.Clock.activeSelf);
+		Assert.True(retractor.Baloons.activeSelf);
+		Assert.Equal(2.55f, retractor.Next.transform.position.x, 2);
+		Assert.Null(retractor.GetComponent<DragLRetractor>());
+
+		Click(scene.gameObject, "onNextClick");
+		Assert.Equal(14, Application.loadedLevel);
+		NoErrors();
+	}
 }
