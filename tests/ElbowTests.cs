@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityHost;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 // J12-J15: the four elbow surgery steps.
@@ -203,6 +204,143 @@ public class ElbowTests : World
 		Assert.Null(retractor.GetComponent<DragLRetractor>());
 
 		Click(scene.gameObject, "onNextClick");
+		Assert.Equal(14, Application.loadedLevel);
+		NoErrors();
+	}
+
+	// J14: bone placed and turned -> drill 3 holes -> rod -> 3 screws tightened -> Next.
+	[Fact]
+	public void ElbowBonePlacedDrilledRodAndScrewsTightened()
+	{
+		Engine.AddScene("ElbowBoneScene", 14);
+		Application.LoadLevel(14);
+		Engine.Frame();
+		ElbowBoneScene scene = Script<ElbowBoneScene>("Scene", 50, 50);
+		DragBonePlacer placer = Script<DragBonePlacer>("Placer", 0, -4.05f);
+		DragEDrill drill = Script<DragEDrill>("Drill", 8, -4.13f);
+		DragERod rod = Script<DragERod>("Rod", 8, -4.13f);
+		DragEScrewDriver driver = Script<DragEScrewDriver>("Driver", 8, -4.2f);
+		placer.drill = drill.gameObject;
+		drill.Rod = rod.gameObject;
+		rod.Screw = driver.gameObject;
+		drill.gameObject.SetActive(false);
+		rod.gameObject.SetActive(false);
+		driver.gameObject.SetActive(false);
+		placer.pointer.transform.position = new Vector3(-1, -0.5f);
+		placer.pointer.SetActive(false);
+		placer.Bone.transform.rotation = Quaternion.Euler(0, 0, 30);
+		GameObject[] holes = Kids(drill.Holes, 3, -2, 1, 2);
+		foreach (GameObject h in holes) h.transform.localScale = new Vector3(0, 0, 1);
+		Obj("Bit", drill.gameObject, 8, -4.13f, false);
+		Box("Tip", drill.gameObject, 8, -4.13f);
+		GameObject[] screws = Kids(driver.Screw, 3, -2, 2, 2);
+		GameObject[] tight = Kids(driver.ScrewAfterTigt, 3, -2, 2, 2, false);
+		Box("Tip", driver.gameObject, 8, -4.2f);
+		driver.Baloons.SetActive(false);
+		Engine.Frame();
+		Assert.Contains("Level_2_2_3", Engine.events);
+
+		// The bone let go away from its pointer goes back and the bone is not turned.
+		Engine.Drag(placer.gameObject, new Vector3(4, 2, 0));
+		Engine.Run(0.4f);
+		Assert.Equal(-4.05f, placer.transform.position.y, 2);
+		Assert.False(placer.pointer.activeSelf);
+		Engine.Run(3f);
+		Assert.Equal(30f, placer.Bone.transform.rotation.eulerAngles.z, 1);
+		Assert.False(drill.gameObject.activeSelf);
+
+		Engine.Drag(placer.gameObject, new Vector3(-1, -0.5f, 0));
+		Assert.Equal(-0.74f, placer.transform.position.x, 2);
+		Engine.Run(3.2f);
+		Assert.Equal(0f, placer.Bone.transform.rotation.eulerAngles.z, 1);
+		Assert.True(drill.gameObject.activeSelf);
+		Engine.Run(1.2f);
+		Assert.True(placer == null);
+		Assert.Equal(0f, drill.transform.position.x, 2);
+
+		foreach (GameObject h in holes)
+		{
+			Engine.Drag(drill.gameObject, h.transform.position);
+			Engine.Run(2.4f);
+			Assert.Equal(1f, h.transform.localScale.x, 2);
+		}
+		Engine.Run(0.6f);
+		Assert.True(drill == null);
+		Assert.Equal(0f, rod.transform.position.x, 2);
+
+		Engine.Drag(rod.gameObject, new Vector3(0, -1.22f, 0));
+		Assert.Equal(-1.18f, rod.transform.position.y, 2);
+		Engine.Run(0.6f);
+		Assert.True(driver.gameObject.activeSelf);
+		Assert.Equal(0f, driver.transform.position.x, 2);
+
+		for (int i = 0; i < 3; i++)
+		{
+			Engine.Drag(driver.gameObject, screws[i].transform.position);
+			Assert.True(driver.ScrewDriverAnim.activeSelf);
+			Engine.Run(1.8f);
+			Assert.True(tight[i].activeSelf);
+			Assert.False(screws[i].activeSelf);
+		}
+		Engine.Run(0.6f);
+		Assert.False(driver.Clock.activeSelf);
+		Assert.Equal(2.55f, driver.Next.transform.position.x, 2);
+		Assert.True(driver.Baloons.activeSelf);
+		Assert.True(driver == null);
+
+		Click(scene.gameObject, "onNextClick");
+		Assert.Equal(15, Application.loadedLevel);
+		NoErrors();
+	}
+
+	// The rank bar seen from the elbow bone step (its "Banner").
+	AvatarandLevelScript Banner()
+	{
+		AvatarandLevelScript banner = Script<AvatarandLevelScript>("Banner", 60, 60);
+		foreach (GameObject g in new[] { banner.Badges, banner.GreyBackGrounds, banner.LevelBadges }) Kids(g, 9, 0, 0, 2, false);
+		banner.LevelUp.SetActive(false);
+		banner.TargetLevel = Obj("Target").AddComponent<UnityEngine.UI.Text>();
+		banner.LevelAchieved = Obj("Achieved").AddComponent<UnityEngine.UI.Text>();
+		banner.Rank = Obj("Rank").AddComponent<UnityEngine.UI.Text>();
+		return banner;
+	}
+
+	// ElbowOperationScript's Next: one more level achieved; below the target the stitching step loads,
+	// at the target the LevelUp popup shows the new rank and the scene stays.
+	[Fact]
+	public void ElbowOperationNextCountsALevelThenStitchingOrLevelUp()
+	{
+		Engine.AddScene("ElbowBoneScene", 14);
+		Engine.AddScene("ElbowStitchingScene", 15);
+		Application.LoadLevel(14);
+		Engine.Frame();
+		PlayerPrefs.SetInt("LevelAchieved", 2);
+		ElbowOperationScript op = Script<ElbowOperationScript>("Operation");
+		GameObject button = Box("Next", null, 2.55f, 0);
+		button.AddComponent<tk2dButton>();
+		AvatarandLevelScript banner = Banner();
+		Engine.Frame();
+		Click(op.gameObject, "onNextClick", button);
+		Assert.Equal(3, PlayerPrefs.GetInt("LevelAchieved"));
+		Assert.False(banner.LevelUp.activeSelf);
+		Assert.Equal("3", banner.LevelAchieved.text);
+		Assert.Equal("ElbowStitchingScene", SceneManager.GetActiveScene().name);
+
+		Application.LoadLevel(14);
+		Engine.Frame();
+		op = Script<ElbowOperationScript>("Operation");
+		button = Box("Next", null, 2.55f, 0);
+		button.AddComponent<tk2dButton>();
+		banner = Banner();
+		Engine.Frame();
+		Click(op.gameObject, "onNextClick", button);
+		Assert.False(button.GetComponent<tk2dButton>().enabled);
+		Assert.Equal(4, PlayerPrefs.GetInt("LevelAchieved"));
+		Assert.True(banner.LevelUp.activeSelf);
+		Assert.Equal("Beginner", banner.Rank.text);
+		Assert.True(banner.LevelBadges.transform.GetChild(1).gameObject.activeSelf);
+		Assert.Equal(6, PlayerPrefs.GetInt("TargetLevel"));
+		Engine.Run(3.5f);
 		Assert.Equal(14, Application.loadedLevel);
 		NoErrors();
 	}
