@@ -344,4 +344,114 @@ public class ElbowTests : World
 		Assert.Equal(14, Application.loadedLevel);
 		NoErrors();
 	}
+
+	// J15: retractor 1 then 2 -> needle in; 6 stitches -> bandage in; 5 wraps -> balloons, Next;
+	// Next -> GameLevel 2, NextLevel +1, "Last".
+	[Fact]
+	public void ElbowStitchingRetractorsSixStitchesFiveWrapsThenLast()
+	{
+		Engine.AddScene("ElbowStitchingScene", 15);
+		Engine.AddScene("Last", 30);
+		Application.LoadLevel(15);
+		Engine.Frame();
+		ElbowStitchingScene scene = Script<ElbowStitchingScene>("Scene", 50, 50);
+		ENeedelScript needle = Script<ENeedelScript>("Needle", 8, -4.35f);
+		DragEBandage bandage = Script<DragEBandage>("Bandage", 8, -4.09f);
+		scene.Pin = needle.gameObject;
+		needle.Bandage = bandage.gameObject;
+		bandage.gameObject.SetActive(false);
+		scene.Retracter1.transform.position = new Vector3(0, 1.5f);
+		scene.Retracter2.transform.position = new Vector3(0, 0.5f);
+		scene.Retracter2.AddComponent<tk2dButton>().enabled = false;
+		scene.pointer.SetActive(false);
+		scene.woundanim.GetComponent<Animator>().enabled = false;
+		needle.Cut.transform.position = new Vector3(-2, 1);
+		needle.NeedelPoint.SetActive(false);
+		needle.WoundS.SetActive(false);
+		GameObject[] stitches = Kids(needle.WoundS, 7, -2, 1, 0.5f, false);
+		GameObject[] wraps = Kids(bandage.BanApply, 5, -2, 1, 1);
+		foreach (GameObject w in wraps) w.transform.localScale = new Vector3(1, 0, 1);
+		Kids(bandage.FinalPosition, 5, -2, 3, 1);
+		bandage.Baloons.SetActive(false);
+		Engine.Frame();
+		Assert.Contains("Level_2_2_4", Engine.events);
+		Assert.True(scene.pointer.activeSelf);
+		Assert.Equal(0.2f, scene.pointer.transform.position.x, 2);
+
+		Click(scene.gameObject, "OnRetracter1Click");
+		Assert.False(scene.pointer.activeSelf);
+		Engine.Run(1.1f);
+		Assert.Equal(9f, scene.Retracter1.transform.position.y, 2);
+		Assert.True(scene.Retracter2.GetComponent<tk2dButton>().enabled);
+		Assert.Equal(-0.2f, scene.pointer.transform.position.x, 2);
+		Click(scene.gameObject, "OnRetracter2Click");
+		Engine.Run(1.1f);
+		Assert.Equal(-9f, scene.Retracter2.transform.position.y, 2);
+		Assert.True(scene.woundanim.GetComponent<Animator>().enabled);
+		Assert.Equal(0f, needle.transform.position.x, 2);
+
+		// The needle let go away from its point goes back and no stitch is made.
+		Engine.Drag(needle.gameObject, new Vector3(4, 3, 0));
+		Assert.Equal(-4.35f, needle.transform.position.y, 2);
+		Assert.False(needle.NeedelPoint.activeSelf);
+		Assert.Equal(0, needle.count);
+		Assert.True(needle.Cut.activeSelf);
+
+		for (int i = 0; i < 6; i++)
+		{
+			Engine.Drag(needle.gameObject, new Vector3(1.2f - 0.6f * i, 1, 0));
+			Engine.Run(1f);
+			Assert.Equal(i + 1, needle.count);
+			Assert.True(stitches[i + 1].activeSelf);
+			Assert.False(stitches[i].activeSelf);
+		}
+		Assert.False(needle.Cut.activeSelf);
+		Assert.False(needle.gameObject.activeSelf);
+		Engine.Run(0.8f);
+		Assert.Equal(0f, bandage.transform.position.x, 2);
+
+		foreach (GameObject w in wraps)
+		{
+			Engine.Drag(bandage.gameObject, w.transform.position);
+			Engine.Run(1.4f);
+			Assert.Equal(1f, w.transform.localScale.y, 2);
+		}
+		Engine.Run(1f);
+		Assert.False(bandage.Clock.activeSelf);
+		Assert.True(bandage.Baloons.activeSelf);
+		Assert.Equal(2.52f, bandage.NextButton.transform.position.x, 2);
+		Assert.Null(bandage.GetComponent<DragEBandage>());
+
+		bandage.NextButton.AddComponent<tk2dButton>();
+		Click(scene.gameObject, "onNextClick", bandage.NextButton);
+		Assert.Equal(2, PlayerPrefs.GetInt("GameLevel"));
+		Assert.Equal(1, Game.NextLevel);
+		Assert.Equal("Last", SceneManager.GetActiveScene().name);
+		NoErrors();
+	}
+
+	// The stitching Next raises GameLevel to the patient's elbow level (2 or 12), never lowers it.
+	[Fact]
+	public void ElbowStitchingNextRaisesGameLevelPerPatientOnly()
+	{
+		Engine.AddScene("Last", 30);
+		GameObject button = Box("Next");
+		button.AddComponent<tk2dButton>();
+		ElbowStitchingScene scene = Script<ElbowStitchingScene>("Scene", 50, 50);
+		Game.characterID = 1;
+		PlayerPrefs.SetInt("GameLevel", 5);
+		Click(scene.gameObject, "onNextClick", button);
+		Assert.Equal(12, PlayerPrefs.GetInt("GameLevel"));
+		Assert.Contains("Level_2_12_4", Engine.events);
+
+		button = Box("Next");
+		button.AddComponent<tk2dButton>();
+		scene = Script<ElbowStitchingScene>("Scene", 50, 50);
+		Game.characterID = 0;
+		PlayerPrefs.SetInt("GameLevel", 7);
+		Click(scene.gameObject, "onNextClick", button);
+		Assert.Equal(7, PlayerPrefs.GetInt("GameLevel"));
+		Assert.Equal(2, Game.NextLevel);
+		NoErrors();
+	}
 }
