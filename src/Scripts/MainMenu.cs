@@ -66,6 +66,7 @@ public class MainMenu : MonoBehaviour
 	}
 	public void NoExit()
 	{
+		Time.timeScale = 1.0f;
 		exitMenu.SetActive(false);
 	}
 }

@@ -45,7 +45,7 @@ namespace UnityHost
 		// An empty world: no objects, scenes, timers, input, prefs or records; time at 0.
 		public static void Reset()
 		{
-			foreach (GameObject o in objects) o.destroyed = true;
+			foreach (GameObject o in objects) { o.destroyed = true; foreach (Component c in o.components) c.destroyed = true; }
 			objects.Clear(); destroyQueue.Clear(); timers.Clear(); routines.Clear(); scenes.Clear(); toWake.Clear();
 			urls.Clear(); events.Clear(); errors.Clear(); keysDown.Clear(); PlayerPrefs.values.Clear();
 			pendingScene = null; building = 0; pressed = null; quit = false;
