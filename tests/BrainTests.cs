@@ -1,0 +1,94 @@
+using UnityEngine;
+using UnityHost;
+using Xunit;
+
+// J08-J11: the four brain surgery steps (shaving; marking and incision; cleaning and skull screws; stitching and bandage).
+public class BrainTests : World
+{
+	// A scene object with the parts the scripts ask of it, under a parent.
+	static GameObject Part(string name, GameObject parent, float x, float y, bool active = true) =>
+		Parts(Box(name, parent, x, y, active));
+
+	static void Hold(GameObject go, Vector3 to, int frames)
+	{
+		Engine.Press(go.transform.position);
+		Engine.Move(to);
+		Engine.Frame(frames);
+		Engine.Release();
+		Engine.Frame();
+	}
+
+	// J08: spray covers the foam spots (the last ones also foam the ear), razor shaves them, tissue wipes the ear foam.
+	[Fact]
+	public void ShavingSprayRazorTissueBringsNext()
+	{
+		Engine.AddScene("Shaving", 4);
+		Application.LoadLevel(4);
+		Engine.Frame();
+		ShavingScene scene = Script<ShavingScene>("Scene", 50, 50);
+		Kids(scene.Hairs, 2, 0, 0, 0, false);
+		DragSpray spray = Script<DragSpray>("Spray", 0, -3.21f);
+		Box("Particles", spray.gameObject, 0, -3.21f, false);
+		Box("Nozzle", spray.gameObject, 0, -2.41f);
+		GameObject[] foam = Kids(spray.foam, 78, 0, 1, 0);
+		foreach (GameObject f in foam) f.AddComponent<MeshRenderer>().enabled = false;
+		GameObject[] ear = Kids(spray.Earfoam, 3, 4, 0, 0);
+		foreach (GameObject e in ear) Parts(e).GetComponent<MeshRenderer>().enabled = false;
+		spray.Hairs = scene.Hairs;
+		DragRazor razor = Script<DragRazor>("Razor", 8, -4.07f);
+		Box("Blade", razor.gameObject, 8, -3.27f);
+		razor.gameObject.SetActive(false);
+		razor.foam = spray.foam;
+		spray.Razor = razor.gameObject;
+		GameObject box = Part("TissueBox", null, 8, -3, false);
+		razor.Tissue = box;
+		BrainDragTissue tissue = Script<BrainDragTissue>("Tissue", on: Box("Tissue", box, 7.91f, -2.26f));
+		tissue.TissueBox = box;
+		tissue.EarFoam = spray.Earfoam;
+		tissue.Clock = scene.Clock;
+		Box("Fill", tissue.Pbar, 1000, 900).transform.localScale = new Vector3(1, 0, 1);
+		tissue.Pbar.SetActive(false);
+		tissue.Next.transform.position = new Vector3(8, -4, 0);
+		tissue.Baloons.SetActive(false);
+		Engine.Frame();
+		Assert.Contains("Level_2_1_1", Engine.events);
+		Assert.True(scene.Hairs.transform.GetChild(0).gameObject.activeSelf);
+
+		// Sprayed away from the foam: the spray goes back, no foam, no razor.
+		Engine.Drag(spray.gameObject, new Vector3(5, -1, 0));
+		Engine.Run(0.3f);
+		Assert.Equal(-3.21f, spray.transform.position.y, 2);
+		Assert.True(foam[0].GetComponent<BoxCollider>().enabled);
+		Assert.False(razor.gameObject.activeSelf);
+
+		Engine.Drag(spray.gameObject, new Vector3(0, 0.4f, 0));
+		Assert.All(foam, f => Assert.False(f.GetComponent<BoxCollider>().enabled));
+		Assert.All(ear, e => Assert.True(e.GetComponent<MeshRenderer>().enabled));
+		Assert.True(razor.gameObject.activeSelf);
+		Engine.Run(1f);
+		Assert.True(spray == null);
+		Assert.False(scene.Hairs.transform.GetChild(0).gameObject.activeSelf);
+		Assert.Equal(0f, razor.transform.position.x, 2);
+		Assert.Equal(1f, foam[0].transform.localScale.x, 2);
+
+		Engine.Drag(razor.gameObject, new Vector3(0, 0.2f, 0));
+		Assert.True(box.activeSelf);
+		Engine.Run(1f);
+		Assert.True(razor == null);
+		Assert.True(spray.foam == null);
+		Assert.Equal(0f, box.transform.position.x, 2);
+
+		Hold(tissue.gameObject, new Vector3(4, 0, 0), 100);
+		Assert.All(ear, e => Assert.False(e.activeSelf));
+		Assert.True(tissue.Pbar.transform.GetChild(0).localScale.y > 0.3f);
+		Assert.False(scene.Clock.activeSelf);
+		Assert.True(tissue.Baloons.activeSelf);
+		Engine.Run(1f);
+		Assert.Equal(2.55f, tissue.Next.transform.position.x, 2);
+		Assert.True(box == null);
+
+		Click(scene.gameObject, "onNextClick");
+		Assert.Equal(5, Application.loadedLevel);
+		NoErrors();
+	}
+}
