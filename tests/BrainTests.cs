@@ -91,4 +91,77 @@ public class BrainTests : World
 		Assert.Equal(5, Application.loadedLevel);
 		NoErrors();
 	}
+
+	// J09: marker onto its pointer draws, marker 2 and marker 3 are tapped, the line shows, the scalpel cuts and leaves.
+	[Fact]
+	public void MarkingAndIncisionBringTheScalpelWhichCutsAndLeaves()
+	{
+		Engine.AddScene("SkinCutting", 5);
+		Application.LoadLevel(5);
+		Engine.Frame();
+		SkinCuttingmainScript scene = Script<SkinCuttingmainScript>("Scene", 50, 50);
+		DragBrainMarker marker = Script<DragBrainMarker>("Marker", 0, -3.95f);
+		marker.Pointer.transform.position = new Vector3(0, 1, 0);
+		marker.Pointer.SetActive(false);
+		marker.GetComponent<Animator>().enabled = false;
+		Marker2Script marker2 = Script<Marker2Script>("Marker2", on: marker.marker2);
+		marker2.transform.position = new Vector3(0, 1, 0);
+		Box("Hint", marker2.gameObject, 0, 1);
+		marker2.gameObject.SetActive(false);
+		marker3Script marker3 = Script<marker3Script>("Marker3", on: marker2.Marker3);
+		marker3.transform.position = new Vector3(0, 1, 0);
+		Box("Hint", marker3.gameObject, 0, 1);
+		marker3.gameObject.SetActive(false);
+		marker3.Markerline.SetActive(false);
+		DragBrainScalpel scalpel = Script<DragBrainScalpel>("Scalpel", on: marker3.Scalpel);
+		scalpel.transform.position = new Vector3(8, -3.95f, 0);
+		scalpel.Pointer.transform.position = new Vector3(0, 0.5f, 0);
+		scalpel.Pointer.SetActive(false);
+		scalpel.gameObject.SetActive(false);
+		Engine.Frame();
+		Assert.Contains("Level_2_1_2", Engine.events);
+
+		// Dropped away from the pointer: the marker goes back, nothing drawn.
+		Engine.Drag(marker.gameObject, new Vector3(-4, 2, 0));
+		Engine.Run(0.5f);
+		Assert.Equal(0f, marker.transform.position.x, 2);
+		Assert.Equal(-3.95f, marker.transform.position.y, 2);
+		Assert.True(marker.Pointer.activeSelf);
+		Assert.False(marker.GetComponent<Animator>().enabled);
+
+		Engine.Drag(marker.gameObject, new Vector3(0, 1, 0));
+		Assert.False(marker.Pointer.activeSelf);
+		Assert.True(marker.GetComponent<Animator>().enabled);
+		Engine.Run(1.8f);
+		Assert.False(marker.gameObject.activeSelf);
+		Assert.True(marker2.gameObject.activeSelf);
+
+		Engine.Tap(marker2.gameObject);
+		Assert.False(marker2.transform.GetChild(0).gameObject.activeSelf);
+		Assert.False(marker2.GetComponent<BoxCollider>().enabled);
+		Engine.Run(2f);
+		Assert.False(marker2.gameObject.activeSelf);
+		Assert.True(marker3.gameObject.activeSelf);
+
+		Engine.Tap(marker3.gameObject);
+		Engine.Run(2.5f);
+		Assert.True(marker3.Markerline.activeSelf);
+		Assert.False(marker3.MarkerlineObj.activeSelf);
+		Assert.True(marker3.Starparticles.activeSelf);
+		Engine.Run(1.5f);
+		Assert.Equal(-8f, marker3.transform.position.x, 2);
+		Assert.True(scalpel.gameObject.activeSelf);
+		Assert.Equal(0f, scalpel.transform.position.x, 2);
+
+		Engine.Drag(scalpel.gameObject, new Vector3(0, 0.5f, 0));
+		Assert.False(scalpel.Pointer.activeSelf);
+		Engine.Run(6.8f);
+		Assert.Equal(-3.95f, scalpel.transform.position.y, 2);
+		Engine.Run(1f);
+		Assert.True(scalpel == null);
+
+		Click(scene.gameObject, "NextButton");
+		Assert.Equal(6, Application.loadedLevel);
+		NoErrors();
+	}
 }
