@@ -164,4 +164,133 @@ public class BrainTests : World
 		Assert.Equal(6, Application.loadedLevel);
 		NoErrors();
 	}
+
+	// J10: picker lifts the bone piece to the tray and brings the droper; 3 drops on each of 2 wounds -> Next.
+	// Then the skull screws: 4 screws tightened bring the second picker, which lays the skin back and brings the needle.
+	[Fact]
+	public void CleaningPickerDroperThenScrewsAndSkinBack()
+	{
+		Engine.AddScene("BrainCleaning", 6);
+		Application.LoadLevel(6);
+		Engine.Frame();
+		BrainCleaningScene scene = Script<BrainCleaningScene>("Scene", 50, 50);
+		BrainPickerDrag picker = Script<BrainPickerDrag>("Picker", 0.05f, -3.95f);
+		Box("Piece", picker.gameObject, 0.05f, -3.95f, false).GetComponent<BoxCollider>().enabled = false;
+		picker.PickerStuff1.transform.position = new Vector3(0, 1, 0);
+		picker.PickerStuff1.GetComponent<BoxCollider>().enabled = false;
+		picker.Tray.transform.position = new Vector3(-5, -1, 0);
+		Box("Piece", picker.Tray, -5, -1, false);
+		picker.Pointer.SetActive(false);
+		picker.BonePieces.SetActive(false);
+		DragDroper droper = Script<DragDroper>("Droper", 8, -4);
+		droper.isBrain = true;
+		Box("Button", droper.gameObject, 8, -2).AddComponent<tk2dButton>().enabled = false;
+		Box("Glass", droper.gameObject, 8, -4);
+		Box("Hint", droper.gameObject, 8, -4, false);
+		GameObject[] wounds = Kids(droper.Wounds, 2, -2, 1, 4);
+		foreach (GameObject w in wounds) w.AddComponent<tk2dSprite>();
+		Kids(droper.Pointers, 2, -2, 1, 4);
+		droper.Pointers.SetActive(false);
+		droper.DropsParticle.SetActive(false);
+		droper.Baloons.SetActive(false);
+		droper.Next.transform.position = new Vector3(8, -4, 0);
+		picker.NextTool = droper.gameObject;
+		Engine.Frame();
+		Assert.Contains("Level_2_1_3", Engine.events);
+		Assert.True(picker.PickerStuff1.GetComponent<BoxCollider>().enabled);
+
+		// Let go away from the bone piece: the picker goes back, the tray leaves, nothing picked.
+		Engine.Drag(picker.gameObject, new Vector3(3, 0, 0));
+		Engine.Run(0.8f);
+		Assert.Equal(0.05f, picker.transform.position.x, 2);
+		Assert.Equal(-5f, picker.Tray.transform.position.x, 2);
+		Assert.False(picker.Pointer.activeSelf);
+		Assert.True(picker.PickerStuff1.activeSelf);
+
+		Engine.Press(picker.transform.position);
+		Engine.Move(new Vector3(0, 1, 0));
+		Engine.Frame(35);
+		Assert.False(picker.PickerStuff1.activeSelf);
+		Assert.True(picker.transform.GetChild(0).gameObject.activeSelf);
+		Assert.True(picker.BonePieces.activeSelf);
+		Engine.Move(new Vector3(-1.78f, -1, 0));
+		Engine.Frame(5);
+		Engine.Release();
+		Assert.True(picker.Tray.transform.GetChild(0).gameObject.activeSelf);
+		Engine.Run(0.8f);
+		Assert.Equal(-7f, picker.transform.position.x, 2);
+		Assert.Equal(0f, droper.transform.position.x, 2);
+
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject w = wounds[i];
+			Engine.Drag(droper.gameObject, w.transform.position);
+			Assert.False(droper.Pointers.transform.GetChild(i).gameObject.activeSelf);
+			for (int tap = 0; tap < 3; tap++)
+			{
+				Assert.True(droper.transform.GetChild(0).GetComponent<tk2dButton>().enabled);
+				Click(droper.gameObject, "onDroperClick");
+				Engine.Run(0.4f);
+			}
+			Assert.True(w.GetComponent<tk2dSprite>().color.a <= 0f);
+			Engine.Run(0.4f);
+		}
+		Assert.False(droper.Clock.activeSelf);
+		Assert.True(droper.Baloons.activeSelf);
+		Engine.Run(0.6f);
+		Assert.Equal(2.55f, droper.Next.transform.position.x, 2);
+		Assert.True(droper == null);
+
+		DragBrainScrewDriver driver = Script<DragBrainScrewDriver>("Driver", 0, -3.89f);
+		Box("Tip", driver.gameObject, 0, -3.89f, false);
+		GameObject[] screws = Kids(driver.Screw, 4, -3, 1, 2);
+		GameObject[] tight = Kids(driver.ScrewAfterTigt, 4, -3, 1, 2, false);
+		driver.Pointer.SetActive(false);
+		driver.ScrewDriverAnim.SetActive(false);
+		Picker2Drag picker2 = Script<Picker2Drag>("Picker2", on: driver.Next);
+		picker2.transform.position = new Vector3(8, -3.95f, 0);
+		Box("Skin", picker2.gameObject, 8, -3.95f, false);
+		picker2.gameObject.SetActive(false);
+		picker2.PickerStuff1.transform.position = new Vector3(0, 1, 0);
+		picker2.PickerStuff1.SetActive(false);
+		picker2.Tray.transform.position = new Vector3(-5, -1, 0);
+		Box("Skin", picker2.Tray, -5, -1);
+		picker2.Screws = driver.ScrewAfterTigt;
+		picker2.skinLayer.SetActive(false);
+		picker2.needle.SetActive(false);
+		Engine.Frame();
+
+		for (int i = 0; i < 4; i++)
+		{
+			Engine.Drag(driver.gameObject, screws[i].transform.position);
+			Assert.True(driver.ScrewDriverAnim.activeSelf);
+			Engine.Run(2.3f);
+			Assert.False(screws[i].activeSelf);
+			Assert.True(tight[i].activeSelf);
+		}
+		Engine.Run(0.6f);
+		Assert.True(driver == null);
+		Assert.True(picker2.gameObject.activeSelf);
+		Assert.Equal(0f, picker2.transform.position.x, 2);
+
+		Engine.Press(picker2.transform.position);
+		Engine.Frame(40);
+		Engine.Move(new Vector3(-1.78f, -1, 0));
+		Engine.Frame(3);
+		Assert.True(picker2.PickerStuff1.activeSelf);
+		Assert.False(picker2.Tray.transform.GetChild(0).gameObject.activeSelf);
+		Engine.Move(new Vector3(0, 1, 0));
+		Engine.Frame(3);
+		Engine.Release();
+		Assert.True(picker2.skinLayer.activeSelf);
+		Assert.False(picker2.Screws.activeSelf);
+		Assert.False(picker2.PickerStuff1.activeSelf);
+		Engine.Run(0.8f);
+		Assert.True(picker2.needle.activeSelf);
+		Assert.Equal(-0.2f, picker2.needle.transform.position.x, 2);
+
+		Click(scene.gameObject, "onNextClick");
+		Assert.Equal(7, Application.loadedLevel);
+		NoErrors();
+	}
 }
