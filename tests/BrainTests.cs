@@ -293,4 +293,93 @@ public class BrainTests : World
 		Assert.Equal(7, Application.loadedLevel);
 		NoErrors();
 	}
+
+	// J11: 4 stitches bring the bandage, 3 strips show balloons and Next; Next raises GameLevel and loads "Last".
+	[Fact]
+	public void StitchesThenBandageThenNextOpensLast()
+	{
+		Engine.AddScene("Stitch", 7);
+		Engine.AddScene("Last", 30);
+		Application.LoadLevel(7);
+		Engine.Frame();
+		StitchMainScript scene = Script<StitchMainScript>("Scene", 50, 50);
+		NeedleScript needle = Script<NeedleScript>("Needle", 0, -4.07f);
+		GameObject[] stitches = Kids(needle.Stitches, 4, -3, 1, 2, false);
+		needle.Pointer.SetActive(false);
+		DragBrainBandage bandage = Script<DragBrainBandage>("Bandage", on: needle.Bandage);
+		bandage.transform.position = new Vector3(8, -4.09f, 0);
+		bandage.gameObject.SetActive(false);
+		GameObject[] strips = Kids(bandage.BanApply, 3, -2, 0, 2);
+		foreach (GameObject s in strips) s.transform.localScale = new Vector3(1, 0, 1);
+		Kids(bandage.FinalPosition, 3, -2, 0.5f, 2);
+		bandage.Clock = scene.Clock;
+		bandage.Backbutton = needle.backbutton;
+		bandage.Pointer.SetActive(false);
+		bandage.Baloons.SetActive(false);
+		bandage.NextButton.transform.position = new Vector3(8, -4, 0);
+		bandage.NextButton.AddComponent<tk2dButton>();
+		bandage.NextButton.SetActive(false);
+		Engine.Frame();
+		Assert.Contains("Level_2_1_4", Engine.events);
+
+		// Let go away from the stitch point: the needle goes back, no stitch.
+		Engine.Drag(needle.gameObject, new Vector3(3, -1, 0));
+		Engine.Run(0.3f);
+		Assert.Equal(-4.07f, needle.transform.position.y, 2);
+		Assert.False(needle.Pointer.activeSelf);
+		Assert.False(stitches[0].activeSelf);
+
+		for (int i = 0; i < 4; i++)
+		{
+			Engine.Drag(needle.gameObject, stitches[i].transform.position);
+			Assert.Equal("RotateNeedle", needle.GetComponent<Animator>().state);
+			Engine.Run(1.3f);
+			Assert.True(stitches[i].activeSelf);
+		}
+		Assert.False(needle.backbutton.activeSelf);
+		Assert.True(bandage.gameObject.activeSelf);
+		Engine.Run(1f);
+		Assert.Equal(0f, bandage.transform.position.x, 2);
+
+		for (int i = 0; i < 3; i++)
+		{
+			Engine.Drag(bandage.gameObject, strips[i].transform.position + new Vector3(0.5f, 0.2f, 0));
+			Engine.Run(2.3f);
+			Assert.Equal(1f, strips[i].transform.localScale.y, 2);
+		}
+		Assert.False(scene.Clock.activeSelf);
+		Assert.True(bandage.Baloons.activeSelf);
+		Assert.True(needle.backbutton.activeSelf);
+		Engine.Run(1f);
+		Assert.Equal(2.52f, bandage.NextButton.transform.position.x, 2);
+		Assert.Null(bandage.GetComponent<DragBrainBandage>());
+
+		int next = Game.NextLevel;
+		Click(scene.gameObject, "onNextClick", bandage.NextButton);
+		Assert.Equal(1, PlayerPrefs.GetInt("GameLevel"));
+		Assert.Equal(next + 1, Game.NextLevel);
+		Assert.Equal(30, Application.loadedLevel);
+		NoErrors();
+	}
+
+	// J11 rule: patient 1's surgery unlocks level 11; a level already reached is never lowered.
+	[Fact]
+	public void StitchNextRaisesGameLevelPerPatientWithoutLoweringIt()
+	{
+		Engine.AddScene("Last", 30);
+		StitchMainScript scene = Script<StitchMainScript>("Scene");
+		tk2dButton button = Box("Next").AddComponent<tk2dButton>();
+		Game.characterID = 1;
+		PlayerPrefs.SetInt("GameLevel", 5);
+		Click(scene.gameObject, "onNextClick", button.gameObject);
+		Assert.Equal(11, PlayerPrefs.GetInt("GameLevel"));
+		Assert.False(button.enabled);
+
+		Game.characterID = 0;
+		scene = Script<StitchMainScript>("Scene");
+		Click(scene.gameObject, "onNextClick", Box("Next").AddComponent<tk2dButton>().gameObject);
+		Assert.Equal(11, PlayerPrefs.GetInt("GameLevel"));
+		Assert.Equal("Last", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		NoErrors();
+	}
 }
