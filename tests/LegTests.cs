@@ -124,4 +124,105 @@ public class LegTests : World
 		Assert.Equal(21, Application.loadedLevel);
 		NoErrors();
 	}
+
+	static DragAndColide Tool(GameObject on, LegSkinCuttingScene scene, GameObject pointer, string onClick, string onHit)
+	{
+		DragAndColide tool = on.AddComponent<DragAndColide>();
+		tool.collisionObject = pointer;
+		tool.targetObject = scene.gameObject;
+		tool.targetFunctionOnClick = onClick;
+		tool.targetFunction = onHit;
+		tool.XPos_moveOnActive = on.transform.position.x;
+		return tool;
+	}
+
+	[Fact]
+	public void LegSkinCuttingMarkerScalpelAndOpenersOpenTheSkinThenNextLoadsTheNextStep()
+	{
+		Engine.AddScene("LegSkinCutting", 21);
+		Application.LoadLevel(21);
+		Engine.Frame();
+		LegSkinCuttingScene scene = Script<LegSkinCuttingScene>("Scene", 50, 50);
+		foreach (GameObject c in Kids(scene.character, 2, 0, 0, 1, false)) Kids(c, 1, 0, 0, 0, false);
+		GameObject openers = Parts(Obj("Openers", null, 50, -50, false));
+		scene.gpTools = new[] { scene.marker, scene.scalpel, openers };
+		foreach (GameObject o in new[] { scene.markerLine, scene.markerPointer, scene.scalpel, scene.scalpelPointers, scene.leftOpenerPointer, scene.rightOpenerPointer, scene.Balloons, scene.nextButton })
+			o.SetActive(false);
+		scene.markerPointer.transform.position = new Vector3(3, 1, 0);
+		scene.scalpelPointers.transform.position = new Vector3(2, 1, 0);
+		scene.leftOpenerPointer.transform.position = new Vector3(-2, 1, 0);
+		scene.rightOpenerPointer.transform.position = new Vector3(2, 1, 0);
+		scene.marker.transform.position = new Vector3(0, -4, 0);
+		scene.marker.AddComponent<moveTo>().enabled = false;
+		Tool(scene.marker, scene, scene.markerPointer, "MarkerBtnPressed", "MarkerCollidedWithPointer");
+		scene.leftOpener.transform.position = new Vector3(-1, -4, 0);
+		scene.rightOpener.transform.position = new Vector3(1, -4, 0);
+		scene.leftOpener.transform.SetParent(openers.transform);
+		scene.rightOpener.transform.SetParent(openers.transform);
+		scene.rightOpener.SetActive(false);
+		Tool(scene.leftOpener, scene, scene.leftOpenerPointer, "LeftOpenerBtnPressed", "leftOpennerCollidedWithPointer");
+		Tool(scene.rightOpener, scene, scene.rightOpenerPointer, "RightOpenerBtnPressed", "RightOpennerCollidedWithPointer");
+		ScalpelDMC scalpel = Script<ScalpelDMC>("Scalpel", on: scene.scalpel);
+		scalpel.transform.position = new Vector3(-9, -4, 0);
+		scalpel.gameObject.AddComponent<moveTo>().enabled = false;
+		scalpel.skinCutting_Objects = scene;
+		scalpel.collidingObject = scalpel.gameObject;
+		scalpel.Pointer = scene.scalpelPointers;
+		scalpel.targetObject = scene.gameObject;
+		scalpel.targetFunctionOnClick = "ScalpelBtnPressed";
+		scalpel.Cut.transform.localScale = new Vector3(0, 1, 1);
+		Engine.Frame();
+		Assert.Contains("Level_2_4_2", Engine.events);
+		Assert.True(scene.character.transform.GetChild(0).gameObject.activeSelf);
+
+		// marker onto its pointer -> line drawn, marker leaves, scalpel comes in
+		Engine.Drag(scene.marker, scene.markerPointer.transform.position);
+		Assert.True(scene.markerLine.activeSelf);
+		Assert.False(scene.markerPointer.activeSelf);
+		Engine.Run(3.2f);
+		Assert.Equal(-10f, scene.marker.transform.position.x, 2);
+		Assert.Equal(1, Game.ToolCounter);
+		Assert.False(scene.marker.activeSelf);
+		Assert.True(scene.scalpel.activeSelf);
+		Engine.Run(1.1f);
+		At(0, -4, scene.scalpel);
+
+		// scalpel dropped away goes back, nothing is cut
+		Engine.Drag(scene.scalpel, new Vector3(-3, 1, 0));
+		At(0, -4, scene.scalpel);
+		Assert.False(scene.scalpelPointers.activeSelf);
+		Assert.Equal(0f, scalpel.Cut.transform.localScale.x);
+
+		// scalpel onto its pointers -> the cut grows, line and pointers go, cut shown, openers in
+		Engine.Drag(scene.scalpel, scene.scalpelPointers.transform.position);
+		Engine.Run(2.1f);
+		Assert.Equal(1f, scalpel.Cut.transform.localScale.x, 2);
+		Assert.True(scene.cutComplete.activeSelf);
+		Assert.False(scene.markerLine.activeSelf);
+		Engine.Run(1.2f);
+		Assert.Equal(2, Game.ToolCounter);
+		Assert.False(scene.scalpel.activeSelf);
+		Assert.True(openers.activeSelf);
+
+		// left opener, then right opener -> skin open, balloons, Next
+		Engine.Drag(scene.leftOpener, scene.leftOpenerPointer.transform.position);
+		Assert.True(scene.rightOpener.activeSelf);
+		Assert.True(openers.GetComponent<AudioSource>().playing);
+		Engine.Frame();
+		Engine.Drag(scene.rightOpener, scene.rightOpenerPointer.transform.position);
+		Assert.False(scene.cutComplete.activeSelf);
+		Assert.True(scene.OpenChest.activeSelf);
+		Assert.Same(scene.character.transform.GetChild(0).GetChild(0).gameObject, scene.OpenChest);
+		Engine.Run(2.1f);
+		Assert.Equal(-1.85f, scene.leftOpener.transform.position.x, 2);
+		Assert.Equal(2.02f, scene.rightOpener.transform.position.x, 2);
+		Assert.False(scene.Clock.activeSelf);
+		Assert.True(scene.Balloons.activeSelf);
+		Assert.True(scene.nextButton.activeSelf);
+
+		Click(scene.gameObject, "NextScene");
+		Assert.Equal(22, Application.loadedLevel);
+		Assert.Equal(0, Game.ToolCounter);
+		NoErrors();
+	}
 }
