@@ -225,4 +225,138 @@ public class LegTests : World
 		Assert.Equal(0, Game.ToolCounter);
 		NoErrors();
 	}
+
+	// Presses the tool, moves the mouse through the points one frame each, lets go.
+	static void Path(GameObject tool, params Vector3[] points)
+	{
+		Engine.Press(tool.transform.position);
+		Engine.Frame(30);
+		foreach (Vector3 p in points) { Engine.Move(p); Engine.Frame(); }
+		Engine.Release();
+		Engine.Frame();
+	}
+
+	static Vector3 P(GameObject o) => o.transform.position;
+
+	[Fact]
+	public void LegOperationRetractorPinsOpenerDrillRodsScrewsAndDriverShowNext()
+	{
+		Engine.AddScene("LegOperation", 22);
+		Application.LoadLevel(22);
+		Engine.Frame();
+		LegOperationScene scene = Script<LegOperationScene>("Scene", 50, 50);
+		DragRetracter retractor = Script<DragRetracter>("Retractor", 0, -3.75f);
+		retractor.pointer.transform.position = new Vector3(2, 3, 0);
+		retractor.pointer.SetActive(false);
+		DragPinPicker picker = Script<DragPinPicker>("Picker", on: retractor.Picker);
+		picker.transform.position = new Vector3(-9, -4.11f, 0);
+		picker.pickerCollider = Kids(picker.gameObject, 1, -9, -4.11f)[0];
+		GameObject[] pins = Kids(picker.Pins, 3, 0, 1);
+		Kids(picker.Pointers, 3, 0, 1);
+		picker.Tray.transform.position = new Vector3(-5, -2, 0);
+		Kids(picker.Tray, 3, -5, -2, 0, false);
+		picker.PickerAfterPick.SetActive(false);
+		retractor.Picker.SetActive(false);
+		DragLegBopener opener = Script<DragLegBopener>("Opener", on: picker.NextTool);
+		opener.transform.position = new Vector3(-9, -3.81f, 0);
+		opener.OpenerAnim.transform.position = new Vector3(0, 2, 0);
+		opener.OpenerAnim.SetActive(false);
+		GameObject[] bones = PartsKids(opener.Bone, 4, -3, 2);
+		bones[0].transform.rotation = bones[3].transform.rotation = Quaternion.Euler(0, 0, 30);
+		DragLegDrill drill = Script<DragLegDrill>("Drill", on: opener.drill);
+		drill.transform.position = new Vector3(-9, -4.13f, 0);
+		Kids(drill.gameObject, 2, -9, -4.13f, 0)[0].SetActive(false);
+		GameObject[] holes = Kids(drill.Holes, 2, -2, -1, 4);
+		foreach (GameObject h in holes) h.transform.localScale = new Vector3(0, 0, 1);
+		DragLegRod rod = Script<DragLegRod>("Rod", on: drill.Rod);
+		rod.transform.position = new Vector3(-9, -4.13f, 0);
+		GameObject[] rods = Kids(rod.Rods, 2, -2, 0, 4, false);
+		DragLegScrew screw = Script<DragLegScrew>("Screw", on: rod.Screw);
+		screw.transform.position = new Vector3(-9, -4.13f, 0);
+		GameObject[] screws = Kids(screw.Screw, 2, -2, 1, 4, false);
+		DragSDriver driver = Script<DragSDriver>("Driver", on: screw.ScrewDriver);
+		driver.transform.position = new Vector3(-9, -3.89f, 0);
+		Kids(driver.gameObject, 1, -9, -3.89f);
+		driver.Screw = screw.Screw;
+		GameObject[] tight = Kids(driver.ScrewAfterTigt, 2, -2, 1, 4, false);
+		driver.Retracter = retractor.gameObject;
+		foreach (GameObject o in new[] { opener.gameObject, drill.gameObject, rod.gameObject, screw.gameObject, driver.gameObject, driver.Baloons, driver.Next })
+			o.SetActive(false);
+		Engine.Frame();
+		Assert.Contains("Level_2_4_3", Engine.events);
+
+		// retractor dropped away goes back, nothing comes in; onto its pointer -> skin held, picker in
+		Engine.Drag(retractor.gameObject, new Vector3(-2, 3, 0));
+		Engine.Run(0.3f);
+		At(0, -3.75f, retractor.gameObject);
+		Assert.False(retractor.Picker.activeSelf);
+		Engine.Drag(retractor.gameObject, P(retractor.pointer));
+		Engine.Run(2f);
+		At(-3, 3, retractor.gameObject);
+		Assert.Equal(-3f, retractor.BoneLayer.transform.position.x, 2);
+		At(0, -4.11f, picker.gameObject);
+
+		// picker: each pin to the tray in turn -> opener in
+		Vector3 tray = new Vector3(-1.9f, -2, 0);
+		Path(picker.gameObject, P(pins[0]), tray, P(pins[1]), tray, P(pins[2]), tray);
+		Assert.True(picker.Pins == null);
+		for (int i = 0; i < 3; i++) Assert.True(picker.Tray.transform.GetChild(i).gameObject.activeSelf);
+		Engine.Run(0.6f);
+		Assert.True(picker == null);
+		At(0, -3.81f, opener.gameObject);
+
+		// bone opener onto the bone -> both bone halves turned, drill in
+		Engine.Drag(opener.gameObject, P(opener.OpenerAnim));
+		Assert.True(opener.OpenerAnim.activeSelf);
+		Engine.Run(4.6f);
+		Assert.Equal(0f, bones[3].transform.rotation.eulerAngles.z, 1);
+		Assert.Equal(0f, bones[0].transform.rotation.eulerAngles.z, 1);
+		Assert.True(opener == null);
+		At(0, -4.13f, drill.gameObject);
+
+		// drill each hole -> rod in; rod into each hole -> screw in; each screw -> driver in
+		foreach (GameObject h in holes)
+		{
+			Engine.Drag(drill.gameObject, P(h));
+			Engine.Run(1.3f);
+			Assert.Equal(1f, h.transform.localScale.x, 2);
+		}
+		Assert.True(drill == null);
+		Engine.Run(0.5f);
+		At(0, -4.13f, rod.gameObject);
+		foreach (GameObject r in rods)
+		{
+			Engine.Drag(rod.gameObject, P(r));
+			Assert.True(r.activeSelf);
+			Engine.Run(0.6f);
+		}
+		Assert.True(rod == null);
+		At(0, -4.13f, screw.gameObject);
+		foreach (GameObject sc in screws)
+		{
+			Engine.Drag(screw.gameObject, P(sc));
+			Assert.True(sc.activeSelf);
+			Engine.Run(0.6f);
+		}
+		Assert.True(screw == null);
+		At(0, -3.89f, driver.gameObject);
+		for (int i = 0; i < 2; i++)
+		{
+			Engine.Drag(driver.gameObject, P(screws[i]));
+			Assert.True(driver.ScrewDriverAnim.activeSelf);
+			Engine.Run(1.6f);
+			Assert.True(tight[i].activeSelf);
+			Assert.False(screws[i].activeSelf);
+		}
+		Assert.True(driver.Baloons.activeSelf);
+		Assert.True(driver.Next.activeSelf);
+		Assert.False(driver.Clock.activeSelf);
+		Engine.Run(0.8f);
+		Assert.True(driver == null);
+		Assert.True(retractor == null);
+
+		Click(scene.gameObject, "NextScene");
+		Assert.Equal(23, Application.loadedLevel);
+		NoErrors();
+	}
 }
