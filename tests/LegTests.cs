@@ -359,4 +359,64 @@ public class LegTests : World
 		Assert.Equal(23, Application.loadedLevel);
 		NoErrors();
 	}
+
+	[Fact]
+	public void LegOperationOtherToolsPickerBoneOpenerBandageXrayAndFreeDrag()
+	{
+		// picker carries both pins to the tray -> bone opener in; it turns the bone -> drill in
+		DragPicker picker = Script<DragPicker>("Picker", 0, -4.11f);
+		picker.pickerCollider = Kids(picker.gameObject, 1, 0, -4.11f)[0];
+		GameObject[] pins = Kids(picker.Pins, 2, 0, 1);
+		picker.Tray.transform.position = new Vector3(-5, -2, 0);
+		Kids(picker.Tray, 2, -5, -2, 0, false);
+		picker.PickerAfterPick.SetActive(false);
+		DragBopener opener = Script<DragBopener>("Opener", on: picker.Injection);
+		opener.transform.position = new Vector3(-9, -3.81f, 0);
+		opener.OpenerAnim.transform.position = new Vector3(0, 2, 0);
+		opener.OpenerAnim.SetActive(false);
+		opener.drill.SetActive(false);
+		opener.gameObject.SetActive(false);
+		Vector3 tray = new Vector3(-1.8f, -2, 0);
+		Path(picker.gameObject, P(pins[0]), tray, P(pins[1]), tray);
+		Assert.True(picker.Pins == null);
+		Engine.Run(0.6f);
+		Assert.True(picker == null);
+		At(0, -3.81f, opener.gameObject);
+		Engine.Drag(opener.gameObject, P(opener.OpenerAnim));
+		Engine.Run(3.1f);
+		Assert.Equal(10f, opener.Bone.transform.rotation.eulerAngles.z, 1);
+		Assert.True(opener.drill.activeSelf);
+		Engine.Run(1f);
+		Assert.True(opener == null);
+		Assert.Equal(0f, opener.drill.transform.position.x, 2);
+
+		// bandage onto both its marks -> X-ray machine down and shot, then up -> Next, balloons
+		DragSBandage bandage = Script<DragSBandage>("Bandage", 0, -3.91f);
+		GameObject[] marks = PartsKids(bandage.Pointer, 2, -2, 1, 4);
+		GameObject[] applied = Kids(bandage.BandageApply, 3, 0, 0, 0, false);
+		Kids(bandage.XrayMachine, 2, 0, 11, 0)[1].SetActive(false);
+		bandage.Pointer.SetActive(false);
+		bandage.Next.SetActive(false);
+		Engine.Drag(bandage.gameObject, P(marks[0]));
+		Engine.Run(0.3f);
+		Assert.True(applied[1].activeSelf);
+		At(0, -3.91f, bandage.gameObject);
+		Engine.Drag(bandage.gameObject, P(marks[1]));
+		Assert.True(applied[2].activeSelf);
+		Engine.Run(1.1f);
+		Assert.True(bandage.XrayMachine.transform.GetChild(1).gameObject.activeSelf);
+		Engine.Run(3.6f);
+		Assert.False(bandage.Clock.activeSelf);
+		Assert.True(bandage.Next.activeSelf);
+		Assert.True(bandage.Baloons.activeSelf);
+		Assert.True(bandage == null);
+
+		// a free-dragged object follows the mouse only inside the play area
+		DragObject free = Script<DragObject>("Free", 0, 0);
+		Engine.Drag(free.gameObject, new Vector3(2, 2, 0));
+		At(2, 2, free.gameObject);
+		Engine.Drag(free.gameObject, new Vector3(8, 2, 0), 1);
+		At(2, 2, free.gameObject);
+		NoErrors();
+	}
 }
