@@ -419,4 +419,151 @@ public class LegTests : World
 		At(2, 2, free.gameObject);
 		NoErrors();
 	}
+
+	static moveTo Mover(GameObject o, bool outLeft, bool outRight)
+	{
+		moveTo m = o.AddComponent<moveTo>();
+		m.enabled = false;
+		m.MoveOutOfScreen = outLeft;
+		m.MoveOutOfScreenRight = outRight;
+		return m;
+	}
+
+	LegSkinJoiningScene JoiningScene(int patient)
+	{
+		Game.characterID = patient;
+		Engine.AddScene("Last", 30);
+		Engine.AddScene("LegSkinJoining", 23);
+		Application.LoadLevel(23);
+		Engine.Frame();
+		LegSkinJoiningScene scene = Script<LegSkinJoiningScene>("Scene", 50, 50);
+		foreach (GameObject c in Kids(scene.character, 2, 0, 0, 1, false)) Kids(c, 2, 0, 0, 0, c.name == "0");
+		return scene;
+	}
+
+	[Fact]
+	public void LegSkinJoiningOpenersStitchesAndBandageThenNextRaisesLevelAndLoadsLast()
+	{
+		LegSkinJoiningScene scene = JoiningScene(0);
+		GameObject openers = Obj("Openers", null, 50, -50);
+		scene.gpTools = new[] { openers, scene.needle, scene.bandageRoll };
+		Mover(scene.leftOpener, true, false);
+		Mover(scene.rightOpener, false, true);
+		scene.rightOpener.GetComponent<BoxCollider>().enabled = false;
+		scene.Stiches = new GameObject[7];
+		GameObject[] marks = new GameObject[6];
+		for (int i = 0; i < 7; i++)
+		{
+			scene.Stiches[i] = Parts(Obj("Stitch" + i, null, 0, 1, i == 0));
+			FadeInOut fade = scene.Stiches[i].AddComponent<FadeInOut>();
+			fade.FadingIn = true;
+			fade.alphaRate = 0.1f;
+			fade.enabled = false;
+			if (i > 0) marks[i - 1] = Box("Mark", scene.Stiches[i], 2 * i - 7, 1, i == 1);
+		}
+		scene.needle.transform.position = new Vector3(0.34f, -4.25f, 0);
+		KSNeedleStiching needle = Script<KSNeedleStiching>("Needle", on: scene.needle);
+		needle.KSSkinJoiningScene_Objects = scene;
+		needle.collidingObject = scene.needle;
+		needle.collisionObjects = marks;
+		needle.XPos_moveOnActive = 0.34f;
+		Mover(scene.needle, true, false);
+		scene.bandageRoll.transform.position = new Vector3(0, -4, 0);
+		Mover(scene.bandageRoll, true, false);
+		DragAndColide roll = scene.bandageRoll.AddComponent<DragAndColide>();
+		roll.collisionObject = scene.BandagePointer;
+		roll.targetObject = scene.gameObject;
+		roll.targetFunctionOnClick = "BandageBtnPressed";
+		roll.targetFunction = "BandageCollidedWithPointer";
+		scene.BandagePointer.transform.position = new Vector3(0, 2, 0);
+		foreach (GameObject o in new[] { scene.needle, scene.bandageRoll, scene.BandagePointer, scene.woundStichingAni, scene.bandage, scene.Balloons, scene.nextButton, scene.rightOpenerPointer })
+			o.SetActive(false);
+		PlayerPrefs.SetInt("GameLevel", 2);
+		Engine.Frame();
+		Assert.Contains("Level_2_4_4", Engine.events);
+		Assert.True(scene.cutComplete.activeSelf);
+
+		// left then right opener -> skin closes, needle in
+		Click(scene.gameObject, "LeftOpenerBtnPressed");
+		Assert.True(scene.rightOpenerPointer.activeSelf);
+		Assert.True(scene.rightOpener.GetComponent<BoxCollider>().enabled);
+		Click(scene.gameObject, "RightOpenerBtnPressed");
+		Assert.False(scene.cutComplete.activeSelf);
+		Assert.True(scene.OpenChest.activeSelf);
+		Engine.Run(2.1f);
+		Assert.Equal(-10f, scene.leftOpener.transform.position.x, 2);
+		Assert.Equal(5f, scene.rightOpener.transform.position.x, 2);
+		Assert.False(scene.OpenChest.activeSelf);
+		Assert.True(scene.woundStichingAni.activeSelf);
+		Assert.False(openers.activeSelf);
+		Assert.True(scene.needle.activeSelf);
+		Engine.Frame();
+
+		// needle dropped away goes back, no stitch
+		Engine.Drag(scene.needle, new Vector3(3, -1, 0));
+		At(0.34f, -4.25f, scene.needle);
+		Assert.True(marks[0].activeSelf);
+
+		// each stitch mark in turn -> stitch fades in, next mark shown; the sixth sends the needle out, bandage in
+		for (int i = 0; i < 6; i++)
+		{
+			Engine.Drag(scene.needle, marks[i].transform.position);
+			Assert.False(marks[i].activeSelf);
+			Assert.True(scene.woundStichingAni.GetComponent<AudioSource>().playing);
+			Engine.Run(1.6f);
+			Assert.Equal(1f, scene.Stiches[i + 1].GetComponent<tk2dSprite>().color.a, 2);
+			Assert.False(scene.Stiches[i].activeSelf);
+			Assert.Equal("rotate360", scene.needle.GetComponent<Animator>().state);
+			if (i < 5) Assert.True(marks[i + 1].activeSelf);
+			Engine.Run(1.1f);
+		}
+		Engine.Run(0.6f);
+		Assert.Equal(-10f, scene.needle.transform.position.x, 2);
+		Assert.Equal(2, Game.ToolCounter);
+		Assert.True(scene.bandageRoll.activeSelf);
+		Engine.Frame();
+
+		// bandage roll onto its pointer -> bandage wrapped, roll leaves, balloons, Next
+		Engine.Drag(scene.bandageRoll, new Vector3(0, 1.6f, 0));
+		Assert.False(scene.BandagePointer.activeSelf);
+		Engine.Run(1.1f);
+		Assert.True(scene.bandage.activeSelf);
+		Engine.Run(5.6f);
+		Assert.Equal(-10f, scene.bandageRoll.transform.position.x, 2);
+		Assert.False(scene.Clock.activeSelf);
+		Assert.True(scene.Balloons.activeSelf);
+		Assert.True(scene.nextButton.activeSelf);
+
+		tk2dButton button = scene.nextButton.AddComponent<tk2dButton>();
+		Click(scene.gameObject, "onNextClick", scene.nextButton);
+		Assert.False(button.enabled);
+		Assert.Equal(4, PlayerPrefs.GetInt("GameLevel"));
+		Assert.Equal(1, Game.NextLevel);
+		Assert.Equal(30, Application.loadedLevel);
+		NoErrors();
+	}
+
+	[Fact]
+	public void LegSkinJoiningNextRaisesTheLevelPerPatientButNeverLowersIt()
+	{
+		LegSkinJoiningScene scene = JoiningScene(1);
+		Engine.Frame();
+		Assert.Contains("Level_2_14_4", Engine.events);
+		Assert.True(scene.character.transform.GetChild(1).gameObject.activeSelf);
+		Assert.Same(scene.character.transform.GetChild(1).GetChild(1).gameObject, scene.cutComplete);
+		PlayerPrefs.SetInt("GameLevel", 3);
+		GameObject button = Obj("Next");
+		button.AddComponent<tk2dButton>();
+		Click(scene.gameObject, "onNextClick", button);
+		Assert.Equal(14, PlayerPrefs.GetInt("GameLevel"));
+
+		scene = JoiningScene(0);
+		GameObject button2 = Obj("Next");
+		button2.AddComponent<tk2dButton>();
+		Click(scene.gameObject, "onNextClick", button2);
+		Assert.Equal(14, PlayerPrefs.GetInt("GameLevel"));
+		Assert.Equal(2, Game.NextLevel);
+		Assert.Equal(30, Application.loadedLevel);
+		NoErrors();
+	}
 }
