@@ -36,5 +36,10 @@ public class StoreTests : World
 		Assert.Equal(1, Game.characterID);
 		Assert.Equal("LevelSelection", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		Assert.Equal(2, Application.loadedLevel);
+
+		selection = Script<CharacterSelection>("Selection");
+		Click(selection.gameObject, "onBackClick");
+		Assert.Equal("CharacterSelection", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		NoErrors();
 	}
 }
