@@ -105,4 +105,279 @@ public class KneeTests : World
 		Assert.Equal(0, Game.ToolCounter);
 		NoErrors();
 	}
+
+	// J32
+	[Fact]
+	public void SkinJoining_OpenersOffThenSixStitchesThenBandageAndNextSavesTheLevel()
+	{
+		Engine.AddScene("Last", 30);
+		Application.LoadLevel(25);
+		Engine.Frame();
+		Game.NextLevel = 8;
+		KneeSkinJoiningScene scene = Script<KneeSkinJoiningScene>("Scene", 50, 50);
+		GameObject s = scene.gameObject;
+		scene.leftOpener.AddComponent<moveTo>().MoveOutOfScreen = true;
+		scene.rightOpener.AddComponent<moveTo>().MoveOutOfScreen = true;
+		scene.leftOpener.GetComponent<moveTo>().enabled = false;
+		scene.rightOpener.GetComponent<moveTo>().enabled = false;
+		Place(scene.leftOpener, -1, 2, true);
+		Place(scene.rightOpener, 1, 2, true);
+		scene.rightOpenerPointer.SetActive(false);
+		scene.woundStichingAni.SetActive(false);
+		scene.OpenChest.SetActive(false);
+		scene.bandage.SetActive(false);
+		scene.nextButton.SetActive(false);
+		scene.Balloons.SetActive(false);
+		scene.Stiches = new GameObject[7];
+		GameObject[] pointers = new GameObject[6];
+		for (int k = 0; k < 7; k++)
+		{
+			scene.Stiches[k] = Parts(Obj("Stitch" + k));
+			FadeOut fade = scene.Stiches[k].AddComponent<FadeOut>();
+			fade.FadingIn = true;
+			fade.alphaRate = 0.1f;
+			fade.enabled = false;
+			if (k > 0) pointers[k - 1] = Place(Box("Pointer" + k, scene.Stiches[k]), -3 + k, 1, k == 1);
+		}
+		NeedleStiching needle = Script<NeedleStiching>("Needle", -1, -3.94f);
+		needle.gameObject.AddComponent<moveTo>().MoveOutOfScreen = true;
+		needle.GetComponent<moveTo>().enabled = false;
+		needle.SkinJoiningScene_Objects = scene;
+		needle.collidingObject = needle.gameObject;
+		needle.targetFunctionOnClick = "";
+		needle.collisionObjects = pointers;
+		needle.XPos_moveOnActive = -1;
+		needle.gameObject.SetActive(false);
+		scene.needle = needle.gameObject;
+		GameObject bandagePointer = Box("BandagePointer", null, 0, 1);
+		DragAndColide roll = Tool("BandageRoll", -4, -4, s, "", bandagePointer, "MoveBandageOut", false);
+		scene.bandageRoll = roll.gameObject;
+		scene.gpTools = new[] { scene.leftOpener, needle.gameObject, roll.gameObject };
+		Engine.Frame();
+		Assert.Contains("Level_2_8_4", Engine.events);
+
+		Click(s, "LeftOpenerBtnPressed");
+		Assert.True(scene.rightOpenerPointer.activeSelf);
+		Click(s, "RightOpenerBtnPressed");
+		Engine.Run(2.1f);
+		Assert.Equal(-10f, scene.leftOpener.transform.position.x, 2);
+		Assert.Equal(-10f, scene.rightOpener.transform.position.x, 2);
+		Assert.True(scene.woundStichingAni.activeSelf);
+		Assert.Equal(1, Game.ToolCounter);
+		Assert.True(needle.gameObject.activeSelf);
+
+		// The needle dropped away from the stitch point goes back; no stitch made.
+		Engine.Drag(needle.gameObject, new Vector3(3, -1, 0));
+		Assert.Equal(-1f, needle.transform.position.x, 2);
+		Assert.True(pointers[0].activeSelf);
+
+		for (int k = 1; k <= 6; k++)
+		{
+			Assert.True(pointers[k - 1].activeSelf);
+			Engine.Drag(needle.gameObject, pointers[k - 1].transform.position);
+			Assert.False(pointers[k - 1].activeSelf);
+			Engine.Run(2f);
+			Assert.True(scene.Stiches[k].GetComponent<tk2dSprite>().color.a >= 1f);
+			Assert.False(scene.Stiches[k - 1].activeSelf);
+		}
+		Engine.Run(3.2f);
+		Assert.Equal(-10f, needle.transform.position.x, 2);
+		Assert.True(scene.bandage.activeSelf);
+		Assert.Equal(2, Game.ToolCounter);
+		Assert.True(roll.gameObject.activeSelf);
+
+		Engine.Drag(roll.gameObject, bandagePointer.transform.position);
+		Engine.Run(7f);
+		Assert.Equal(-10f, roll.transform.position.x, 2);
+		Assert.False(scene.Clock.activeSelf);
+		Assert.True(scene.Balloons.activeSelf);
+		Assert.True(scene.nextButton.activeSelf);
+
+		scene.nextButton.AddComponent<tk2dButton>();
+		Click(s, "onNextClick", scene.nextButton);
+		Assert.Equal(8, PlayerPrefs.GetInt("GameLevel"));
+		Assert.Equal(9, Game.NextLevel);
+		Assert.Equal(30, Application.loadedLevel);
+		NoErrors();
+	}
+
+	// A tool of the KneeHeartCleaning family on a new Box: pressed it calls the scene, its tip is itself.
+	T KneeTool<T>(string name, KneeHeartCleaning scene, string onClick, GameObject[] points) where T : MonoBehaviour, new()
+	{
+		T t = Script<T>(name, -4, -4);
+		t.gameObject.AddComponent<moveTo>();
+		Set(t, "HeartCleaning_Objects", scene);
+		Set(t, "collidingObject", t.gameObject);
+		Set(t, "targetObject", scene.gameObject);
+		Set(t, "targetFunctionOnClick", onClick);
+		Set(t, "collisionObjects", points);
+		Set(t, "XPos_moveOnActive", -4f);
+		t.gameObject.SetActive(false);
+		return t;
+	}
+
+	static GameObject[] Spots(string name, int count, float y, System.Action<GameObject> part = null)
+	{
+		GameObject[] spots = new GameObject[count];
+		for (int i = 0; i < count; i++)
+		{
+			spots[i] = Parts(Box(name + i, null, -3 + 1.5f * i, y));
+			part?.Invoke(spots[i]);
+		}
+		return spots;
+	}
+
+	// J31
+	[Fact]
+	public void BoneFixing_EachToolInTurnCountsUpToTheScrewdriverThenNext()
+	{
+		Application.LoadLevel(24);
+		Engine.Frame();
+		KneeHeartCleaning scene = Script<KneeHeartCleaning>("Scene", 50, 50);
+		GameObject s = scene.gameObject;
+		foreach (GameObject o in new[] { scene.nextButton, scene.Balloons, scene.Drop, scene.BSPointer }) o.SetActive(false);
+		Place(scene.BSPointer, 0, 2, false);
+		Place(scene.tray, -5.18f, -3, true);
+		Place(scene.LegBone, 0, 0, true);
+
+		GameObject[] dirtPoints = Spots("DirtPoint", 3, 1);
+		foreach (GameObject p in dirtPoints) p.transform.SetParent(scene.CleanerPointers.transform);
+		scene.CleanerPointers.SetActive(false);
+		GameObject[] dirts = Spots("Dirt", 3, 1, d => { var sc = d.AddComponent<ScaleUpDownNew>(); sc.ScaleToOnceFlag = true; sc.time = 0.5f; sc.enabled = false; });
+		CleanerDMC cleaner = KneeTool<CleanerDMC>("Cleaner", scene, "CleanerBtnPressed", dirtPoints);
+		cleaner.dirts = dirts;
+
+		GameObject[] bumpPoints = Spots("BumpPoint", 5, 2);
+		foreach (GameObject p in bumpPoints) p.transform.SetParent(scene.Pointers.transform);
+		scene.Pointers.SetActive(false);
+		GameObject[] bumps = Spots("Bump", 5, 2, b => { Obj("Cream", b, 0, 0, false); var sc = b.AddComponent<ScaleUpDownNew>(); sc.ScaleToOnceFlag = true; sc.time = 0.5f; sc.enabled = false; });
+		foreach (GameObject b in bumps) b.GetComponent<BoxCollider>().enabled = false;
+		CreamDMC cream = KneeTool<CreamDMC>("Cream", scene, "CreamBtnPressed", bumpPoints);
+		cream.Bumps = bumps;
+
+		DragAndColide straightener = Tool("Straightener", -4, -4, s, "BSBtnPressed", scene.BSPointer, "BSCollidedWithCotton", false);
+		scene.BoneStraightner = straightener.gameObject;
+
+		GameObject[] fragments = Spots("Fragment", 3, 1);
+		GameObject[] inTray = Spots("InTray", 3, 10, f => f.SetActive(false));
+		BonePartsPicker picker = KneeTool<BonePartsPicker>("BonePicker", scene, "", fragments);
+		picker.BoneInTray = inTray;
+		Obj("Holding", picker.gameObject, -4, -4, false);
+		scene.BonePicker = picker.gameObject;
+
+		GameObject[] drillPoints = Kids(scene.DrillPointers, 4, -2, 1, 1.5f);
+		drillPoints[2].SetActive(false);
+		drillPoints[3].SetActive(false);
+		scene.DrillPointers.SetActive(false);
+		GameObject[] holes = Spots("Hole", 2, 3, h => { var f = h.AddComponent<FadeOut>(); f.FadingIn = true; f.alphaRate = 0.1f; f.enabled = false; });
+		DrillDAC drill = KneeTool<DrillDAC>("Drill", scene, "DrillBtnPressed", new[] { drillPoints[0], drillPoints[1] });
+		drill.Holes = holes;
+
+		GameObject screws = Obj("Screws", null, 0, 0, false);
+		DragAndColide up = Tool("UpScrew", -4, -4, s, "UpScrewBtnPressed", drillPoints[0], "USCollidedWithPointer");
+		DragAndColide down = Tool("DnScrew", -4, -4, s, "DnScrewBtnPressed", drillPoints[1], "DSCollidedWithPointer", false);
+		up.transform.SetParent(screws.transform);
+		down.transform.SetParent(screws.transform);
+		scene.Up_Screw = up.gameObject;
+		scene.Dn_Screw = down.gameObject;
+		ScrewDriverDAC driver = KneeTool<ScrewDriverDAC>("ScrewDriver", scene, "", new[] { drillPoints[0], drillPoints[1] });
+		Obj("Turning", driver.gameObject, -4, -4).AddComponent<MeshRenderer>();
+		scene.screwDriver = driver.gameObject;
+		scene.gpTools = new[] { cleaner.gameObject, cream.gameObject, straightener.gameObject, picker.gameObject, drill.gameObject, screws };
+		cleaner.gameObject.SetActive(true);
+		Engine.Frame();
+		Assert.Contains("Level_2_8_3", Engine.events);
+
+		// The cleaner dropped away from the dirt goes back and cleans nothing.
+		Engine.Drag(cleaner.gameObject, new Vector3(4, -1, 0));
+		Assert.Equal(-4f, cleaner.transform.position.x, 2);
+		Assert.True(scene.CleanerPointers.activeSelf);
+		Assert.All(dirtPoints, p => Assert.True(p.activeSelf));
+
+		for (int i = 0; i < 3; i++)
+		{
+			Engine.Drag(cleaner.gameObject, dirtPoints[i].transform.position);
+			Assert.False(dirtPoints[i].activeSelf);
+			Engine.Run(2.3f);
+			Assert.Equal(0f, dirts[i].transform.localScale.x, 2);
+		}
+		Engine.Run(2f);
+		Assert.Equal(1, Game.ToolCounter);
+		Assert.False(cleaner.gameObject.activeSelf);
+
+		Engine.Run(1f);
+		for (int i = 0; i < 5; i++)
+		{
+			Engine.Drag(cream.gameObject, bumpPoints[i].transform.position);
+			Assert.True(scene.Drop.activeSelf);
+			Assert.True(bumps[i].transform.GetChild(0).gameObject.activeSelf);
+			Engine.Run(2.3f);
+			Assert.False(scene.Drop.activeSelf);
+		}
+		Engine.Run(2f);
+		Assert.Equal(2, Game.ToolCounter);
+
+		Engine.Run(1f);
+		scene.LegBone.transform.rotation = Quaternion.Euler(0, 0, 30);
+		Engine.Drag(straightener.gameObject, scene.BSPointer.transform.position);
+		Assert.False(scene.BSPointer.activeSelf);
+		Engine.Run(2.1f);
+		Assert.Equal(0f, scene.LegBone.transform.rotation.eulerAngles.z, 1);
+		Assert.Equal(3, Game.ToolCounter);
+
+		Engine.Run(1f);
+		Vector3 trayAt = new Vector3(-1.77f, -3, 0);
+		for (int i = 0; i < 3; i++)
+		{
+			Engine.Press(picker.transform.position);
+			Engine.Move(fragments[i].transform.position);
+			Engine.Run(0.6f);
+			Assert.False(fragments[i].activeSelf);
+			Assert.True(picker.transform.GetChild(0).gameObject.activeSelf);
+			Engine.Move(trayAt);
+			Engine.Frame();
+			Engine.Release();
+			Assert.True(inTray[i].activeSelf);
+			Engine.Run(0.6f);
+		}
+		Engine.Run(2f);
+		Assert.False(scene.tray.activeSelf);
+		Assert.Equal(4, Game.ToolCounter);
+
+		Engine.Run(1f);
+		for (int i = 0; i < 2; i++)
+		{
+			Engine.Drag(drill.gameObject, drillPoints[i].transform.position);
+			Engine.Run(3.1f);
+			Assert.True(holes[i].GetComponent<tk2dSprite>().color.a >= 1f);
+		}
+		Engine.Run(2.5f);
+		Assert.Equal(5, Game.ToolCounter);
+
+		Engine.Drag(up.gameObject, drillPoints[0].transform.position);
+		Engine.Run(1.1f);
+		Assert.True(drillPoints[2].activeSelf);
+		Engine.Run(1f);
+		Engine.Drag(down.gameObject, drillPoints[1].transform.position);
+		Engine.Run(1.1f);
+		Assert.True(drillPoints[3].activeSelf);
+		Assert.True(driver.gameObject.activeSelf);
+
+		Engine.Run(1f);
+		for (int i = 0; i < 2; i++)
+		{
+			Engine.Drag(driver.gameObject, drillPoints[i].transform.position);
+			Assert.False(drillPoints[i].activeSelf);
+			Engine.Run(3.6f);
+		}
+		Engine.Run(2.2f);
+		Assert.False(driver.Clock.activeSelf);
+		Assert.True(scene.nextButton.activeSelf);
+		Assert.True(scene.Balloons.activeSelf);
+
+		Click(s, "NextScene");
+		Assert.Equal(25, Application.loadedLevel);
+		Assert.Equal(0, Game.ToolCounter);
+		NoErrors();
+	}
 }
