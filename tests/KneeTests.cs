@@ -274,6 +274,7 @@ public class KneeTests : World
 		drill.Holes = holes;
 
 		GameObject screws = Obj("Screws", null, 0, 0, false);
+		screws.AddComponent<AudioSource>();
 		DragAndColide up = Tool("UpScrew", -4, -4, s, "UpScrewBtnPressed", drillPoints[0], "USCollidedWithPointer");
 		DragAndColide down = Tool("DnScrew", -4, -4, s, "DnScrewBtnPressed", drillPoints[1], "DSCollidedWithPointer", false);
 		up.transform.SetParent(screws.transform);
