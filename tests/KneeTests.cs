@@ -381,4 +381,161 @@ public class KneeTests : World
 		Assert.Equal(0, Game.ToolCounter);
 		NoErrors();
 	}
+
+	static FadeOut Fade(GameObject o, bool fadingIn, bool enabled)
+	{
+		FadeOut f = o.AddComponent<FadeOut>();
+		f.FadingIn = fadingIn;
+		f.FadingOut = !fadingIn;
+		f.alphaRate = 0.1f;
+		f.enabled = enabled;
+		return f;
+	}
+
+	// J29
+	[Fact]
+	public void Cleaning_GelRubbedTowelWipesFourThornsToTrayXrayThenNext()
+	{
+		Application.LoadLevel(22);
+		Engine.Frame();
+		BoneCureScene scene = Script<BoneCureScene>("Scene", 50, 50);
+		GameObject s = scene.gameObject;
+		foreach (GameObject o in new[] { scene.pickerBar, scene.towelBar, scene.HANDpOINTER, scene.pickerDrag, scene.gel, scene.nextButton, scene.Balloons, scene.pointer })
+			o.SetActive(false);
+		Place(scene.pointer, 0, 2, false);
+		Place(scene.cotton, 2, -4, true);
+		Place(scene.gelBottle, 4, -4, true);
+		scene.gelBottle.AddComponent<moveTo>();
+		Place(scene.tray, -5.18f, -3, true);
+		Fade(scene.gel, true, true);
+		Fade(scene.dirtOnknee, false, false);
+
+		GameObject tools = Parts(Obj("FirstTools", null, 0, 0));
+		DragAndColide picker = Tool("picker", -4, -4, s, "", scene.cotton, "pickerCollidedWithCotton");
+		picker.transform.SetParent(tools.transform);
+		picker.GetComponent<BoxCollider>().enabled = false;
+		picker.gameObject.AddComponent<CleaningAnimationMethods>().BoneCureScene_Objects = scene;
+		scene.picker = picker.gameObject;
+		DragAndColide rub = Tool("PickerDrag", -4, -4, s, "PickerBtnPressed", scene.pointer, "PickerCollidedWithPointer", false);
+		rub.transform.SetParent(tools.transform);
+		rub.gameObject.AddComponent<CleaningAnimationMethods>().BoneCureScene_Objects = scene;
+		scene.pickerDrag = rub.gameObject;
+
+		TowelDAC towel = Script<TowelDAC>("Towel", -4, -4);
+		towel.gameObject.AddComponent<moveTo>().MoveOutOfScreen = true;
+		towel.GetComponent<moveTo>().enabled = false;
+		towel.collidingObject = null;
+		towel.collisionObject = scene.pointer;
+		towel.targetObject = s;
+		towel.targetFunctionOnClick = "TowelBtnPressed";
+		towel.targetFunction = "TowelCollidedWithPointer";
+		towel.XPos_moveOnActive = -4;
+		towel.gameObject.SetActive(false);
+		scene.Towel = towel.gameObject;
+
+		ThornPicker thorns = Script<ThornPicker>("ThornPicker", -4, -4);
+		thorns.gameObject.AddComponent<moveTo>();
+		thorns.BoneCureScene_Objects = scene;
+		thorns.collidingObject = thorns.gameObject;
+		thorns.targetFunctionOnClick = "";
+		thorns.XPos_moveOnActive = -4;
+		thorns.collisionObjects = Spots("Thorn", 4, 1);
+		thorns.BoneInTray = Spots("InTray", 4, 10, t => t.SetActive(false));
+		Obj("Holding", thorns.gameObject, -4, -4, false);
+		thorns.gameObject.SetActive(false);
+		scene.BonePicker = thorns.gameObject;
+
+		scene.Xray_Machine.AddComponent<moveTo>();
+		Fade(Parts(Obj("Glow", scene.Xray_Machine)), false, false);
+		scene.Xray_Machine.SetActive(false);
+		scene.gpTools = new[] { tools, towel.gameObject, thorns.gameObject, scene.Xray_Machine };
+		Engine.Frame();
+		Assert.Contains("Level_2_8_1", Engine.events);
+
+		Click(s, "CapPressed");
+		Assert.False(scene.cap.activeSelf);
+		Engine.Drag(picker.gameObject, scene.cotton.transform.position);
+		Assert.False(scene.cotton.activeSelf);
+		Assert.True(scene.HANDpOINTER.activeSelf);
+		Assert.Equal("picker2", picker.GetComponent<tk2dSprite>().spriteName);
+		Assert.Equal(-4f, picker.transform.position.x, 2);
+		Engine.Drag(picker.gameObject, scene.gelBottle.transform.position);
+		Assert.False(scene.HANDpOINTER.activeSelf);
+		Assert.True(picker.GetComponent<Animator>().enabled);
+		// The dip animation's events.
+		Click(picker.gameObject, "changeCottonImage");
+		Click(picker.gameObject, "PickerIsInTray");
+		Assert.Equal("picker3", picker.GetComponent<tk2dSprite>().spriteName);
+		Assert.False(picker.gameObject.activeSelf);
+		Assert.True(rub.gameObject.activeSelf);
+		Engine.Run(1f);
+		Assert.Equal(-10f, scene.gelBottle.transform.position.x, 2);
+
+		Engine.Drag(rub.gameObject, scene.pointer.transform.position);
+		Assert.False(scene.pointer.activeSelf);
+		Assert.True(scene.pickerBar.activeSelf);
+		// The rub animation's events.
+		Click(rub.gameObject, "cottonIsColliding");
+		Engine.Run(0.5f);
+		Assert.True(scene.gel.GetComponent<tk2dSprite>().color.a >= 1f);
+		Click(rub.gameObject, "StopRubSound");
+		Click(rub.gameObject, "ShowNextTool");
+		Assert.False(scene.pickerBar.activeSelf);
+		Assert.Equal(1, Game.ToolCounter);
+		Assert.False(tools.activeSelf);
+		Assert.True(towel.gameObject.activeSelf);
+
+		// The towel dropped away from the knee goes back; the gel stays.
+		Engine.Run(1f);
+		Engine.Drag(towel.gameObject, new Vector3(4, -1, 0));
+		Assert.Equal(-4f, towel.transform.position.x, 2);
+		Assert.True(scene.pointer.activeSelf);
+		Assert.False(scene.towelBar.activeSelf);
+		Assert.False(scene.gel.GetComponent<FadeOut>().enabled);
+
+		Engine.Drag(towel.gameObject, scene.pointer.transform.position);
+		Assert.True(scene.towelBar.activeSelf);
+		Engine.Run(1f);
+		Assert.True(scene.gel.GetComponent<tk2dSprite>().color.a <= 0f);
+		Assert.True(scene.dirtOnknee.GetComponent<tk2dSprite>().color.a <= 0f);
+		Engine.Run(5.1f);
+		Assert.False(scene.towelBar.activeSelf);
+		Assert.Equal(-10f, towel.transform.position.x, 2);
+		Assert.Equal(2, Game.ToolCounter);
+		Assert.True(thorns.gameObject.activeSelf);
+		Assert.True(scene.pointer.activeSelf);
+
+		Engine.Run(1f);
+		for (int i = 0; i < 4; i++)
+		{
+			GameObject thorn = thorns.collisionObjects[i];
+			Engine.Press(thorns.transform.position);
+			Engine.Move(thorn.transform.position);
+			Engine.Run(0.6f);
+			Assert.False(thorn.activeSelf);
+			Engine.Move(new Vector3(-1.77f, -3, 0));
+			Engine.Frame();
+			Engine.Release();
+			Assert.True(thorns.BoneInTray[i].activeSelf);
+			Engine.Run(0.6f);
+		}
+		Engine.Run(2f);
+		Assert.False(scene.tray.activeSelf);
+		Assert.Equal(3, Game.ToolCounter);
+		Assert.True(scene.Xray_Machine.activeSelf);
+
+		Click(s, "MachineBtnPressed");
+		Assert.False(scene.pointer.activeSelf);
+		Engine.Run(4.1f);
+		Assert.True(scene.Xray_Machine.transform.GetChild(0).GetComponent<tk2dSprite>().color.a <= 0f);
+		Assert.Equal(-10f, scene.Xray_Machine.transform.position.x, 2);
+		Assert.False(scene.Clock.activeSelf);
+		Assert.True(scene.nextButton.activeSelf);
+		Assert.True(scene.Balloons.activeSelf);
+
+		Click(s, "NextScene");
+		Assert.Equal(23, Application.loadedLevel);
+		Assert.Equal(0, Game.ToolCounter);
+		NoErrors();
+	}
 }
