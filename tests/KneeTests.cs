@@ -205,7 +205,7 @@ public class KneeTests : World
 	T KneeTool<T>(string name, KneeHeartCleaning scene, string onClick, GameObject[] points) where T : MonoBehaviour, new()
 	{
 		T t = Script<T>(name, -4, -4);
-		t.gameObject.AddComponent<moveTo>();
+		t.gameObject.AddComponent<moveTo>().enabled = false;
 		Set(t, "HeartCleaning_Objects", scene);
 		Set(t, "collidingObject", t.gameObject);
 		Set(t, "targetObject", scene.gameObject);
