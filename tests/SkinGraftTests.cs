@@ -14,6 +14,12 @@ public class SkinGraftTests : World
 
 	static void Alpha(GameObject o, float a) => o.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, a);
 
+	static GameObject Deep(GameObject o)
+	{
+		o.GetComponent<BoxCollider>().size = new Vector3(1, 1, 4);
+		return o;
+	}
+
 	static float Alpha(GameObject o) => o.GetComponent<tk2dSprite>().color.a;
 
 	// J37
@@ -249,6 +255,180 @@ public class SkinGraftTests : World
 		Assert.Equal(-5f, scissor.Skin.transform.GetChild(0).position.x, 2);
 		Assert.True(scissor == null);
 		Assert.True(scissor.ScissorAnim == null);
+		NoErrors();
+	}
+
+	// J36
+	[Fact]
+	public void DonorSkin_CottonMarkerMachineScissorPickerTissueAndFourBandagesThenNext()
+	{
+		Engine.AddScene("SkinPressed", 27);
+		Application.LoadLevel(26);
+		Engine.Frame();
+		SGSkinCutting scene = Script<SGSkinCutting>("Scene", 50, 50);
+		GameObject pointer = Place(scene.pointer, 0, 0, false);
+		DragSGPicker picker = Script<DragSGPicker>("Picker", 1.8f, -4.197f);
+		picker.Pointer = pointer;
+		Place(picker.Cotton, 3, -2, true);
+		Place(picker.Bottle, -3, -1, true);
+		Alpha(Place(picker.CottonEffect, 0, 1.5f, true), 0);
+		Obj("Bar", picker.pbar);
+		foreach (GameObject o in new[] { picker.PickerWithCotton, picker.PickerWithMedic, picker.HandPointer, picker.pbar }) o.SetActive(false);
+		DragSGMarker marker = Script<DragSGMarker>("Marker", on: Place(picker.Marker, -8, -4.19f, false));
+		marker.Pointer = pointer;
+		marker.Machine = Place(scene.Machine, 0, -8, false);
+		marker.CottonEffect = picker.CottonEffect;
+		foreach (GameObject line in Kids(marker.MarkerLines, 4)) line.transform.localScale = new Vector3(0, 0, 1);
+		Obj("Shaved", scene.Machine).transform.localScale = new Vector3(1, 0, 1);
+		DragScissor scissor = Script<DragScissor>("Scissor", on: Place(scene.Scissor, 8, -4.23f, false));
+		scissor.pointer = pointer;
+		Place(scissor.ScissorAnim, 1.43f, 1.57f, false);
+		DragSPicker sPicker = Script<DragSPicker>("SPicker", on: Place(scissor.Picker, 8, -4.27f, false));
+		sPicker.Pointer = pointer;
+		sPicker.Machine = scene.Machine;
+		sPicker.MarkerLines = marker.MarkerLines;
+		Obj("Holding", sPicker.gameObject, 8, -4.27f, false);
+		Alpha(Place(sPicker.Blood, 0, 0.5f, false), 1);
+		Place(sPicker.TisseBox, 8, -3, false);
+		GameObject tissueObject = Parts(Box("Tissue", sPicker.TisseBox));
+		tissueObject.transform.localPosition = new Vector3(-0.09f, 0.74f, 0);
+		tissueObject.GetComponent<MeshRenderer>().enabled = false;
+		DragSGTissue tissue = Script<DragSGTissue>("Tissue", on: tissueObject);
+		tissue.TissueBox = sPicker.TisseBox;
+		tissue.Blood = sPicker.Blood;
+		DragSKINBandage bandage = Script<DragSKINBandage>("Bandage", on: Place(tissue.Bandage, 8, -4.18f, false));
+		bandage.Pointer = pointer;
+		GameObject[] spots = Kids(bandage.SmallBandages, 4, -1.5f, 1, 1, false);
+		bandage.NextButton.SetActive(false);
+		bandage.Baloons.SetActive(false);
+		Engine.Frame();
+		Assert.Contains("Level_2_10_1", Engine.events);
+
+		Engine.Drag(picker.gameObject, picker.Cotton.transform.position);
+		Assert.False(picker.Cotton.activeSelf);
+		Assert.True(picker.PickerWithCotton.activeSelf);
+		Engine.Run(0.4f);
+		Engine.Drag(picker.gameObject, picker.Bottle.transform.position);
+		Assert.False(picker.HandPointer.activeSelf);
+		Engine.Run(4.3f);
+		Assert.True(picker.PickerWithMedic.activeSelf);
+		Assert.True(picker.pbar.activeSelf);
+		Assert.Equal(-9f, picker.Bottle.transform.position.y, 2);
+		Assert.Equal(0f, picker.transform.position.x, 2);
+
+		Engine.Press(picker.transform.position);
+		Engine.Move(picker.CottonEffect.transform.position);
+		Engine.Run(2.1f);
+		Engine.Release();
+		Assert.True(Alpha(picker.CottonEffect) >= 1f);
+		Engine.Run(1.5f);
+		Assert.True(picker == null);
+		Assert.True(picker.Bottle == null);
+		Assert.False(picker.pbar.activeSelf);
+		Assert.Equal(0f, marker.transform.position.x, 2);
+
+		// The marker dropped away from its box goes back and draws nothing.
+		Engine.Drag(marker.gameObject, new Vector3(3, -1, 0));
+		Engine.Run(0.3f);
+		Assert.Equal(-4.19f, marker.transform.position.y, 2);
+		Assert.Equal(0f, marker.MarkerLines.transform.GetChild(0).localScale.y, 2);
+
+		Engine.Drag(marker.gameObject, new Vector3(-0.9f, 1.6f, 0));
+		Assert.False(pointer.activeSelf);
+		Engine.Run(4.4f);
+		Assert.True(marker == null);
+		Assert.Equal(1f, marker.MarkerLines.transform.GetChild(0).localScale.y, 2);
+		Assert.Equal(1f, marker.MarkerLines.transform.GetChild(3).localScale.x, 2);
+		Assert.True(Alpha(marker.CottonEffect) < 1f);
+		Assert.True(scene.Machine.activeSelf);
+
+		Click(scene.gameObject, "onMachinButton");
+		Engine.Run(2.1f);
+		Assert.Equal(-0.82f, scene.Machine.transform.position.y, 2);
+		Assert.Equal(0f, scene.Skin.transform.localScale.y, 2);
+		Assert.Equal(0f, scissor.transform.position.x, 2);
+
+		Engine.Drag(scissor.gameObject, new Vector3(1.43f, 1.57f, 0));
+		Assert.True(scissor.ScissorAnim.activeSelf);
+		Engine.Run(5.1f);
+		Assert.True(scissor == null);
+		Assert.Equal(0f, sPicker.transform.position.x, 2);
+
+		Engine.Drag(sPicker.gameObject, new Vector3(0, 0.36f, 0));
+		Assert.True(sPicker.Blood.activeSelf);
+		Assert.False(sPicker.MarkerLines.activeSelf);
+		Assert.False(scene.Machine.transform.GetChild(0).gameObject.activeSelf);
+		Engine.Run(4.1f);
+		Assert.True(sPicker == null);
+		Assert.True(scene.Machine == null);
+		Assert.Equal(0f, sPicker.TisseBox.transform.position.x, 2);
+
+		Engine.Press(tissueObject.transform.position);
+		Engine.Move(sPicker.Blood.transform.position);
+		Engine.Run(3.5f);
+		Engine.Release();
+		Assert.True(Alpha(sPicker.Blood) <= 0f);
+		Engine.Run(1.1f);
+		Assert.True(tissue.TissueBox == null);
+		Assert.Equal(0f, bandage.transform.position.x, 2);
+
+		for (int i = 0; i < 4; i++)
+		{
+			Engine.Drag(bandage.gameObject, spots[i].transform.position);
+			Assert.True(spots[i].activeSelf);
+			Engine.Run(0.3f);
+		}
+		Assert.True(bandage == null);
+		Assert.False(bandage.Clock.activeSelf);
+		Assert.True(bandage.Baloons.activeSelf);
+		Assert.True(bandage.NextButton.activeSelf);
+
+		Click(scene.gameObject, "NextScene");
+		Assert.Equal(27, Application.loadedLevel);
+		NoErrors();
+	}
+
+	// J36: the tattoo machine run over every end point takes the skin off and brings the forceps in.
+	[Fact]
+	public void DonorSkin_TattooMachineOverAllPointsBringsTheForcepsIn()
+	{
+		TattooMachine machine = Script<TattooMachine>("Machine", 0, -3.91f);
+		Box("Tip", machine.gameObject, 0, -3.31f);
+		Obj("Bar", machine.PBar);
+		foreach (GameObject o in new[] { machine.maskOBJ, machine.SkinParts, machine.PBar, machine.Forcep }) o.SetActive(false);
+		// Colliders deep enough to meet the machine, which rests at z -0.85.
+		for (int i = 0; i < 3; i++) Deep(Box("Mask" + i, null, -2 + 2 * i, 1)).tag = "Mask";
+		Vector3[] path = new Vector3[13];
+		for (int i = 0; i < 13; i++)
+		{
+			path[i] = new Vector3(-3 + 0.5f * i, 1, 0);
+			Deep(Box("End" + i, null, path[i].x, 1)).tag = "Collider";
+		}
+		Engine.Frame();
+		Assert.True(machine.maskOBJ.activeSelf);
+
+		// Let go half way: the machine goes back, the skin stays, no forceps.
+		Engine.Press(machine.transform.position);
+		for (int i = 0; i < 4; i++) { Engine.Move(path[i] - new Vector3(0, 0.6f, 0)); Engine.Frame(); }
+		Assert.True(machine.PBar.activeSelf);
+		Engine.Release();
+		Engine.Frame();
+		Assert.Equal(-3.91f, machine.transform.position.y, 2);
+		Assert.False(machine.PBar.activeSelf);
+		Assert.False(machine.Forcep.activeSelf);
+		Assert.True(machine.count < 13);
+
+		Engine.Press(machine.transform.position);
+		foreach (Vector3 p in path) { Engine.Move(p - new Vector3(0, 0.6f, 0)); Engine.Frame(); }
+		Engine.Release();
+		Assert.Equal(13, machine.count);
+		Assert.False(machine.maskOBJ.activeSelf);
+		Assert.True(machine.SkinParts.activeSelf);
+		Assert.Empty(GameObject.FindGameObjectsWithTag("Mask"));
+		Engine.Run(1.4f);
+		Assert.True(machine.Forcep.activeSelf);
+		Assert.Equal(0f, machine.Forcep.transform.position.x, 2);
+		Assert.Equal(-8f, machine.transform.position.x, 2);
 		NoErrors();
 	}
 }
