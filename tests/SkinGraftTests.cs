@@ -247,7 +247,7 @@ public class SkinGraftTests : World
 		Assert.False(scissor.GetComponent<MeshRenderer>().enabled);
 		Engine.Run(5f);
 		Assert.Equal(7f, scissor.Skin.transform.GetChild(2).position.x, 2);
-		Assert.True(scissor.Next.activeSelf == false);
+		Assert.False(scissor.Next.activeSelf);
 		Engine.Run(5.1f);
 		Assert.False(scissor.Clock.activeSelf);
 		Assert.True(scissor.Baloons.activeSelf);
