@@ -454,7 +454,7 @@ public class LegTests : World
 		GameObject[] marks = new GameObject[6];
 		for (int i = 0; i < 7; i++)
 		{
-			scene.Stiches[i] = Parts(Obj("Stitch" + i, null, 0, 1, i == 0));
+			scene.Stiches[i] = Parts(Obj("Stitch" + i, null, 0, 1));
 			FadeInOut fade = scene.Stiches[i].AddComponent<FadeInOut>();
 			fade.FadingIn = true;
 			fade.alphaRate = 0.1f;

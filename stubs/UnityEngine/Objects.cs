@@ -212,6 +212,7 @@ namespace UnityEngine
 		{
 			get
 			{
+				if (!enabled || !gameObject.activeInHierarchy) return new Bounds();
 				Vector3 half = Vector3.Scale(transform.lossyScale, new Vector3(size.x / 2, size.y / 2, size.z / 2));
 				Quaternion r = transform.rotation;
 				Vector3 ax = Quaternion.Rotate(r, new Vector3(half.x, 0, 0)), ay = Quaternion.Rotate(r, new Vector3(0, half.y, 0)), az = Quaternion.Rotate(r, new Vector3(0, 0, half.z));
