@@ -1,0 +1,145 @@
+using UnityEngine;
+using UnityHost;
+using Xunit;
+
+// J06 check-up (bone) and J07 check-up (vitals, oxygen).
+public class CheckUpTests : World
+{
+	// A check-up tool as the scene has it: slides in to x = -3 and sends its messages to the scene.
+	static DragAndColide Tool(GameObject tool, GameObject pointer, GameObject target, string hit, string click = "")
+	{
+		tool.transform.position = new Vector3(10, -3, 0);
+		pointer.transform.position = new Vector3(2, 1, 0);
+		pointer.SetActive(false);
+		DragAndColide d = tool.AddComponent<DragAndColide>();
+		d.collisionObject = pointer;
+		d.targetObject = target;
+		d.targetFunction = hit;
+		d.targetFunctionOnClick = click;
+		d.XPos_moveOnActive = -3;
+		return d;
+	}
+
+	static T Off<T>(GameObject o) where T : MonoBehaviour, new()
+	{
+		T t = o.AddComponent<T>();
+		t.enabled = false;
+		return t;
+	}
+
+	[Fact]
+	public void BoneCheckUpToolsInTurnThenEcgShowsNextWhichLoadsTheNextScene()
+	{
+		Engine.AddScene("BoneCheckUp", 4);
+		Application.LoadLevel(4);
+		Engine.Frame();
+		BoneCheckUpScene s = Script<BoneCheckUpScene>("Scene", 50, 50);
+		BCUAnimationMethods anim = Script<BCUAnimationMethods>("Anim", 60, 50);
+		anim.CheckUpScene_Objects = s;
+		foreach (GameObject face in Kids(s.character, 2, 1000, 0, 2, false)) Kids(face, 2, 1000, 0, 1, false);
+		GameObject pickerGroup = Obj("PickerTools", null, 0, 0, false);
+		s.gpTools = new[] { s.thermaMeter, s.stethoHeartScan, s.BpMachine, pickerGroup, s.injectionBtn, s.oxyWire, s.ECG_On_Btn };
+		for (int i = 1; i < 7; i++) s.gpTools[i].SetActive(false);
+		Tool(s.thermaMeter, s.thermaPointer, s.gameObject, "ThermaCollidedWithPointer", "ThermaBtnPressed");
+		Tool(s.stethoHeartScan, s.stethoRightPointer, s.gameObject, "StethoHeartCollidedWithPointer", "stethoHeartBtnPressed");
+		Tool(s.injectionBtn, s.injectionPointer, s.gameObject, "InjectionCollidedWithPointer", "injectionBtnPressed");
+		Tool(s.oxyWire, s.oxyPointer, s.gameObject, "OxyWireCollidedWithPointer", "OxyBtnPressed");
+		foreach (GameObject o in new[] { s.thermaMeter, s.TempGauge, s.StethoHeartMachine, s.stethoHeartScan, s.BpMachine, s.oxyWire, s.gelBottle })
+			Off<moveTo>(o);
+		foreach (GameObject o in new[] { s.TempGauge, s.StethoHeartMachine, s.BpMachine, s.oxyWire, s.ECGMachine })
+			foreach (GameObject kid in Kids(o, 3, 1000, 0, 1, false)) Parts(kid);
+		Off<ScaleUpDown>(s.TempGauge.transform.GetChild(0).gameObject);
+		Off<ScaleUpDown>(s.BpMachine.transform.GetChild(1).gameObject);
+		Off<ScaleUpDown>(s.ECGMachine);
+		Off<FadeInOutNew>(s.oxyWire.transform.GetChild(0).gameObject);
+		s.TempGauge.SetActive(false);
+		s.StethoHeartMachine.SetActive(false);
+		s.nextButton.SetActive(false);
+		s.Balloons.SetActive(false);
+		Engine.Run(1.2f);
+		GameObject lips = s.character.transform.GetChild(0).gameObject;
+		Assert.True(lips.activeSelf);
+		Assert.Equal(-3f, s.thermaMeter.transform.position.x, 2);
+
+		// The thermometer dropped away from its pointer goes back; nothing advances.
+		Engine.Drag(s.thermaMeter, new Vector3(-3, 3, 0));
+		Engine.Run(6f);
+		Assert.Equal(new Vector3(-3, -3, 0), s.thermaMeter.transform.position);
+		Assert.False(s.TempGauge.activeSelf);
+		Assert.Equal(0, Game.ToolCounter);
+
+		Engine.Drag(s.thermaMeter, new Vector3(2, 1, 0));
+		Assert.True(s.TempGauge.activeSelf);
+		Assert.True(lips.transform.GetChild(0).gameObject.activeSelf);   // sad while the tool works
+		Engine.Run(5.5f);
+		Assert.Equal(1, Game.ToolCounter);
+		Assert.False(s.thermaMeter.activeSelf);
+		Assert.True(s.stethoHeartScan.activeSelf);
+		Assert.True(lips.transform.GetChild(1).gameObject.activeSelf);
+
+		Engine.Run(1.2f);
+		Engine.Drag(s.stethoHeartScan, new Vector3(2, 1, 0));
+		Assert.True(s.StethoHeartMachine.activeSelf);
+		Engine.Run(7.5f);
+		Assert.Equal(2, Game.ToolCounter);
+		Assert.True(s.BpMachine.activeSelf);
+
+		Click(s.gameObject, "BpBtnPressed");
+		Assert.True(s.BpMachine.transform.GetChild(0).GetComponent<AudioSource>().playing);
+		Engine.Run(5.5f);
+		Assert.Equal(3, Game.ToolCounter);
+		Assert.True(pickerGroup.activeSelf);
+
+		// Picker: the cap off, the picker takes cotton, dips it in the gel bottle, and its animation carries on.
+		s.picker.transform.position = new Vector3(-3, -3, 0);
+		s.cotton.transform.position = new Vector3(2, 1, 0);
+		s.gelBottle.transform.position = new Vector3(-2, 3, 0);
+		s.picker.GetComponent<BoxCollider>().enabled = false;
+		Off<ScaleUpDown>(s.picker).time = 1;
+		Off<ScaleUpDown>(s.cotton).time = 1;
+		DragAndColide picker = s.picker.AddComponent<DragAndColide>();
+		picker.collisionObject = s.cotton;
+		picker.targetObject = s.gameObject;
+		picker.targetFunction = "pickerCollidedWithCotton";
+		picker.targetFunctionOnClick = "";
+		picker.XPos_moveOnActive = -3;
+		Engine.Frame();
+		Click(s.gameObject, "CapPressed");
+		Assert.False(s.cap.activeSelf);
+		Engine.Drag(s.picker, new Vector3(2, 1, 0));
+		Assert.False(s.cotton.activeSelf);
+		Assert.Equal("picker2", s.picker.GetComponent<tk2dSprite>().spriteName);
+		Engine.Drag(s.picker, new Vector3(-2, 3, 0));
+		Assert.True(s.picker.GetComponent<Animator>().enabled);
+		Click(anim.gameObject, "PickerIsInTray");
+		Assert.False(s.picker.activeSelf);
+		Assert.True(s.pickerDrag.activeSelf);
+		Click(anim.gameObject, "ShowNextTool");
+		Assert.Equal(4, Game.ToolCounter);
+
+		Engine.Run(1.2f);
+		Engine.Drag(s.injectionBtn, new Vector3(2, 1, 0));
+		Assert.True(s.injectionPerform.activeSelf);
+		Click(anim.gameObject, "ShowNextTool");   // the injection animation's end
+		Assert.True(s.oxyWire.activeSelf);
+
+		Engine.Run(1.2f);
+		Engine.Drag(s.oxyWire, new Vector3(2, 1, 0));
+		Engine.Run(2.5f);
+		Assert.Equal(6, Game.ToolCounter);
+		Assert.True(s.oxyWire.activeSelf);
+		Assert.True(s.ECG_On_Btn.activeSelf);
+
+		Click(s.gameObject, "ECGbtnPressed");
+		Assert.Equal("on", s.ECG_On_Btn.GetComponent<tk2dSprite>().spriteName);
+		Engine.Run(3.5f);
+		Assert.True(s.nextButton.activeSelf);
+		Assert.True(s.Balloons.activeSelf);
+		Assert.Equal(-10f, s.oxyWire.transform.position.x, 2);
+
+		Click(s.gameObject, "NextScene");
+		Assert.Equal(5, Application.loadedLevel);
+		Assert.Equal(0, Game.ToolCounter);
+		NoErrors();
+	}
+}
