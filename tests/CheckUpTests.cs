@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityHost;
 using Xunit;
 
@@ -140,6 +141,134 @@ public class CheckUpTests : World
 		Click(s.gameObject, "NextScene");
 		Assert.Equal(5, Application.loadedLevel);
 		Assert.Equal(0, Game.ToolCounter);
+		NoErrors();
+	}
+
+	[Fact]
+	public void VitalsCheckUpElectrodesThermometerStethoscopeMaskThenOxygenAndNext()
+	{
+		Engine.AddScene("CheckUp", 2);
+		SceneManager.LoadScene(2);
+		Engine.Frame();
+		PointsEcgDrag e1 = Script<PointsEcgDrag>("Electrode1", -1.04f, -3.7917f);
+		PointEcgDrag2 e2 = Script<PointEcgDrag2>("Electrode2", 1.01f, -3.7917f, null);
+		ThermaMeterScript thermo = Script<ThermaMeterScript>("Thermometer", 0, -4, e1.thermoMeter);
+		StethoScript stetho = Script<StethoScript>("Stetho", 5, -6.0548f, thermo.Stetho);
+		MaskScript mask = Script<MaskScript>("Mask", 5, -6.7039f, stetho.Mask);
+		e2.thermoMeter = e1.thermoMeter;
+		e2.Point = e1.gameObject;
+		e1.Point2 = e2.gameObject;
+		e2.Current = e1.Current;
+		e2.thermoMeterBar = e1.thermoMeterBar;
+		thermo.ThermoBar = e1.thermoMeterBar;
+		foreach (GameObject o in new[] { e1.CollisionPoint, e2.CollisionPoint, e1.Current, thermo.gameObject, e1.thermoMeterBar,
+			thermo.ThermaMeterPoint, stetho.gameObject, thermo.StethoScreen, stetho.StethoPoint, mask.gameObject, mask.MaskDot, mask.Cotton })
+			o.SetActive(false);
+		e1.CollisionPoint.transform.position = new Vector3(-0.3f, 0, 0);
+		e2.CollisionPoint.transform.position = new Vector3(0.25f, 0, 0);
+		thermo.transform.position = new Vector3(5, -4, 0);
+		thermo.ThermaMeterPoint.transform.position = new Vector3(0.85f, 1.35f, 0);
+		stetho.StethoPoint.transform.position = new Vector3(1.38f, -2.61f, 0);
+		mask.MaskDot.transform.position = new Vector3(0.05f, -1.83f, 0);
+		GameObject level = Kids(thermo.ThermoBar, 1, 1000, 0)[0];
+		level.transform.localScale = new Vector3(1, 0.1f, 1);
+		Kids(stetho.StethoMachine, 1, 1000, 0);
+		Engine.Frame();
+
+		// An electrode dropped away from its point goes back; nothing counts.
+		Engine.Drag(e1.gameObject, new Vector3(-3, 2, 0));
+		Assert.Equal(new Vector3(-1.04f, -3.7917f, 0), e1.transform.position);
+		Assert.False(e1.CollisionPoint.activeSelf);
+		Assert.Equal(0, Game.point);
+
+		Engine.Drag(e1.gameObject, new Vector3(-0.3f, 0, 0));
+		Assert.Equal(1, Game.point);
+		Assert.False(e1.Current.activeSelf);
+		Engine.Drag(e2.gameObject, new Vector3(0.25f, 0, 0));
+		Assert.True(e1.Current.activeSelf);
+		Engine.Run(5.8f);
+		Assert.Equal(0, Game.point);
+		Assert.False(e1.gameObject.activeSelf);
+		Assert.False(e2.gameObject.activeSelf);
+		Assert.True(thermo.gameObject.activeSelf);
+		Assert.Equal(0f, thermo.transform.position.x, 2);
+
+		thermo.transform.position = new Vector3(0, -4, 0);
+		Engine.Drag(thermo.gameObject, new Vector3(0.85f, 1.35f, 0));
+		Engine.Run(2.5f);
+		Assert.InRange(level.transform.localScale.y, 0.3f, 0.7f);   // the bar fills
+		Engine.Run(3f);
+		Assert.Equal(1f, level.transform.localScale.y, 2);
+		Assert.False(thermo.gameObject.activeSelf);
+		Engine.Run(1f);
+		Assert.Equal(0.89f, stetho.transform.position.x, 2);
+		Assert.True(thermo.StethoScreen.activeSelf);
+
+		Engine.Drag(stetho.gameObject, new Vector3(1.38f, -2.61f, 0));
+		Engine.Run(5.6f);
+		Assert.False(stetho.gameObject.activeSelf);
+		Assert.Equal(0.05f, mask.transform.position.x, 2);
+
+		Engine.Drag(mask.gameObject, new Vector3(0.05f, -1.83f, 0));
+		Engine.Run(0.6f);
+		Assert.False(mask.Eyeblink.GetComponent<Animator>().enabled);
+		Assert.True(mask.Cotton.activeSelf);
+		Assert.Equal(0f, mask.Cotton.transform.position.x, 2);
+		Assert.Equal(-2.2f, mask.detolBottel.transform.position.x, 2);
+		Assert.Equal(2.21f, mask.Picker.transform.position.x, 2);
+		NoErrors();
+	}
+
+	[Fact]
+	public void OxygenMaskOntoPatientBringsTheMachineWhoseTapShowsNext()
+	{
+		Engine.AddScene("Oxygen", 2);
+		SceneManager.LoadScene(2);
+		Engine.Frame();
+		MainChekUpScript scene = Script<MainChekUpScript>("Scene", 50, 50);
+		OxiScript oxi = Script<OxiScript>("OxyMachine", -8, 2);
+		DragMask mask = Script<DragMask>("OxygenMask", 5, -4, null);
+		mask.OxyMachine = oxi.gameObject;
+		mask.Characters = oxi.Characters;
+		mask.Steam = oxi.Steam;
+		mask.MaskCollider.transform.SetParent(mask.transform);
+		mask.MaskCollider.transform.position = new Vector3(5, -2.8f, 0);
+		mask.Pointer.transform.position = new Vector3(0, 1.5f, 0);
+		mask.Pointer.SetActive(false);
+		foreach (GameObject o in new[] { oxi.Steam, oxi.Baloons, oxi.NextButton }) o.SetActive(false);
+		GameObject face = Kids(oxi.Characters, 2, 1000, 0)[0];
+		foreach (GameObject kid in Kids(face, 3, 1000, 0)) Parts(kid);
+		face.transform.GetChild(0).gameObject.SetActive(false);
+		face.transform.GetChild(2).GetComponent<MeshRenderer>().enabled = false;
+		Kids(oxi.OxiScreen, 3, 1000, 0, 1, false);
+		Engine.Run(0.6f);
+		Assert.Equal(0f, mask.transform.position.x, 2);
+
+		// The mask dropped away goes back under the patient; nothing happens.
+		Engine.Drag(mask.gameObject, new Vector3(-4, -2, 0));
+		Engine.Run(0.3f);
+		Assert.Equal(-0.1751f, mask.transform.position.x, 3);
+		Assert.False(oxi.Steam.activeSelf);
+
+		Engine.Drag(mask.gameObject, new Vector3(0, 0.3f, 0));
+		Assert.True(oxi.Steam.activeSelf);
+		Assert.True(face.transform.GetChild(0).gameObject.activeSelf);
+		Assert.False(face.transform.GetChild(1).gameObject.activeSelf);
+		Engine.Run(1f);
+		Assert.Equal(-1.76f, oxi.transform.position.x, 2);
+
+		Engine.Tap(oxi.gameObject);
+		Assert.True(oxi.OxiScreen.transform.GetChild(2).gameObject.activeSelf);
+		Engine.Run(3f);
+		Assert.True(oxi.NextButton.activeSelf);
+		Assert.True(oxi.Baloons.activeSelf);
+		Assert.False(oxi.Steam.activeSelf);
+		Assert.True(face.transform.GetChild(1).gameObject.activeSelf);
+		Engine.Run(1.1f);
+		Assert.True(oxi.OxiScreen == null);
+
+		Click(scene.gameObject, "NextButton");
+		Assert.Equal(3, Application.loadedLevel);
 		NoErrors();
 	}
 }
