@@ -170,4 +170,211 @@ public class FingerTests : World
 		Assert.Equal(-2.89f, picker.PerfumeBottel.transform.position.y, 2);
 		NoErrors();
 	}
+
+	static GameObject[] Spots(float y, params GameObject[] spots)
+	{
+		for (int i = 0; i < spots.Length; i++)
+		{
+			spots[i].transform.position = At(-3 + 2 * i, y);
+			spots[i].GetComponent<BoxCollider>().enabled = false;
+		}
+		return spots;
+	}
+
+	static void Away(params GameObject[] tools)
+	{
+		foreach (GameObject o in tools) { o.transform.position = At(9, -4.4f); o.SetActive(false); }
+	}
+
+	[Fact]
+	public void BonePiecesTubeCleanerOldBonesToTrayNewBonesPlacedThenTheDrillComesIn()
+	{
+		PickerScriptBone picker = Script<PickerScriptBone>("Picker", 5, -4.34f);
+		TubeBoneScript tube = Script<TubeBoneScript>("Tube", 9, -4.41f, picker.Tube);
+		CleanerScript cleaner = Script<CleanerScript>("Cleaner", 9, -7.87f, tube.Cleaner);
+		OldBonePlucker old = Script<OldBonePlucker>("OldPlucker", 9, -4.41f, cleaner.OldBonePlucker);
+		BonePlucker plucker = Script<BonePlucker>("Plucker", 9, -4.41f, old.Plucker);
+		Away(tube.gameObject, cleaner.gameObject, old.gameObject, plucker.gameObject);
+		GameObject[] pieces = Spots(3, picker.BonePiece1, picker.BonePiece2, picker.BonePiece3);
+		GameObject[] dirt = Spots(1, tube.d1, tube.d2, tube.d3, tube.d4);
+		GameObject[] spots = Spots(1, cleaner.d5, cleaner.d6, cleaner.d7, cleaner.d8);
+		GameObject[] oldBones = Spots(3, old.OldBone1, old.OldBone2, old.OldBone3);
+		GameObject[] newBones = Spots(5, plucker.NewBone1, plucker.NewBone2, plucker.NewBone3);
+		GameObject[] points = Spots(-1, plucker.BonePoint1, plucker.BonePoint2, plucker.BonePoint3);
+		foreach (GameObject tray in new[] { picker.Tray, old.Tray })
+		{
+			tray.transform.position = At(-6, -2.5f);
+			tray.GetComponent<BoxCollider>().enabled = false;
+			Kids(tray, 3, -6, -2.5f, 0, false);
+		}
+		plucker.Tray = old.Tray;
+		Kids(picker.gameObject, 2, 5, -4.34f, 0)[1].SetActive(false);
+		Kids(tube.gameObject, 2, 9, -4.4f, 0, false);
+		Kids(cleaner.Pbar, 1, 1000, 0);
+		Kids(old.gameObject, 4, 9, -4.4f, 0)[0].SetActive(true);
+		for (int i = 1; i < 4; i++) old.transform.GetChild(i).gameObject.SetActive(false);
+		foreach (GameObject kid in Kids(plucker.gameObject, 4, 9, -4.4f, 0, false)) kid.SetActive(kid.name == "0");
+		foreach (GameObject bone in newBones) Kids(bone, 1, bone.transform.position.x, 5, 0, false);
+		foreach (GameObject o in points) o.SetActive(false);
+		plucker.BoneAngel.GetComponent<BoxCollider>().enabled = false;
+		plucker.Drill.transform.position = At(8, 0);
+		Engine.Run(0.8f);
+		Assert.Equal(0.07f, picker.transform.position.x, 2);
+
+		foreach (GameObject piece in pieces) Hold(picker.gameObject, 1, piece.transform.position, At(-1.7f, -2.5f));
+		for (int i = 0; i < 3; i++) Assert.True(picker.Tray.transform.GetChild(i).gameObject.activeSelf);
+		Assert.False(picker.gameObject.activeSelf);
+		Engine.Run(0.7f);
+		Assert.Equal(0.13f, tube.transform.position.x, 2);
+
+		foreach (GameObject d in dirt)
+		{
+			Hold(tube.gameObject, 1, d.transform.position);
+			Engine.Run(1.6f);
+			Assert.True(d.GetComponent<tk2dSprite>().color.a < 1);
+			Assert.False(d.activeSelf);
+		}
+		Engine.Run(0.7f);
+		Assert.Equal(2.22f, cleaner.transform.position.x, 2);
+
+		// The cleaner dropped away from the spot goes back; the spot stays.
+		Hold(cleaner.gameObject, 1, At(4, 4));
+		Assert.Equal(At(2.22f, -7.87f), cleaner.transform.position);
+		Engine.Run(2f);
+		Assert.True(spots[0].activeSelf);
+		Assert.False(spots[1].GetComponent<BoxCollider>().enabled);
+
+		foreach (GameObject d in spots)
+		{
+			Hold(cleaner.gameObject, 1, d.transform.position);
+			Engine.Run(1.6f);
+			Assert.False(d.activeSelf);
+		}
+		Assert.False(cleaner.gameObject.activeSelf);
+		Engine.Run(0.7f);
+		Assert.Equal(0.18f, old.transform.position.x, 2);
+
+		foreach (GameObject bone in oldBones) Hold(old.gameObject, 1, bone.transform.position, At(-1.74f, -2.5f));
+		for (int i = 0; i < 3; i++) Assert.True(old.Tray.transform.GetChild(i).gameObject.activeSelf);
+		Assert.False(old.gameObject.activeSelf);
+		Engine.Run(0.7f);
+		Assert.Equal(0.18f, plucker.transform.position.x, 2);
+
+		for (int i = 0; i < 3; i++)
+		{
+			Hold(plucker.gameObject, 1, newBones[i].transform.position, points[i].transform.position);
+			Assert.False(newBones[i].activeSelf);
+			Assert.False(points[i].activeSelf);
+		}
+		Assert.True(plucker.Bone1.activeSelf && plucker.Bone2.activeSelf && plucker.Bone3.activeSelf);
+		Assert.False(plucker.gameObject.activeSelf);
+		Assert.True(plucker.BoneAngel.GetComponent<BoxCollider>().enabled);
+		Engine.Run(0.7f);
+		Assert.Equal(0f, plucker.Drill.transform.position.x, 2);
+		NoErrors();
+	}
+
+	[Fact]
+	public void FingerOldBonesOutToTrayNewBonesInThenNextLoadsTheNextStep()
+	{
+		Engine.AddScene("FingerBones", 7);
+		Application.LoadLevel(7);
+		Engine.Frame();
+		BoneScene scene = Script<BoneScene>("Scene", 50, 50);
+		scene.isFinger = true;
+		FingerOldBonePlucker old = Script<FingerOldBonePlucker>("OldPlucker", 0.18f, -4.34f);
+		FingerBonePlucker plucker = Script<FingerBonePlucker>("Plucker", 9, -4.34f, old.NextTool);
+		plucker.Tray = old.Tray;
+		plucker.transform.position = At(9, -4.34f);
+		old.Tray.transform.position = At(-6, -2.5f);
+		Kids(old.Tray, 3, -6, -2.5f, 0, false);
+		Kids(old.OldBones, 3, -2, 3, 2);
+		Kids(plucker.NewBones, 3, -2, 3, 2, false);
+		foreach (GameObject tool in new[] { old.gameObject, plucker.gameObject })
+			foreach (GameObject kid in Kids(tool, 6, tool.transform.position.x, -4.34f, 0, false)) kid.SetActive(kid.name == "0" || kid.name == "4" || kid.name == "5");
+		foreach (GameObject o in new[] { old.Pointer, plucker.Pointer, plucker.gameObject, plucker.Next, plucker.Baloons }) o.SetActive(false);
+		Engine.Frame();
+
+		// Dragged past the bone's pointer, the plucker comes back empty.
+		Hold(old.gameObject, 1, At(2, -1));
+		Assert.Equal(At(0.18f, -4.34f), old.transform.position);
+		Assert.True(old.OldBones.transform.GetChild(0).gameObject.activeSelf);
+		Assert.False(old.Pointer.activeSelf);
+
+		for (int i = 0; i < 3; i++)
+		{
+			Hold(old.gameObject, 1, old.OldBones.transform.GetChild(i).position, At(-1.74f, -2.5f));
+			Assert.False(old.OldBones.transform.GetChild(i).gameObject.activeSelf);
+			Assert.True(old.Tray.transform.GetChild(i).gameObject.activeSelf);
+		}
+		Engine.Run(0.7f);
+		Assert.Equal(-8f, old.transform.position.x, 2);
+		Assert.Equal(0f, plucker.transform.position.x, 2);
+
+		plucker.transform.position = At(0.18f, -4.34f);
+		for (int i = 0; i < 3; i++)
+		{
+			Hold(plucker.gameObject, 1, At(-1.74f, -2.5f), plucker.NewBones.transform.GetChild(i).position);
+			Assert.False(old.Tray.transform.GetChild(i).gameObject.activeSelf);
+			Assert.True(plucker.NewBones.transform.GetChild(i).gameObject.activeSelf);
+		}
+		Assert.True(plucker.Next.activeSelf);
+		Assert.True(plucker.Baloons.activeSelf);
+		Assert.False(plucker.Clock.activeSelf);
+
+		Game.ToolCounter = 2;
+		Click(scene.gameObject, "NextButton");
+		Assert.Equal(8, Application.loadedLevel);
+		Assert.Equal(0, Game.ToolCounter);
+		NoErrors();
+	}
+
+	[Fact]
+	public void ThirteenBonesToTheTrayShowNextWhichLoadsTheNextStep()
+	{
+		Engine.AddScene("BoneScene", 9);
+		Application.LoadLevel(9);
+		Engine.Frame();
+		BoneSceneScript scene = Script<BoneSceneScript>("Scene", 50, 50);
+		scene.isFinger = true;
+		BoneDrag first = Script<BoneDrag>("Bone0", -3, 3);
+		first.Tray.transform.position = At(-5, -3);
+		Kids(first.Tray, 13, -5, -3, 0, false);
+		foreach (GameObject o in new[] { first.NextButton, first.BaloonPart }) o.SetActive(false);
+		BoneDrag[] bones = new BoneDrag[13];
+		for (int i = 0; i < 13; i++)
+		{
+			bones[i] = i == 0 ? first : Script<BoneDrag>("Bone" + i, -3 + i % 7, 3 - i / 7);
+			bones[i].Tray = first.Tray;
+			bones[i].NextButton = first.NextButton;
+			bones[i].BaloonPart = first.BaloonPart;
+			bones[i].Clock = first.Clock;
+			bones[i].Pointer = first.Pointer;
+			bones[i].child = i;
+			bones[i].Xpos = -3 + i % 7;
+			bones[i].Ypos = 3 - i / 7;
+		}
+		Engine.Frame();
+		Assert.Contains("Level_2_3_3", Engine.events);
+
+		// A bone let go before the tray goes back to its place.
+		Hold(bones[0].gameObject, 1, At(-1.7f, 0));
+		Assert.Equal(At(-3, 3), bones[0].transform.position);
+		Assert.Equal(0, Game.BoneCount);
+
+		for (int i = 0; i < 13; i++)
+		{
+			Hold(bones[i].gameObject, 1, At(-1.7f, -3));
+			Assert.False(bones[i].gameObject.activeSelf);
+			Assert.True(first.Tray.transform.GetChild(i).gameObject.activeSelf);
+			Assert.Equal(i < 12, first.Clock.activeSelf);
+		}
+		Assert.Equal(13, Game.BoneCount);
+		Assert.True(first.NextButton.activeSelf);
+		Assert.True(first.BaloonPart.activeSelf);
+
+		Click(scene.gameObject, "NextButton");
+		Assert.Equal(10, Application.loadedLevel);
+		NoErrors();
+	}
 }
