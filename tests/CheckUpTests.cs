@@ -145,13 +145,44 @@ public class CheckUpTests : World
 	}
 
 	[Fact]
+	public void BoneCheckUpForPatientOneEndsWithTheXrayInsteadOfTheEcg()
+	{
+		Game.characterID = 1;
+		BoneCheckUpScene s = Script<BoneCheckUpScene>("Scene", 50, 50);
+		foreach (GameObject face in Kids(s.character, 2, 1000, 0, 2, false)) Kids(face, 2, 1000, 0, 1, false);
+		Off<moveTo>(s.BpMachine);
+		s.gpTools = new[] { s.XrayBtn };
+		Tool(s.XrayBtn, s.XrayPointer, s.gameObject, "XrayMachineCWP");
+		Kids(s.XrayMachine, 2, 1000, 0, 1, false);
+		Off<ScaleUpDown>(s.XrayMachine);
+		foreach (GameObject o in new[] { s.XrayMachine, s.nextButton, s.Balloons }) o.SetActive(false);
+		Engine.Run(1.2f);
+		Assert.True(s.character.transform.GetChild(1).gameObject.activeSelf);
+		Assert.Equal("meter2", s.BpMachine.GetComponent<tk2dSprite>().spriteName);
+		Assert.Equal(2.09f, s.BpMachine.GetComponent<moveTo>().xPos);
+
+		s.XrayPointer.SetActive(true);   // no script shows it: the scene has it on from the start
+		Engine.Drag(s.XrayBtn, new Vector3(2, 1, 0));
+		Assert.False(s.XrayBtn.activeSelf);
+		Assert.True(s.XrayMachine.activeSelf);
+		Click(s.gameObject, "XraybtnPressed");
+		Assert.True(s.XrayMachine.transform.GetChild(0).gameObject.activeSelf);
+		Engine.Run(3.1f);
+		Assert.False(s.XrayMachine.transform.GetChild(0).gameObject.activeSelf);
+		Assert.True(s.XrayMachine.GetComponent<ScaleUpDown>().enabled);
+		Assert.True(s.nextButton.activeSelf);
+		Assert.True(s.Balloons.activeSelf);
+		NoErrors();
+	}
+
+	[Fact]
 	public void VitalsCheckUpElectrodesThermometerStethoscopeMaskThenOxygenAndNext()
 	{
 		Engine.AddScene("CheckUp", 2);
 		SceneManager.LoadScene(2);
 		Engine.Frame();
 		PointsEcgDrag e1 = Script<PointsEcgDrag>("Electrode1", -1.04f, -3.7917f);
-		PointEcgDrag2 e2 = Script<PointEcgDrag2>("Electrode2", 1.01f, -3.7917f, null);
+		PointEcgDrag2 e2 = Script<PointEcgDrag2>("Electrode2", 1.01f, -3.7917f);
 		ThermaMeterScript thermo = Script<ThermaMeterScript>("Thermometer", 0, -4, e1.thermoMeter);
 		StethoScript stetho = Script<StethoScript>("Stetho", 5, -6.0548f, thermo.Stetho);
 		MaskScript mask = Script<MaskScript>("Mask", 5, -6.7039f, stetho.Mask);
@@ -227,7 +258,7 @@ public class CheckUpTests : World
 		Engine.Frame();
 		MainChekUpScript scene = Script<MainChekUpScript>("Scene", 50, 50);
 		OxiScript oxi = Script<OxiScript>("OxyMachine", -8, 2);
-		DragMask mask = Script<DragMask>("OxygenMask", 5, -4, null);
+		DragMask mask = Script<DragMask>("OxygenMask", 5, -4);
 		mask.OxyMachine = oxi.gameObject;
 		mask.Characters = oxi.Characters;
 		mask.Steam = oxi.Steam;
