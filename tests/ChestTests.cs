@@ -84,4 +84,212 @@ public class ChestTests : World
 		Assert.Equal(6, Application.loadedLevel);
 		NoErrors();
 	}
+
+	// Press on a tool, hold it at each point for some frames, let go.
+	static void Hold(GameObject tool, int frames, params Vector3[] points)
+	{
+		Engine.Press(tool.transform.position);
+		foreach (Vector3 p in points) { Engine.Move(p); Engine.Frame(frames); }
+		Engine.Release();
+		Engine.Frame();
+	}
+
+	static GameObject[] Wounds(GameObject parent, int count, float x, float y, bool active = true)
+	{
+		GameObject[] kids = Kids(parent, count, x, y, 3, active);
+		foreach (GameObject k in kids) Parts(k);
+		return kids;
+	}
+
+	// The rib cutter; its next tool comes in by patient (0: the droper, 1: the cream).
+	DragCutter Cutter(OperationScript op, GameObject tray)
+	{
+		DragCutter cutter = Script<DragCutter>("Cutter", 0, -4.11f);
+		Parts(Child(cutter.gameObject, "Blade"));
+		Wounds(cutter.Pointers, 3, -3, 1);
+		cutter.Pointers.SetActive(false);
+		Kids(cutter.Lines, 3, -3, 1, 3, false);
+		cutter.Tray = tray;
+		tray.transform.position = new Vector3(-5, 3, 0);
+		return cutter;
+	}
+
+	void CutRibs(DragCutter cutter)
+	{
+		Hold(cutter.gameObject, 1, new Vector3(-3, 1, 0), new Vector3(0, 1, 0), new Vector3(3, 1, 0));
+		Assert.All(new[] { 0, 1, 2 }, i => Assert.True(cutter.Lines.transform.GetChild(i).gameObject.activeSelf));
+		Engine.Run(2.1f);
+		Assert.True(cutter.Rib == null);
+		Assert.True(cutter.Tray.transform.GetChild(0).gameObject.activeSelf);
+		Engine.Run(1.1f);
+		Assert.True(cutter == null);
+	}
+
+	[Fact]
+	public void RibsCutWoundsAndGermsCleanedLungsAndPipesReplacedBloodPumpedThenNext()
+	{
+		Engine.AddScene("LungsOperation", 6);
+		Application.LoadLevel(6);
+		Engine.Frame();
+		OperationScript op = Script<OperationScript>("Scene", 50, 50);
+		GameObject tray = Box("Tray");
+		Kids(tray, 2, -5, 3, 1, false);
+		DragCutter cutter = Cutter(op, tray);
+		DragEyeDroper droper = Script<DragEyeDroper>("Droper", -9, -4);
+		DragLungsTissue tissue = Script<DragLungsTissue>("Tissue", 9, -3.92f);
+		DragLungsLazer lazer = Script<DragLungsLazer>("Lazer", 0, -10);
+		DragTube tube = Script<DragTube>("Tube", 9, -4);
+		PipeCutter pipeCutter = Script<PipeCutter>("PipeCutter", 9, -4.11f);
+		DragLungs lung1 = Script<DragLungs>("Lung1", -2.3f, -3.8f), lung2 = Script<DragLungs>("Lung2", -1.2f, -3.8f);
+		GameObject pipes = Obj("Pipes", null, 0, -10);
+		DragPipe pipe1 = Script<DragPipe>("Pipe1", -1.65f, -14.09f), pipe2 = Script<DragPipe>("Pipe2", -0.63f, -14.09f);
+		DragBloodPipe blood = Script<DragBloodPipe>("BloodPipe", 9, -4);
+
+		cutter.Droper = droper.gameObject;
+		op.DroperWound.SetActive(false);
+		droper.Wounds = op.DroperWound;
+		GameObject[] wounds = Wounds(droper.Wounds, 2, -2, 0);
+		Kids(droper.Pointers, 2, 100);
+		Parts(Child(droper.gameObject, "Button")).AddComponent<tk2dButton>().enabled = false;
+		Child(droper.gameObject, "Drop"); Child(droper.gameObject, "Mark");
+		droper.NextTool = tissue.gameObject;
+		op.TissueDirt.SetActive(false);
+		tissue.Dirt = op.TissueDirt;
+		tissue.Dirt.transform.position = new Vector3(2, 2, 0);
+		Parts(tissue.TissueAfterPick).transform.SetParent(tissue.transform);
+		tissue.TissueAfterPick.transform.localPosition = new Vector3();
+		Obj("Bar", tissue.Pbar);
+		tissue.Pbar.transform.GetChild(0).localScale = new Vector3(1, 0, 1);
+		tissue.NextTool = lazer.gameObject;
+		lazer.germs = op.Germs;
+		GameObject[] germs = Wounds(lazer.germs, 2, -2, 2);
+		Wounds(lazer.Gpointers, 2, -2, 2);
+		Child(lazer.gameObject, "Ray"); Child(lazer.gameObject, "Glow");
+		lazer.NextTool = tube.gameObject;
+		tube.transform.position = new Vector3(0, -10, 0);
+		GameObject[] tubeGerms = Wounds(tube.Germs, 3, -3, 2);
+		foreach (GameObject g in tubeGerms) Box("Gel", g, g.transform.position.x, 2).transform.localScale = new Vector3();
+		Kids(tube.Pointers, 3, 100);
+		Child(tube.gameObject, "Gel"); Child(tube.gameObject, "Nozzle");
+		tube.NextTool = pipeCutter.gameObject;
+		Child(pipeCutter.gameObject, "Blade");
+		Kids(pipeCutter.Lungs, 2, -1, 1);
+		pipeCutter.Tray = tray;
+		GameObject[] newLungs = Kids(lung1.Lungs, 2, -1.6f, 1, 3.2f, false);
+		foreach (GameObject l in newLungs) Parts(l).GetComponent<tk2dSprite>().color = new Color(1, 1, 1, 0);
+		foreach (DragLungs lung in new[] { lung1, lung2 })
+		{
+			lung.Lungs = lung1.Lungs; lung.Lung2 = newLungs[1];
+			lung.Tray = tray; lung.Pump = lung1.Pump; lung.NextTool = pipes;
+		}
+		lung1.id = 1; lung2.id = 2;
+		pipe1.id = 1; pipe2.id = 2;
+		foreach (DragPipe pipe in new[] { pipe1, pipe2 })
+		{
+			pipe.transform.SetParent(pipes.transform);
+			pipe.Pipe2 = pipe2.gameObject; pipe.Pump = pipe1.Pump; pipe.NextTool = blood.gameObject;
+		}
+		pipe1.Pump.GetComponent<Animator>().enabled = false;
+		blood.Lungs = lung1.Lungs;
+		foreach (GameObject red in new[] { blood.RedPipe1, blood.RedPipe2 }) red.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, 0);
+		Kids(blood.Masks, 2, -1.6f, 1, 3.2f, false);
+		blood.BloodBag.transform.position = new Vector3(5, 0, 0);
+		blood.Baloons.SetActive(false);
+		Engine.Frame();
+		Assert.Contains("Level_2_5_2", Engine.events);
+		Assert.True(op.DroperWound.activeSelf);
+		Assert.True(op.TissueDirt.activeSelf);
+
+		// The cutter let go before it crossed a line goes back; no rib is cut.
+		Engine.Drag(cutter.gameObject, new Vector3(6, -1, 0));
+		Engine.Run(0.3f);
+		Assert.Equal(-4.11f, cutter.transform.position.y, 2);
+		Assert.False(cutter.Lines.transform.GetChild(0).gameObject.activeSelf);
+		Assert.Equal(-9f, droper.transform.position.x, 2);
+
+		CutRibs(cutter);
+		Assert.Equal(0f, droper.transform.position.x, 2);
+
+		foreach (GameObject wound in wounds)
+		{
+			Engine.Drag(droper.gameObject, wound.transform.position);
+			for (int tap = 0; tap < 3; tap++) { Click(droper.gameObject, "onDroperClick"); Engine.Run(0.4f); }
+			Assert.True(wound.GetComponent<tk2dSprite>().color.a <= 0);
+			Engine.Run(0.4f);
+		}
+		Engine.Run(0.6f);
+		Assert.True(droper == null);
+		Assert.Equal(0f, tissue.transform.position.x, 2);
+
+		Hold(tissue.gameObject, 90, tissue.Dirt.transform.position);
+		Assert.True(tissue.Dirt == null);
+		Assert.True(tissue.Pbar.transform.GetChild(0).localScale.y > 0.9f);
+		Engine.Run(1.1f);
+		Assert.True(tissue == null);
+		Assert.Equal(0f, lazer.transform.position.y, 2);
+
+		Hold(lazer.gameObject, 100, germs[0].transform.position, germs[1].transform.position);
+		Assert.False(germs[0].activeSelf);
+		Engine.Run(1.1f);
+		Assert.True(lazer == null);
+		Assert.True(op.Germs == null);
+		Assert.Equal(0f, tube.transform.position.y, 2);
+
+		foreach (GameObject germ in tubeGerms)
+		{
+			Engine.Drag(tube.gameObject, germ.transform.position);
+			Engine.Run(3.2f);
+			Assert.Equal(0f, germ.transform.localScale.x, 2);
+		}
+		Assert.True(tube == null);
+		Assert.Equal(0f, pipeCutter.transform.position.x, 2);
+
+		foreach (float x in new[] { -0.37f, 0.37f })
+		{
+			Engine.Drag(pipeCutter.gameObject, new Vector3(x, 1.92f, 0));
+			Engine.Run(1.6f);
+		}
+		Assert.True(tray.transform.GetChild(1).gameObject.activeSelf);
+		Assert.Equal(-1.69f, tray.transform.position.x, 2);
+		Assert.True(pipeCutter == null);
+		Assert.True(pipeCutter.Lungs == null);
+
+		Engine.Drag(lung1.gameObject, new Vector3(-1.18f, 1.57f, 0));
+		Engine.Run(1.2f);
+		Assert.True(lung1.Lungs.transform.GetChild(0).gameObject.activeSelf);
+		Assert.Equal(-10f, pipes.transform.position.y, 2);
+		Engine.Drag(lung2.gameObject, new Vector3(1.18f, 1.57f, 0));
+		Engine.Run(2.2f);
+		Assert.True(lung2.Lung2.activeSelf);
+		Assert.True(tray == null);
+		Assert.Equal(0f, pipes.transform.position.y, 2);
+
+		Engine.Drag(pipe1.gameObject, new Vector3(-1.18f, 1.57f, 0));
+		Engine.Run(1.2f);
+		Assert.False(pipe1.Pump.GetComponent<Animator>().enabled);
+		Engine.Drag(pipe2.gameObject, new Vector3(1.18f, 1.57f, 0));
+		Engine.Run(1.7f);
+		Assert.True(pipe1.Pump.GetComponent<Animator>().enabled);
+		Assert.Equal(0f, blood.transform.position.x, 2);
+
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject mask = blood.Masks.transform.GetChild(i).gameObject;
+			Engine.Drag(blood.gameObject, mask.transform.position);
+			Assert.True(mask.activeSelf);
+			Engine.Run(0.6f);
+			Assert.True(blood.RedPipe1.GetComponent<tk2dSprite>().color.a > 0);
+			Engine.Run(4.2f);
+		}
+		Assert.All(newLungs, l => Assert.True(l.GetComponent<tk2dSprite>().color.a >= 1));
+		Assert.True(blood.BloodBag == null);
+		Assert.True(blood.Baloons.activeSelf);
+		Assert.False(blood.Clock.activeSelf);
+		Engine.Run(0.6f);
+		Assert.Equal(2.44f, blood.Next.transform.position.x, 2);
+
+		Click(op.gameObject, "onNextClick");
+		Assert.Equal(7, Application.loadedLevel);
+		NoErrors();
+	}
 }
