@@ -292,4 +292,51 @@ public class ChestTests : World
 		Assert.Equal(7, Application.loadedLevel);
 		NoErrors();
 	}
+
+	[Fact]
+	public void SecondPatientGetsTheCreamThenTheLaserInsteadOfTheDroper()
+	{
+		Engine.AddScene("LungsOperation", 6);
+		Application.LoadLevel(6);
+		Engine.Frame();
+		Game.characterID = 1;
+		OperationScript op = Script<OperationScript>("Scene", 50, 50);
+		GameObject tray = Box("Tray");
+		Kids(tray, 1, -5, 3, 1, false);
+		DragCutter cutter = Cutter(op, tray);
+		DragCreame cream = Script<DragCreame>("Cream", -9, -4.04f);
+		DragLazer lazer = Script<DragLazer>("Lazer", 9, -3.91f);
+		cutter.Creame = cream.gameObject;
+		cream.Wound = op.CreameWound;
+		cream.Wound.transform.position = new Vector3(2, 2, 0);
+		Child(cream.gameObject, "Cream");
+		cream.gameObject.transform.GetChild(0).gameObject.SetActive(false);
+		cream.Blanket = lazer.gameObject;
+		lazer.gameObject.SetActive(false);
+		GameObject[] germs = Wounds(lazer.germs, 2, -2, 2);
+		Wounds(lazer.Gpointers, 2, -2, 2);
+		Child(lazer.gameObject, "Ray"); Child(lazer.gameObject, "Glow");
+		lazer.Droper.SetActive(false);
+		Engine.Frame();
+		Assert.Contains("Level_2_15_2", Engine.events);
+
+		CutRibs(cutter);
+		Assert.Equal(0f, cream.transform.position.x, 2);
+		Assert.True(cutter.Droper.transform.position.x >= 1000);
+
+		Engine.Drag(cream.gameObject, cream.Wound.transform.position);
+		Assert.True(cream.transform.GetChild(0).gameObject.activeSelf);
+		Engine.Run(3.2f);
+		Assert.True(cream == null);
+		Assert.True(lazer.gameObject.activeSelf);
+		Assert.Equal(0f, lazer.transform.position.x, 2);
+
+		Hold(lazer.gameObject, 70, germs[0].transform.position, germs[1].transform.position);
+		Assert.All(germs, g => Assert.False(g.activeSelf));
+		Assert.True(lazer.Droper.activeSelf);
+		Engine.Run(1.1f);
+		Assert.True(lazer == null);
+		Assert.Equal(0f, lazer.Droper.transform.position.x, 2);
+		NoErrors();
+	}
 }
