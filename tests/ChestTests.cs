@@ -339,4 +339,77 @@ public class ChestTests : World
 		Assert.Equal(0f, lazer.Droper.transform.position.x, 2);
 		NoErrors();
 	}
+
+	[Fact]
+	public void RetractorsOutInOrderThenSixStitchesThenBandageAndNextRaisesTheLevel()
+	{
+		Engine.AddScene("LungsStitching", 8);
+		Engine.AddScene("Last", 30);
+		Application.LoadLevel(8);
+		Engine.Frame();
+		StitchingScene scene = Script<StitchingScene>("Scene", 50, 50);
+		LungsNeedelScript needle = Script<LungsNeedelScript>("Needle", -9, -4.35f, scene.Pin);
+		DragLungsBandage bandage = Script<DragLungsBandage>("Bandage", 9, -3.63f, needle.Bandage);
+		GameObject[] retractors = Kids(scene.Retracters, 4, -3, 0);
+		foreach (GameObject r in retractors) r.AddComponent<tk2dButton>().enabled = r.name == "0";
+		scene.pointer.SetActive(false);
+		scene.woundanim.GetComponent<Animator>().enabled = false;
+		needle.NeedelPoint.SetActive(false);
+		needle.Cut.transform.position = new Vector3(0, 3, 0);
+		GameObject[] stitches = Kids(needle.WoundS, 7, 100, 0, 1, false);
+		bandage.gameObject.SetActive(false);
+		bandage.BanApply.transform.position = new Vector3(0, 1, 0);
+		bandage.BanApply.transform.localScale = new Vector3(1, 0, 1);
+		bandage.Baloons.SetActive(false);
+		Engine.Frame();
+		Assert.Contains("Level_2_5_4", Engine.events);
+		Assert.True(scene.pointer.activeSelf);
+
+		for (int i = 0; i < 4; i++)
+		{
+			Assert.True(retractors[i].GetComponent<tk2dButton>().enabled);
+			Click(scene.gameObject, "OnRetracterClick", retractors[i]);
+			if (i < 3) Assert.Equal(retractors[i + 1].transform.position.x, scene.pointer.transform.position.x, 2);
+		}
+		Engine.Run(1.1f);
+		Assert.Equal(new[] { 9f, -9f, 9f, -9f }, System.Array.ConvertAll(retractors, r => r.transform.position.x));
+		Assert.False(scene.pointer.activeSelf);
+		Assert.True(scene.woundanim.GetComponent<Animator>().enabled);
+		Assert.Equal(0f, needle.transform.position.x, 2);
+
+		// The needle let go away from its point goes back; no stitch is made.
+		Engine.Drag(needle.gameObject, new Vector3(4, 0, 0));
+		Assert.Equal(-4.35f, needle.transform.position.y, 2);
+		Assert.True(needle.Cut.activeSelf);
+
+		for (int i = 0; i < 6; i++)
+		{
+			Engine.Drag(needle.gameObject, new Vector3(0, 3 - i, 0));
+			Engine.Run(0.6f);
+			Assert.False(stitches[i].activeSelf);
+			Assert.True(stitches[i + 1].activeSelf);
+		}
+		Assert.False(needle.Cut.activeSelf);
+		Assert.False(needle.gameObject.activeSelf);
+		Engine.Run(0.8f);
+		Assert.Equal(0f, bandage.transform.position.x, 2);
+
+		Engine.Drag(bandage.gameObject, bandage.BanApply.transform.position);
+		Engine.Run(3.2f);
+		Assert.Equal(1f, bandage.BanApply.transform.localScale.y, 2);
+		Assert.True(bandage == null);
+		Assert.True(bandage.Baloons.activeSelf);
+		Assert.False(bandage.Clock.activeSelf);
+		Engine.Run(1f);
+		Assert.Equal(2.52f, bandage.NextButton.transform.position.x, 2);
+
+		GameObject next = Box("Next");
+		tk2dButton button = next.AddComponent<tk2dButton>();
+		Click(scene.gameObject, "onNextClick", next);
+		Assert.False(button.enabled);
+		Assert.Equal(5, PlayerPrefs.GetInt("GameLevel"));
+		Assert.Equal(1, Game.NextLevel);
+		Assert.Equal(30, Application.loadedLevel);
+		NoErrors();
+	}
 }
