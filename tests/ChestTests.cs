@@ -412,4 +412,28 @@ public class ChestTests : World
 		Assert.Equal(30, Application.loadedLevel);
 		NoErrors();
 	}
+
+	// Next raises GameLevel to the patient's step and never lowers it.
+	[Fact]
+	public void SecondPatientsNextRaisesGameLevelToItsOwnStepAndAHigherLevelIsKept()
+	{
+		Engine.AddScene("Last", 30);
+		Game.characterID = 1;
+		foreach ((int before, int after) in new[] { (4, 15), (19, 19) })
+		{
+			Application.LoadLevel(8);
+			Engine.Frame();
+			PlayerPrefs.SetInt("GameLevel", before);
+			StitchingScene scene = Script<StitchingScene>("Scene", 50, 50);
+			Engine.Frame();
+			GameObject next = Box("Next");
+			next.AddComponent<tk2dButton>();
+			Click(scene.gameObject, "onNextClick", next);
+			Assert.Equal(after, PlayerPrefs.GetInt("GameLevel"));
+			Assert.Equal(30, Application.loadedLevel);
+		}
+		Assert.Contains("Level_2_15_4", Engine.events);
+		Assert.Equal(2, Game.NextLevel);
+		NoErrors();
+	}
 }

@@ -321,4 +321,29 @@ public class NeckTests : World
 		Assert.Equal(2.55f, veins[0].Next.transform.position.x, 2);
 		NoErrors();
 	}
+
+	// Next raises GameLevel to the patient's step and never lowers it.
+	[Fact]
+	public void SecondPatientsNextRaisesGameLevelToItsOwnStepAndAHigherLevelIsKept()
+	{
+		Engine.AddScene("Last", 30);
+		Game.characterID = 1;
+		foreach ((int before, int after) in new[] { (4, 16), (19, 19) })
+		{
+			Application.LoadLevel(8);
+			Engine.Frame();
+			PlayerPrefs.SetInt("GameLevel", before);
+			NeckStitchingScene scene = Script<NeckStitchingScene>("Scene", 50, 50);
+			Kids(scene.Characters, 2, 100, 0, 2, false);
+			Engine.Frame();
+			GameObject next = Box("Next");
+			next.AddComponent<tk2dButton>();
+			Click(scene.gameObject, "onNextClick", next);
+			Assert.Equal(after, PlayerPrefs.GetInt("GameLevel"));
+			Assert.Equal(30, Application.loadedLevel);
+		}
+		Assert.Contains("Level_2_16_4", Engine.events);
+		Assert.Equal(2, Game.NextLevel);
+		NoErrors();
+	}
 }
