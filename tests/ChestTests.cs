@@ -5,11 +5,8 @@ using Xunit;
 // J22 chest 1: skin cutting, J23 chest 2: operation, J25 chest 4: stitching.
 public class ChestTests : World
 {
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject o = Box(name, parent, parent.transform.position.x, parent.transform.position.y);
-		return o;
-	}
+	static GameObject Child(GameObject parent, string name) =>
+		Box(name, parent, parent.transform.position.x, parent.transform.position.y);
 
 	[Fact]
 	public void MarkerThenScalpelThenFourOpenersOpenTheSkinAndNextLoadsTheNextStep()
@@ -94,15 +91,15 @@ public class ChestTests : World
 		Engine.Frame();
 	}
 
-	static GameObject[] Wounds(GameObject parent, int count, float x, float y, bool active = true)
+	static GameObject[] Wounds(GameObject parent, int count, float x, float y)
 	{
-		GameObject[] kids = Kids(parent, count, x, y, 3, active);
+		GameObject[] kids = Kids(parent, count, x, y, 3);
 		foreach (GameObject k in kids) Parts(k);
 		return kids;
 	}
 
 	// The rib cutter; its next tool comes in by patient (0: the droper, 1: the cream).
-	DragCutter Cutter(OperationScript op, GameObject tray)
+	DragCutter Cutter(GameObject tray)
 	{
 		DragCutter cutter = Script<DragCutter>("Cutter", 0, -4.11f);
 		Parts(Child(cutter.gameObject, "Blade"));
@@ -134,7 +131,7 @@ public class ChestTests : World
 		OperationScript op = Script<OperationScript>("Scene", 50, 50);
 		GameObject tray = Box("Tray");
 		Kids(tray, 2, -5, 3, 1, false);
-		DragCutter cutter = Cutter(op, tray);
+		DragCutter cutter = Cutter(tray);
 		DragEyeDroper droper = Script<DragEyeDroper>("Droper", -9, -4);
 		DragLungsTissue tissue = Script<DragLungsTissue>("Tissue", 9, -3.92f);
 		DragLungsLazer lazer = Script<DragLungsLazer>("Lazer", 0, -10);
@@ -158,8 +155,7 @@ public class ChestTests : World
 		tissue.Dirt.transform.position = new Vector3(2, 2, 0);
 		Parts(tissue.TissueAfterPick).transform.SetParent(tissue.transform);
 		tissue.TissueAfterPick.transform.localPosition = new Vector3();
-		Obj("Bar", tissue.Pbar);
-		tissue.Pbar.transform.GetChild(0).localScale = new Vector3(1, 0, 1);
+		Obj("Bar", tissue.Pbar).transform.localScale = new Vector3(1, 0, 1);
 		tissue.NextTool = lazer.gameObject;
 		lazer.germs = op.Germs;
 		GameObject[] germs = Wounds(lazer.germs, 2, -2, 2);
@@ -303,7 +299,7 @@ public class ChestTests : World
 		OperationScript op = Script<OperationScript>("Scene", 50, 50);
 		GameObject tray = Box("Tray");
 		Kids(tray, 1, -5, 3, 1, false);
-		DragCutter cutter = Cutter(op, tray);
+		DragCutter cutter = Cutter(tray);
 		DragCreame cream = Script<DragCreame>("Cream", -9, -4.04f);
 		DragLazer lazer = Script<DragLazer>("Lazer", 9, -3.91f);
 		cutter.Creame = cream.gameObject;
