@@ -1,0 +1,133 @@
+using UnityEngine;
+using UnityHost;
+using Xunit;
+
+// J33-J35 spine: preparation and X-ray, treatment and incision, surgery.
+public class SpineTests : World
+{
+	static Vector3 P(float x, float y, float z = 0) => new Vector3(x, y, z);
+
+	SoundEffectHelper Sound() => Script<SoundEffectHelper>("Sound", 60, 60);
+
+	// A tool as the scene has it: no pulsing helper on it or its parts (ScaleTo sets scale z to 0, so no z overlap).
+	T Tool<T>(string name, float x, float y, GameObject parent = null) where T : MonoBehaviour, new()
+	{
+		T tool = Script<T>(name, on: parent == null ? null : Box(name, parent, x, y));
+		if (parent == null) tool.transform.position = P(x, y);
+		tool.GetComponent<ScaleTo>().enabled = false;
+		foreach (System.Reflection.FieldInfo f in typeof(T).GetFields())
+			if (f.GetValue(tool) is GameObject o && o.GetComponent<ScaleTo>() != null) o.GetComponent<ScaleTo>().enabled = false;
+		return tool;
+	}
+
+	void Load(string name, int index)
+	{
+		Engine.AddScene(name, index);
+		Application.LoadLevel(index);
+		Engine.Frame();
+	}
+
+	// J33: blanket -> mask -> cap and shirt (any order) -> two stethoscopes -> two electrodes -> X-ray -> Next.
+	[Fact]
+	public void PreparationThenXrayShowsNextAndNextLoadsTheNextStep()
+	{
+		Load("BackBoneXray", 20);
+		SoundEffectHelper sound = Sound();
+		BackBoneXray scene = Script<BackBoneXray>("Scene", 50, 50);
+		DragBlanket blanket = Tool<DragBlanket>("Blanket", 0, -4.02f);
+		DragSpinalMask mask = Tool<DragSpinalMask>("Mask", -8, -4.02f);
+		DragPatientCap cap = Tool<DragPatientCap>("Cap", -1.29f, -8);
+		DragPatientShirt shirt = Tool<DragPatientShirt>("Shirt", 1.08f, -8);
+		GameObject stethoscopes = Obj("Stethoscopes", null, -8, 0);
+		DragStethoscope1 st1 = Tool<DragStethoscope1>("St1", -8, -4.4f, stethoscopes);
+		DragStethoscope2 st2 = Tool<DragStethoscope2>("St2", -6, -4.4f, stethoscopes);
+		GameObject electrodes = Obj("Electrodes", null, -8, 0);
+		DragElectrode1 e1 = Tool<DragElectrode1>("E1", -8.7f, -4.2f, electrodes);
+		DragElectrode2 e2 = Tool<DragElectrode2>("E2", -6.5f, -4.4f, electrodes);
+		blanket.Mask = mask.gameObject;
+		mask.Cap = cap.gameObject;
+		mask.StethoScop = shirt.gameObject;
+		cap.Shirt = shirt.Shirt;
+		shirt.Cap = cap.Cap;
+		cap.Stethoscope = shirt.Stethoscope = stethoscopes;
+		st1.StethoscopeAfterPick2 = st2.StethoscopeAfterPick;
+		st2.StethoscopeAfterPick2 = st1.StethoscopeAfterPick;
+		st1.Stethoscope2 = st2.gameObject;
+		st2.Stethoscope2 = st1.gameObject;
+		st2.Machine = st1.Machine;
+		st2.Current = st1.Current;
+		st1.Electrode = st2.Electrode = electrodes;
+		e1.ElectrodeAfterPick2 = e2.ElectrodeAfterPick;
+		e2.ElectrodeAfterPick2 = e1.ElectrodeAfterPick;
+		foreach (string f in new[] { "Clock", "Background", "Machine", "Xray", "XrayPointer", "NextButton", "BaloonParticle" })
+			Set(e2, f, Field<GameObject>(e1, f));
+		foreach (GameObject o in new[] { blanket.Pointer, blanket.BlanketAfterPick, mask.Pointer, mask.Mask, cap.Pointer, cap.Cap,
+			shirt.Pointer, shirt.Shirt, shirt.ShirtAfterPick, st1.Pointer, st1.StethoscopeAfterPick, st2.Pointer,
+			st2.StethoscopeAfterPick, e1.Pointer, e1.ElectrodeAfterPick, e2.Pointer, e2.ElectrodeAfterPick, e1.Xray, e1.XrayPointer })
+			o.SetActive(false);
+		e1.Background.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, 0);
+		Engine.Frame();
+		Assert.Contains("Level_2_9_1", Engine.events);
+		Assert.True(Game.isScene);
+
+		// A blanket dropped away from its pointer goes back and nothing advances.
+		Engine.Drag(blanket.gameObject, P(3, 2));
+		Engine.Run(0.5f);
+		Assert.Equal(0f, blanket.transform.position.x, 2);
+		Assert.Equal(-4.02f, blanket.transform.position.y, 2);
+		Assert.False(blanket.Pointer.activeSelf);
+		Assert.False(blanket.BlanketAfterPick.activeSelf);
+		Assert.Equal(-8f, mask.transform.position.x, 2);
+
+		Engine.Drag(blanket.gameObject, P(0, -0.29f));
+		Engine.Run(1.6f);
+		Assert.True(blanket.BlanketAfterPick.activeSelf);
+		Assert.Equal(0f, mask.transform.position.x, 2);
+
+		Engine.Drag(mask.gameObject, P(-0.55f, 1.46f));
+		Engine.Run(1.6f);
+		Assert.True(mask.Mask.activeSelf);
+		Assert.Equal(-4.02f, cap.transform.position.y, 2);
+		Assert.Equal(-4.02f, shirt.transform.position.y, 2);
+		Assert.True(sound.GetComponent<AudioSource>().playing);
+
+		// Shirt first, then cap: only the second brings the stethoscopes in.
+		Engine.Drag(shirt.gameObject, P(0, -0.12f));
+		Engine.Run(0.8f);
+		Assert.True(shirt.Shirt.activeSelf);
+		Assert.Equal(-8f, stethoscopes.transform.position.x, 2);
+		Engine.Drag(cap.gameObject, P(0, 2.4f));
+		Engine.Run(1f);
+		Assert.True(cap.Cap.activeSelf);
+		Assert.False(cap.Head.activeSelf);
+		Assert.Equal(0f, stethoscopes.transform.position.x, 2);
+
+		Engine.Drag(st1.gameObject, P(-0.19f, -0.87f));
+		Engine.Run(1.5f);
+		Assert.True(st1.Machine.transform.position.x > 900);
+		Engine.Drag(st2.gameObject, P(0.67f, -0.79f));
+		Engine.Run(1.2f);
+		Assert.Equal(-1.93f, st1.Machine.transform.position.x, 2);
+		Engine.Run(3.5f);
+		Assert.Equal(7.13f, st1.Current.transform.position.x, 2);
+		Assert.Equal(-4.85f, st1.Machine.transform.position.x, 2);
+		Assert.Equal(0f, electrodes.transform.position.x, 2);
+
+		Engine.Drag(e2.gameObject, P(0.67f, -0.79f));
+		Engine.Run(1f);
+		Assert.False(e1.Xray.activeSelf);
+		Engine.Drag(e1.gameObject, P(-0.19f, -0.87f));
+		Engine.Run(1.2f);
+		Assert.True(e1.Xray.activeSelf);
+		Assert.True(e1.Background.GetComponent<tk2dSprite>().color.a > 0.5f);
+		Engine.Run(1.5f);
+		Assert.True(e1.XrayPointer.activeSelf);
+		Assert.False(e1.Clock.activeSelf);
+		Assert.True(e1.BaloonParticle.activeSelf);
+		Assert.Equal(2.47f, e1.NextButton.transform.position.x, 2);
+
+		Click(scene.gameObject, "onNextClick");
+		Assert.Equal(21, Application.loadedLevel);
+		NoErrors();
+	}
+}
