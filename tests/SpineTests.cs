@@ -20,6 +20,18 @@ public class SpineTests : World
 		return tool;
 	}
 
+	// Press a tool, pass the mouse over each point (one frame each, or `hold` frames on the last), release.
+	static void Sweep(GameObject tool, int hold, params Vector3[] points)
+	{
+		Engine.Press(tool.transform.position);
+		foreach (Vector3 p in points) { Engine.Move(p); Engine.Frame(); }
+		Engine.Frame(hold);
+		Engine.Release();
+		Engine.Frame();
+	}
+
+	static float Alpha(GameObject o) => o.GetComponent<tk2dSprite>().color.a;
+
 	void Load(string name, int index)
 	{
 		Engine.AddScene(name, index);
@@ -128,6 +140,112 @@ public class SpineTests : World
 
 		Click(scene.gameObject, "onNextClick");
 		Assert.Equal(21, Application.loadedLevel);
+		NoErrors();
+	}
+
+	// J34: caps -> cotton dipped and rubbed -> injection filled and given -> 5 marker lines -> cut -> 2 retractors, zoom -> Next.
+	[Fact]
+	public void TreatmentAndIncisionOpenTheSkinThenNextLoadsTheNextStep()
+	{
+		Load("BackTreatment", 21);
+		Sound();
+		BackTreatment scene = Script<BackTreatment>("Scene", 50, 50);
+		DragSpinalPicker picker = Tool<DragSpinalPicker>("Picker", 1.8f, -4.2f);
+		DragSpinalInjection injection = Tool<DragSpinalInjection>("Injection", 1.16f, 8);
+		DragSpinalMarker marker = Tool<DragSpinalMarker>("Marker", 0, -8);
+		DragSpinalScalpel scalpel = Tool<DragSpinalScalpel>("Scalpel", 0, -8);
+		DragRetractor retractor = Tool<DragRetractor>("Retractor", 0, -8);
+		scene.Plucker = picker.gameObject;
+		scene.Injection = picker.Injection = injection.gameObject;
+		picker.GetComponent<BoxCollider>().enabled = false;
+		injection.GetComponent<BoxCollider>().enabled = false;
+		picker.Cotton.transform.position = P(3, -1);
+		picker.Bottle.transform.position = P(-2, -1);
+		injection.CottonEffect = picker.CottonEffect;
+		picker.CottonEffect.transform.position = P(0, 1.5f);
+		picker.CottonEffect.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, 0);
+		Kids(picker.Pbar, 1);
+		injection.Bottle.transform.position = P(-2.5f, 0);
+		injection.Filler.transform.localScale = P(1, 0, 1);
+		injection.InjectionBody = Box("Body", injection.gameObject, 1.16f, 8);
+		injection.Marker = marker.gameObject;
+		marker.MarkerAfterPick = Box("MarkerTip", marker.gameObject, 0, -8, false);
+		GameObject[] lines = Kids(marker.MarkerLine, 5, -2, -0.5f, 1);
+		foreach (GameObject l in lines) Parts(l).GetComponent<tk2dSprite>().color = new Color(1, 1, 1, 0);
+		marker.Scalpel = scalpel.gameObject;
+		scalpel.Marker = marker.MarkerLine;
+		Kids(scalpel.Wounds, 1, -2, -0.5f);
+		scalpel.Retractor = retractor.gameObject;
+		retractor.tk2dCam.AddComponent<tk2dCamera>();
+		foreach (GameObject o in new[] { picker.PickerWithCotton, picker.PickerWithMedic, picker.Pointer, picker.HandPointer, picker.Pbar,
+			injection.InjectionAfterPick, injection.Pointer, marker.pointer, scalpel.ScalpelAfterPick, scalpel.ScalpelinWound,
+			scalpel.pointer, retractor.Pointer, retractor.Retracter1, retractor.Retracter2 })
+			o.SetActive(false);
+		Engine.Frame();
+		Assert.Contains("Level_2_9_2", Engine.events);
+
+		// The picker cannot be taken before the bottle's cap is off.
+		Engine.Drag(picker.gameObject, picker.Cotton.transform.position);
+		Assert.Equal(1.8f, picker.transform.position.x, 2);
+		Assert.True(picker.Cotton.activeSelf);
+		Click(scene.gameObject, "OnBottleCapClick");
+		Assert.False(scene.BottleCap.activeSelf);
+
+		Engine.Drag(picker.gameObject, picker.Cotton.transform.position);
+		Assert.False(picker.Cotton.activeSelf);
+		Assert.True(picker.PickerWithCotton.activeSelf);
+		Engine.Run(0.5f);
+		Engine.Drag(picker.gameObject, picker.Bottle.transform.position);
+		Engine.Run(4.5f);
+		Assert.True(picker.PickerWithMedic.activeSelf);
+		Assert.Equal(-9f, picker.Bottle.transform.position.y, 2);
+		Sweep(picker.gameObject, 110, picker.CottonEffect.transform.position);
+		Engine.Run(1.5f);
+		Assert.True(Alpha(picker.CottonEffect) > 1f);
+		Assert.Equal(1f, picker.Pbar.transform.GetChild(0).localScale.y, 1);
+		Assert.Equal(-2f, picker.Detol.transform.position.y, 2);
+		Assert.Equal(2.48f, injection.transform.position.y, 2);
+
+		Click(scene.gameObject, "OnInjectionBottleCapClick");
+		Engine.Drag(injection.gameObject, injection.Bottle.transform.position);
+		Engine.Run(4f);
+		Assert.Equal(1f, injection.Filler.transform.localScale.y);
+		Assert.Equal(0f, injection.transform.position.x, 2);
+		Engine.Drag(injection.gameObject, picker.CottonEffect.transform.position);
+		Engine.Run(3.5f);
+		Assert.Equal(0f, injection.Filler.transform.localScale.y, 2);
+		Assert.True(Alpha(picker.CottonEffect) < 0.1f);
+		Assert.False(picker.CottonEffect.GetComponent<BoxCollider>().enabled);
+		Assert.Equal(-4f, marker.transform.position.y, 2);
+
+		Sweep(marker.gameObject, 0, P(-2, -0.5f), P(-1, -0.5f), P(0, -0.5f), P(1, -0.5f), P(2, -0.5f));
+		Engine.Run(0.5f);
+		Assert.All(lines, l => Assert.Equal(1f, Alpha(l)));
+		Assert.Equal(-8f, marker.transform.position.x, 2);
+		Assert.Equal(-4.2f, scalpel.transform.position.y, 2);
+
+		Engine.Drag(scalpel.gameObject, P(-2, -0.5f));
+		Engine.Run(3f);
+		Assert.True(scalpel.ScalpelinWound.activeSelf);
+		Assert.All(lines, l => Assert.False(l.activeSelf));
+		Assert.Equal(-4f, retractor.transform.position.y, 2);
+
+		Engine.Drag(retractor.gameObject, P(0.33f, -0.69f));
+		Assert.True(retractor.Retracter1.activeSelf);
+		Engine.Run(1.2f);
+		Engine.Drag(retractor.gameObject, P(-0.42f, -0.66f));
+		Assert.True(retractor.Retracter2.activeSelf);
+		Engine.Run(2.5f);
+		Assert.True(retractor.tk2dCam.GetComponent<tk2dCamera>().ZoomFactor > 1.5f);
+		Engine.Run(8f);
+		Assert.Equal(1.76f, retractor.Retracter1.transform.position.x, 2);
+		Assert.Equal(1f, retractor.tk2dCam.GetComponent<tk2dCamera>().ZoomFactor, 1);
+		Assert.False(retractor.Clock.activeSelf);
+		Assert.True(retractor.BaloonParticle.activeSelf);
+		Assert.Equal(2.47f, retractor.NextButton.transform.position.x, 2);
+
+		Click(scene.gameObject, "onNextClick");
+		Assert.Equal(22, Application.loadedLevel);
 		NoErrors();
 	}
 }
