@@ -1,3 +1,4 @@
+using UnityEngine.SceneManagement;
 using UnityEngine;
 using UnityHost;
 using Xunit;
@@ -246,6 +247,118 @@ public class SpineTests : World
 
 		Click(scene.gameObject, "onNextClick");
 		Assert.Equal(22, Application.loadedLevel);
+		NoErrors();
+	}
+
+	// J35: bones to tray -> clamp -> tongs -> fusion bone -> 6 wrench turns -> retractors -> pin -> bandage -> Next -> "Last".
+	[Fact]
+	public void SurgeryFusesTheBonesStitchesAndNextSavesTheLevel()
+	{
+		Engine.AddScene("Last", 30);
+		Load("BackBoneSurgery", 22);
+		Sound();
+		BackBoneSurgery scene = Script<BackBoneSurgery>("Scene", 50, 50);
+		DragBonePicker picker = Tool<DragBonePicker>("Picker", 0, -4.02f);
+		DragClamp clamp = Tool<DragClamp>("Clamp", 0, -8);
+		DragTongs tongs = Tool<DragTongs>("Tongs", 0, -8);
+		DragFusionBone fusion = Tool<DragFusionBone>("Fusion", 0, -8);
+		DragWrench wrench = Tool<DragWrench>("Wrench", 0, -8);
+		DragPin pin = Tool<DragPin>("Pin", 0, -8);
+		DragSpinalBandage bandage = Tool<DragSpinalBandage>("Bandage", 0, -8);
+		picker.PickerAfterPick = Box("PickerTip", picker.gameObject, 0, -4.02f, false);
+		GameObject[] bones = Kids(picker.Bones, 4, -3, 2.5f);
+		picker.Retracter = clamp.gameObject;
+		tongs.Tray = wrench.Tray = picker.Tray;
+		picker.Tray.GetComponent<BoxCollider>().enabled = false;
+		clamp.Tongs = tongs.gameObject;
+		tongs.BoneToExtract = clamp.BoneToEXtract;
+		clamp.BoneToEXtract.transform.position = P(0, 1);
+		tongs.FusionBone = fusion.gameObject;
+		fusion.FusionBone.transform.position = P(0, 1);
+		fusion.Clamp = clamp.gameObject;
+		fusion.Wrench = wrench.gameObject;
+		GameObject[] screws = Kids(wrench.ScrewAfterPlacing, 6, -4, 2.5f, 1.6f);
+		Kids(wrench.ScrewAfterTightening, 6, -4, 3, 1.6f);
+		wrench.Retracter1 = scene.Retracter1;
+		scene.Retracter1.AddComponent<tk2dButton>().enabled = false;
+		scene.Retracter2.AddComponent<tk2dButton>().enabled = false;
+		Kids(scene.woundanim, 5);
+		scene.Pin = pin.gameObject;
+		pin.WoundPart.transform.position = P(0, 3);
+		pin.Bandage = bandage.gameObject;
+		bandage.WoundPart.transform.position = P(1, 3);
+		bandage.BandageApply.transform.position = P(0, 0);
+		GameObject next = Obj("NextButton");
+		next.AddComponent<tk2dButton>();
+		foreach (GameObject o in new[] { picker.PickerWithBone, picker.BoneInTray, clamp.Pointer, clamp.ClampAfterPick, tongs.Pointer,
+			tongs.TongsAfterPick, tongs.TongsWithBone, fusion.Pointer, fusion.FusionBone, wrench.Pointer, wrench.WrenchAfterPick,
+			scene.pointer, scene.Backview2, scene.woundanim, scene.Wound2, pin.Pointer, pin.PinAfterPick, bandage.Pointer, bandage.BandageAfterPick })
+			o.SetActive(false);
+		PlayerPrefs.SetInt("GameLevel", 8);
+		Engine.Frame();
+		Assert.Contains("Level_2_9_3", Engine.events);
+
+		foreach (GameObject bone in bones)
+		{
+			Engine.Drag(picker.gameObject, bone.transform.position);
+			Assert.False(bone.activeSelf);
+			Engine.Run(1.9f);
+		}
+		Assert.Equal(-4.3f, clamp.transform.position.y, 2);
+		Engine.Drag(clamp.gameObject, P(0, 1));
+		Engine.Run(2.2f);
+		Assert.Equal(-0.6f, clamp.UpperBone.transform.position.y, 2);
+		Assert.Equal(-4f, tongs.transform.position.y, 2);
+		Engine.Drag(tongs.gameObject, P(0, 1));
+		Assert.False(clamp.BoneToEXtract.activeSelf);
+		Assert.True(tongs.TongsWithBone.activeSelf);
+		Engine.Run(3f);
+		Assert.Equal(-4f, fusion.transform.position.y, 2);
+		Engine.Drag(fusion.gameObject, P(0, 1));
+		Assert.True(fusion.FusionBone.activeSelf);
+		Engine.Run(2f);
+		Assert.Equal(-8f, clamp.transform.position.x, 2);
+		Assert.Equal(-4f, wrench.transform.position.y, 2);
+
+		// The wrench turned on the wrong screw goes back and nothing advances.
+		Engine.Drag(wrench.gameObject, screws[1].transform.position);
+		Engine.Run(0.5f);
+		Assert.Equal(-4.02f, wrench.transform.position.y, 2);
+		Assert.False(wrench.WrenchAfterPick.activeSelf);
+
+		foreach (GameObject screw in screws)
+		{
+			Engine.Drag(wrench.gameObject, screw.transform.position);
+			Assert.True(wrench.WrenchAfterPick.activeSelf);
+			Engine.Run(2f);
+		}
+		Assert.True(scene.Retracter1.GetComponent<tk2dButton>().enabled);
+		Assert.True(wrench.Pointer.activeSelf);
+
+		Click(scene.gameObject, "OnRetracter1Click");
+		Engine.Run(1.2f);
+		Assert.True(scene.Retracter2.GetComponent<tk2dButton>().enabled);
+		Click(scene.gameObject, "OnRetracter2Click");
+		Engine.Run(2.5f);
+		Assert.False(scene.Rods.activeSelf);
+		Assert.True(scene.Wound2.activeSelf);
+		Assert.False(scene.woundanim.transform.GetChild(4).gameObject.activeSelf);
+		Assert.Equal(-4f, pin.transform.position.y, 2);
+
+		Engine.Drag(pin.gameObject, P(0, 3));
+		Engine.Run(9f);
+		Assert.True(pin.WoundStitchAnim.activeSelf);
+		Assert.Equal(-4f, bandage.transform.position.y, 2);
+		Engine.Drag(bandage.gameObject, P(1, 3));
+		Engine.Run(4f);
+		Assert.Equal(1f, bandage.BandageApply.transform.localScale.y, 2);
+		Assert.False(bandage.Clock.activeSelf);
+		Assert.Equal(2.47f, bandage.NextButton.transform.position.x, 2);
+
+		Click(scene.gameObject, "onNextClick", next);
+		Assert.Equal(9, PlayerPrefs.GetInt("GameLevel"));
+		Assert.Equal(1, Game.NextLevel);
+		Assert.Equal("Last", SceneManager.GetActiveScene().name);
 		NoErrors();
 	}
 }
