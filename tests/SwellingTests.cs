@@ -1,0 +1,152 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityHost;
+using Xunit;
+
+// J39 swelling, sole and bee stings; plate and rod fixation.
+public class SwellingTests : World
+{
+	static Vector3 P(float x, float y, float z = 0) => new Vector3(x, y, z);
+
+	// A tool as the scene has it: its own pulse (ScaleTo, which flattens scale z) off on it and its parts until the script turns it on.
+	T Tool<T>(string name, float x, float y, bool active = true) where T : MonoBehaviour, new()
+	{
+		T tool = Script<T>(name);
+		tool.transform.position = P(x, y);
+		tool.GetComponent<ScaleTo>().enabled = false;
+		foreach (System.Reflection.FieldInfo f in typeof(T).GetFields())
+			if (f.GetValue(tool) is GameObject o && o.GetComponent<ScaleTo>() != null) o.GetComponent<ScaleTo>().enabled = false;
+		tool.gameObject.SetActive(active);
+		return tool;
+	}
+
+	static float Alpha(GameObject o) => o.GetComponent<tk2dSprite>().color.a;
+
+	static void SetAlpha(GameObject o, float a) => o.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, a);
+
+	// Press a tool, hold the mouse `hold` frames on each point in turn, release.
+	static void Rub(GameObject tool, int hold, params Vector3[] points)
+	{
+		Engine.Press(tool.transform.position);
+		foreach (Vector3 p in points) { Engine.Move(p); Engine.Frame(hold); }
+		Engine.Release();
+		Engine.Frame();
+	}
+
+	// J39 swelling: cap -> picker, cotton, bottle, rub -> injection -> ice on 3 bumps -> 6 stitches -> bandage -> Next.
+	[Fact]
+	public void SwellingTreatedStitchedAndBandagedThenNextSavesTheLevel()
+	{
+		Engine.AddScene("OperationScene", 12);
+		Engine.AddScene("BumpRemoving", 11);
+		Application.LoadLevel(11);
+		Engine.Frame();
+		SwellingRemove scene = Script<SwellingRemove>("Scene", 50, 50);
+		AvatarandLevelScript banner = Script<AvatarandLevelScript>("Banner", 60, 60);
+		Kids(banner.Badges, 9, 1000, 500);
+		Kids(banner.GreyBackGrounds, 9, 1000, 510);
+		banner.TargetLevel = Obj("Target").AddComponent<UnityEngine.UI.Text>();
+		banner.LevelAchieved = Obj("Achieved").AddComponent<UnityEngine.UI.Text>();
+		CapScaleUpdown cap = Tool<CapScaleUpdown>("Cap", 2, -2);
+		PickerScript picker = Tool<PickerScript>("Picker", 2.21f, -4.01f);
+		DragInjection injection = Tool<DragInjection>("Injection", 8, -4.14f, false);
+		DragIceBag ice = Tool<DragIceBag>("IceBag", -8, -4.14f);
+		NeedelScript needle = Tool<NeedelScript>("Needle", 8, -4.35f, false);
+		BandageScript bandage = Tool<BandageScript>("Bandage", 8, -3.22f, false);
+		cap.Picker = picker.gameObject;
+		picker.GetComponent<BoxCollider>().enabled = false;
+		for (int i = 0; i < 3; i++) Obj(i.ToString(), picker.gameObject, 2.21f, -4.01f, i == 0);
+		iTween.ScaleTo(picker.transform.GetChild(0).gameObject, iTween.Hash("x", 0.9f, "y", 0.9f, "time", 0.5f, "looptype", iTween.LoopType.pingPong));
+		picker.Cotton.transform.position = P(3.5f, -1);
+		picker.Bottel.transform.position = P(-2.6f, -1);
+		picker.Bottel.GetComponent<BoxCollider>().enabled = false;
+		picker.CottonEffect.transform.position = P(0, 1);
+		picker.CottonEffect.GetComponent<BoxCollider>().enabled = false;
+		SetAlpha(picker.CottonEffect, 0);
+		Kids(picker.Pbar, 1, 1000, 520);
+		picker.Injection = injection.gameObject;
+		injection.InjectionCollider = Box("Tip", injection.gameObject, 8, -4.14f);
+		injection.DetEffect.transform.position = P(-1, 0.5f);
+		Kids(injection.HappyFace, 1, 1000, 530);
+		Kids(injection.SadFace, 1, 1000, 540, 2, false);
+		injection.Mask = ice.gameObject;
+		GameObject[] bumps = Kids(ice.bumps, 3, -2, 1);
+		foreach (GameObject p in Kids(ice.bumsPointers, 3, 1000, 550)) Parts(p);
+		Kids(ice.pbar, 1, 1000, 560);
+		ice.NextTool = needle.gameObject;
+		needle.NeedelPoint.transform.position = P(0, 2);
+		Kids(needle.WoundS, 7, 1000, 570, 2, false);
+		needle.Bandage = bandage.gameObject;
+		GameObject strip = Kids(bandage.Bandages, 1, 0, 0.5f)[0];
+		GameObject next = Obj("Next");
+		next.AddComponent<tk2dButton>();
+		foreach (GameObject o in new[] { injection.Pointer, ice.bumsPointers, ice.pbar, needle.NeedelPoint, bandage.BandagePoint, bandage.FinalScene })
+			o.SetActive(false);
+		PlayerPrefs.SetInt("LevelAchieved", 4);
+		Engine.Frame();
+		Assert.Contains("Level4/1/4", Engine.events);
+		Assert.Equal(6, PlayerPrefs.GetInt("TargetLevel"));
+
+		Engine.Tap(cap.gameObject);
+		Assert.False(cap.gameObject.activeSelf);
+		Assert.True(picker.GetComponent<BoxCollider>().enabled);
+
+		// The picker dropped away from the cotton goes back and nothing advances.
+		Engine.Drag(picker.gameObject, P(0, 3));
+		Assert.Equal(2.21f, picker.transform.position.x, 2);
+		Assert.True(picker.Cotton.activeSelf);
+
+		Engine.Drag(picker.gameObject, picker.Cotton.transform.position);
+		Assert.False(picker.Cotton.activeSelf);
+		Assert.True(picker.transform.GetChild(1).gameObject.activeSelf);
+		Engine.Drag(picker.gameObject, picker.Bottel.transform.position);
+		Engine.Run(5.5f);
+		Assert.False(picker.Bottel.activeSelf);
+		Assert.True(picker.transform.GetChild(2).gameObject.activeSelf);
+		Assert.True(picker.CottonEffect.GetComponent<BoxCollider>().enabled);
+		Rub(picker.gameObject, 110, picker.CottonEffect.transform.position);
+		Assert.False(picker.gameObject.activeSelf);
+		Assert.True(Alpha(picker.CottonEffect) >= 0.99f);
+		Assert.True(injection.gameObject.activeSelf);
+		Engine.Run(1f);
+
+		Engine.Drag(injection.gameObject, P(-1, 0.5f));
+		Engine.Run(1.2f);
+		Assert.True(injection.SadFace.transform.GetChild(0).gameObject.activeSelf);
+		Engine.Run(3.5f);
+		Assert.True(injection.HappyFace.transform.GetChild(0).gameObject.activeSelf);
+		Assert.True(Alpha(injection.DetEffect) < 1f);
+		Assert.Equal(0f, ice.transform.position.x, 2);
+
+		Rub(ice.gameObject, 80, bumps[0].transform.position, bumps[1].transform.position, bumps[2].transform.position);
+		Assert.All(bumps, b => Assert.False(b.activeSelf));
+		Assert.True(needle.gameObject.activeSelf);
+		Engine.Run(1.2f);
+		Assert.True(ice == null);
+		Assert.Equal(0f, needle.transform.position.x, 2);
+
+		for (int i = 0; i < 6; i++)
+		{
+			Engine.Drag(needle.gameObject, needle.NeedelPoint.transform.position);
+			Engine.Run(1f);
+			Assert.True(needle.WoundS.transform.GetChild(i + 1).gameObject.activeSelf);
+		}
+		Assert.False(needle.gameObject.activeSelf);
+		Assert.True(bandage.gameObject.activeSelf);
+		Engine.Run(1f);
+
+		Engine.Drag(bandage.gameObject, strip.transform.position);
+		Engine.Run(2.2f);
+		Assert.Equal(1f, strip.transform.localScale.y, 2);
+		Assert.False(bandage.Clock.activeSelf);
+		Assert.True(bandage.FinalScene.activeSelf);
+		Assert.True(bandage.BalloonParticles.activeSelf);
+
+		Click(scene.gameObject, "NextButton", next);
+		Assert.Equal(4, PlayerPrefs.GetInt("GameLevel"));
+		Assert.Equal(5, PlayerPrefs.GetInt("LevelAchieved"));
+		Assert.Equal("5", banner.LevelAchieved.text);
+		Assert.Equal("OperationScene", SceneManager.GetActiveScene().name);
+		NoErrors();
+	}
+}
