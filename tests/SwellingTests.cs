@@ -149,4 +149,87 @@ public class SwellingTests : World
 		Assert.Equal("OperationScene", SceneManager.GetActiveScene().name);
 		NoErrors();
 	}
+
+	// J39 fixation: plate onto its place -> 2 rods -> screws -> 6 turns -> Next; Next with LevelAchieved reaching its target stays for LevelUp.
+	[Fact]
+	public void PlateRodsScrewsAndTurnsShowNextAndNextOnTargetShowsLevelUp()
+	{
+		SwellingRemove scene = Script<SwellingRemove>("Scene", 50, 50);
+		scene.isBumpRemove = true;
+		AvatarandLevelScript banner = Script<AvatarandLevelScript>("Banner", 60, 60);
+		Kids(banner.Badges, 9, 1000, 500);
+		Kids(banner.GreyBackGrounds, 9, 1000, 510);
+		Kids(banner.LevelBadges, 9, 1000, 520);
+		banner.TargetLevel = Obj("Target").AddComponent<UnityEngine.UI.Text>();
+		banner.LevelAchieved = Obj("Achieved").AddComponent<UnityEngine.UI.Text>();
+		banner.Rank = Obj("Rank").AddComponent<UnityEngine.UI.Text>();
+		SteelPlateDrag plate = Tool<SteelPlateDrag>("Plate", -0.318f, -3.894f);
+		DragRod rod = Tool<DragRod>("Rod", 8, -4.41f);
+		DragScrew screw = Tool<DragScrew>("Screw", 8, -4.13f);
+		DragScrewDriver driver = Tool<DragScrewDriver>("Driver", 8, -4.19f);
+		plate.Tray.transform.position = P(-0.32f, 2);
+		plate.Screw = rod.gameObject;
+		GameObject[] rods = Kids(rod.Rods, 2, -1, 1, 2, false);
+		rod.Screw = screw.gameObject;
+		GameObject[] screws = Kids(screw.Screw, 6, -2.5f, -1, 1, false);
+		screw.ScrewDriver = driver.gameObject;
+		driver.Screw = screw.Screw;
+		Kids(driver.ScrewAfterTigt, 6, 1000, 530, 2, false);
+		Box("Tip", driver.gameObject, 8, -4.19f, false);
+		GameObject next = Obj("NextButton");
+		next.AddComponent<tk2dButton>();
+		foreach (GameObject o in new[] { plate.SteelPointer, rod.Pointer, screw.Pointer, driver.Pointer, driver.ScrewDriverAnim, banner.LevelUp })
+			o.SetActive(false);
+		PlayerPrefs.SetInt("LevelAchieved", 5);
+		Engine.Run(0.8f);
+		Assert.Contains("Level4/1/2", Engine.events);
+		Assert.Equal(2.48f, scene.picker.transform.position.x, 2);
+
+		Engine.Drag(plate.gameObject, plate.Tray.transform.position);
+		Engine.Run(0.6f);
+		Assert.True(plate.GetComponent<BoxCollider>() == null);
+		Assert.Equal(-0.12f, rod.transform.position.x, 2);
+
+		foreach (GameObject r in rods)
+		{
+			Engine.Drag(rod.gameObject, r.transform.position);
+			Assert.True(r.activeSelf);
+			Engine.Run(0.8f);
+		}
+		Assert.True(rod == null);
+		Assert.Equal(0f, screw.transform.position.x, 2);
+
+		foreach (GameObject s in screws)
+		{
+			Engine.Drag(screw.gameObject, s.transform.position);
+			Assert.True(s.activeSelf);
+			Engine.Run(0.8f);
+		}
+		Assert.True(screw == null);
+		Assert.Equal(0f, driver.transform.position.x, 2);
+
+		for (int i = 0; i < 6; i++)
+		{
+			Engine.Drag(driver.gameObject, screws[i].transform.position);
+			Assert.True(driver.ScrewDriverAnim.activeSelf);
+			Engine.Run(1.3f);
+			Assert.False(screws[i].activeSelf);
+			Assert.True(driver.ScrewAfterTigt.transform.GetChild(i).gameObject.activeSelf);
+		}
+		Engine.Run(0.5f);
+		Assert.Equal(9f, driver.LargeBone.transform.rotation.eulerAngles.z, 1);
+		Assert.False(driver.Clock.activeSelf);
+		Assert.True(driver.Baloons.activeSelf);
+		Assert.Equal(2.49f, driver.Next.transform.position.x, 2);
+		Assert.True(driver == null);
+
+		Click(scene.gameObject, "NextButton", next);
+		Assert.Equal(6, PlayerPrefs.GetInt("LevelAchieved"));
+		Assert.Equal(0, PlayerPrefs.GetInt("GameLevel"));
+		Assert.True(banner.LevelUp.activeSelf);
+		Assert.Equal("Intern", banner.Rank.text);
+		Engine.Run(3.5f);
+		Assert.Equal("", SceneManager.GetActiveScene().name);
+		NoErrors();
+	}
 }
