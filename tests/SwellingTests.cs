@@ -232,4 +232,114 @@ public class SwellingTests : World
 		Assert.Equal("", SceneManager.GetActiveScene().name);
 		NoErrors();
 	}
+
+	// J39 bee stings: spray 3 bees (each falls dead) -> bottle, picker, cotton in; bottle cap -> spray until the bar fills -> picker in.
+	[Fact]
+	public void BeesSprayedThenDetolSprayedBringsThePickerIn()
+	{
+		BeeSpray spray = Tool<BeeSpray>("Spray", 8, -2.79f);
+		BottelDrag bottle = Tool<BottelDrag>("Bottle", 8, -2.89f, false);
+		BottelCapItween cap = Tool<BottelCapItween>("Cap", -2.6f, -1.5f);
+		BottelCapScript pickerCap = Tool<BottelCapScript>("PickerCap", 3, -1.5f);
+		GameObject picker = Parts(Box("Picker", null, 8, -3.25f, false));
+		picker.GetComponent<BoxCollider>().enabled = false;
+		Obj("Mist", spray.gameObject, 8, -2.79f, false);
+		spray.picker = bottle.Picker = pickerCap.PickerGameObject = picker;
+		spray.DetolBottel = cap.bottel = bottle.gameObject;
+		bottle.GetComponent<BoxCollider>().enabled = false;
+		GameObject[] bees = { spray.Bee1, spray.Bee2, spray.Bee3 };
+		Vector3[] places = { P(-2, 1), P(0, 2.5f), P(2.5f, 1.5f) };
+		DeadBeeAnim[] dead = new DeadBeeAnim[3];
+		for (int i = 0; i < 3; i++)
+		{
+			bees[i].transform.position = places[i];
+			dead[i] = Obj("Dead", bees[i], places[i].x, places[i].y, false).AddComponent<DeadBeeAnim>();
+		}
+		bottle.SprayPoint.transform.position = P(0, 0);
+		Kids(bottle.Pbar, 1, 1000, 500);
+		foreach (GameObject o in new[] { bottle.SprayPoint, bottle.Pbar, bottle.DrayerParticles, spray.Cotton })
+			o.SetActive(false);
+		Engine.Run(0.8f);
+		Assert.Equal(2.32f, spray.transform.position.x, 2);
+
+		for (int i = 0; i < 3; i++)
+		{
+			Engine.Drag(spray.gameObject, places[i]);
+			Assert.False(bees[i].GetComponent<Animator>().enabled);
+			Engine.Run(1.6f);
+			Assert.False(bees[i].GetComponent<MeshRenderer>().enabled);
+			Assert.False(bees[i].GetComponent<BoxCollider>().enabled);
+			Engine.Run(0.8f);
+			Assert.False(dead[i].gameObject.activeSelf);
+			Assert.Equal(-7f, dead[i].transform.localPosition.y, 2);
+		}
+		Assert.False(spray.gameObject.activeSelf);
+		Assert.True(spray.Cotton.activeSelf);
+		Assert.Equal(-2.6f, bottle.transform.position.x, 2);
+
+		// The bottle cannot be taken before its cap is off.
+		Engine.Drag(bottle.gameObject, P(0, 0));
+		Assert.False(bottle.SprayPoint.activeSelf);
+		Engine.Tap(cap.gameObject);
+		Assert.False(cap.gameObject.activeSelf);
+		Rub(bottle.gameObject, 110, P(0, 0));
+		Assert.False(bottle.gameObject.activeSelf);
+		Assert.False(bottle.Pbar.activeSelf);
+		Assert.True(picker.activeSelf);
+		Engine.Run(0.8f);
+		Assert.Equal(2.48f, picker.transform.position.x, 2);
+
+		Engine.Tap(pickerCap.gameObject);
+		Assert.False(pickerCap.gameObject.activeSelf);
+		Assert.True(picker.GetComponent<BoxCollider>().enabled);
+		NoErrors();
+	}
+
+	// J39 fat removal and sole stitching: suction gun on 2 places x 22 fat pieces -> needle in; 6 stitches -> bandage in.
+	[Fact]
+	public void SuctionTakesAllFatThenSixSoleStitchesBringTheBandage()
+	{
+		DragSuctionGun gun = Tool<DragSuctionGun>("Gun", 0, -3.72f);
+		SoleNeedelScript needle = Tool<SoleNeedelScript>("Needle", -8, -3.53f);
+		Obj("Nozzle", gun.gameObject, 0, -3.72f, false);
+		GameObject[][] fat = new GameObject[2][];
+		for (int f = 0; f < 2; f++)
+		{
+			GameObject place = Obj(f.ToString(), gun.Fat);
+			fat[f] = new GameObject[22];
+			for (int i = 0; i < 22; i++) fat[f][i] = Obj(i.ToString(), place, f, 1);
+		}
+		gun.NextTool = needle.gameObject;
+		GameObject[] wounds = Kids(needle.WoundS, 7, -3, 1, 1, false);
+		wounds[0].SetActive(true);
+		for (int i = 1; i < 7; i++) wounds[i].GetComponent<BoxCollider>().enabled = false;
+		foreach (GameObject o in new[] { gun.Pointer, needle.NeedelPoint, needle.Bandage })
+			o.SetActive(false);
+		Engine.Frame();
+
+		Engine.Drag(gun.gameObject, P(-0.15f, 0.72f));
+		Engine.Run(6.5f);
+		Assert.All(fat[0], p => Assert.False(p.activeSelf));
+		Assert.True(fat[1][0].activeSelf);
+		Assert.Equal(-3.39f, gun.transform.position.y, 2);
+		Engine.Drag(gun.gameObject, P(0.35f, 1.19f));
+		Engine.Run(6.5f);
+		Assert.True(gun == null);
+		Assert.True(gun.Fat == null);
+		Assert.Equal(0f, needle.transform.position.x, 2);
+
+		for (int i = 0; i < 6; i++)
+		{
+			Engine.Drag(needle.gameObject, wounds[i].transform.position);
+			Assert.False(wounds[i].GetComponent<BoxCollider>().enabled);
+			Engine.Run(0.7f);
+			Assert.False(wounds[i].activeSelf);
+			Assert.True(wounds[i + 1].activeSelf);
+		}
+		Assert.False(needle.gameObject.activeSelf);
+		Assert.True(needle.Bandage.activeSelf);
+		Engine.Run(0.8f);
+		Assert.Equal(2.64f, needle.Bandage.transform.position.x, 2);
+		NoErrors();
+	}
 }
