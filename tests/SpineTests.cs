@@ -361,4 +361,134 @@ public class SpineTests : World
 		Assert.Equal("Last", SceneManager.GetActiveScene().name);
 		NoErrors();
 	}
+
+	// J35 fixation: drill 2 holes -> 2 rods -> 6 screws -> 6 turns -> clamp in; rib picker closes the rib -> stapler -> Next in.
+	[Fact]
+	public void HolesRodsScrewsAndTurnsBringTheClampThenRibStapledShowsNext()
+	{
+		Sound();
+		DragSpinalDrill drill = Tool<DragSpinalDrill>("Drill", 0, -4.13f);
+		DragSpinalRod rod = Tool<DragSpinalRod>("Rod", 0, -8);
+		DragSpinalScrew screw = Tool<DragSpinalScrew>("Screw", 0, -8);
+		DragSpinalScrewDriver driver = Tool<DragSpinalScrewDriver>("Driver", 0, -8);
+		DragRibPicker ribPicker = Tool<DragRibPicker>("RibPicker", 6, -4.3f);
+		DragSpinalStapler stapler = Tool<DragSpinalStapler>("Stapler", 0, -8);
+		Box("Bit", drill.gameObject, 0, -4.13f, false);
+		GameObject[] holes = Kids(drill.Holes, 2, -1, 1);
+		foreach (GameObject h in holes) h.transform.localScale = P(0, 0, 1);
+		drill.Rod = rod.gameObject;
+		rod.Hole1 = holes[0];
+		rod.Hole2 = holes[1];
+		rod.Holes = drill.Holes;
+		rod.Screw = screw.gameObject;
+		GameObject[] placed = Kids(screw.ScrewAfterPlacing, 6, -2.5f, -1, 1, false);
+		screw.ScrewDriver = driver.gameObject;
+		driver.ScrewAfterPlacing = screw.ScrewAfterPlacing;
+		driver.ScrewDriverAfterPick = Box("Tip", driver.gameObject, 0, -8, false);
+		GameObject[] tight = Kids(driver.ScrewAfterTightening, 6, 1000, 500, 2, false);
+		driver.Tray.GetComponent<BoxCollider>().enabled = false;
+		ribPicker.Rib.transform.position = P(0, 1);
+		ribPicker.Stapler = stapler.gameObject;
+		stapler.Rib = ribPicker.Rib;
+		Kids(stapler.pins, 3, 1000, 510, 2, false);
+		foreach (GameObject o in new[] { drill.Pointer, rod.gameObject, rod.Pointer1, rod.Rod1, rod.Rod2, screw.Pointer, screw.ScrewAfterPick,
+			driver.Pointer, driver.ScrewDriverAnim, ribPicker.Pointer, ribPicker.RetracterAfterPick, ribPicker.Ribs, stapler.Pointer, stapler.StaplerAnim })
+			o.SetActive(false);
+		Engine.Frame();
+
+		foreach (GameObject h in holes)
+		{
+			Engine.Drag(drill.gameObject, h.transform.position);
+			Engine.Run(2.3f);
+			Assert.Equal(1f, h.transform.localScale.x, 2);
+		}
+		Engine.Run(0.5f);
+		Assert.True(drill == null);
+		Assert.True(rod.gameObject.activeSelf);
+		Assert.Equal(-4f, rod.transform.position.y, 2);
+
+		Engine.Drag(rod.gameObject, holes[0].transform.position);
+		Engine.Run(0.9f);
+		Assert.True(rod.Rod1.activeSelf);
+		Engine.Drag(rod.gameObject, holes[1].transform.position);
+		Engine.Run(0.9f);
+		Assert.True(rod.Rod2.activeSelf);
+		Assert.All(holes, h => Assert.False(h.activeSelf));
+		Assert.Equal(-4f, screw.transform.position.y, 2);
+
+		foreach (GameObject p in placed)
+		{
+			Engine.Drag(screw.gameObject, p.transform.position);
+			Engine.Run(1.2f);
+			Assert.True(p.activeSelf);
+		}
+		Assert.Equal(-4f, driver.transform.position.y, 2);
+
+		for (int i = 0; i < 6; i++)
+		{
+			Engine.Drag(driver.gameObject, placed[i].transform.position);
+			Assert.True(driver.ScrewDriverAnim.activeSelf);
+			Engine.Run(3.5f);
+			Assert.False(placed[i].activeSelf);
+			Assert.True(tight[i].activeSelf);
+		}
+		Engine.Run(0.5f);
+		Assert.Equal(2f, driver.UpperBone.transform.rotation.eulerAngles.z, 1);
+		Assert.Equal(-4f, driver.Clamp.transform.position.y, 2);
+
+		Engine.Drag(ribPicker.gameObject, P(0, 1));
+		Engine.Run(1.8f);
+		Assert.True(ribPicker.Ribs.activeSelf);
+		Assert.False(ribPicker.Riobs.activeSelf);
+		Assert.Equal(-4.3f, stapler.transform.position.y, 2);
+		Engine.Drag(stapler.gameObject, ribPicker.Rib.transform.position);
+		Engine.Run(1f);
+		Assert.True(stapler.pins.transform.GetChild(2).gameObject.activeSelf);
+		Engine.Run(3f);
+		Assert.True(stapler.BaloonParticle.activeSelf);
+		Assert.Equal(2.47f, stapler.NextButton.transform.position.x, 2);
+		NoErrors();
+	}
+
+	// J35 stitching scene: retractor 1 then 2 -> wound -> pin in; the pin (out of the surgery scene) stitches -> bandage in; Next -> "SmilyFace".
+	[Fact]
+	public void StitchingSceneRetractorsThenPinAndNextLoadsSmilyFace()
+	{
+		Engine.AddScene("SmilyFace", 25);
+		Load("SpinalStitchingScene", 24);
+		Sound();
+		SpinalStitchingScene scene = Script<SpinalStitchingScene>("Scene", 50, 50);
+		DragPin pin = Tool<DragPin>("Pin", 0, -8);
+		scene.Retracter1.AddComponent<tk2dButton>();
+		scene.Retracter2.AddComponent<tk2dButton>().enabled = false;
+		scene.Pin = pin.gameObject;
+		pin.WoundPart.transform.position = P(0, 3);
+		foreach (GameObject o in new[] { scene.pointer, scene.woundanim, scene.Wound2, pin.Pointer, pin.PinAfterPick, pin.WoundAnim, pin.WoundStitchAnim })
+			o.SetActive(false);
+		Engine.Frame();
+		Assert.False(Game.isScene);
+		Assert.True(scene.pointer.activeSelf);
+		Assert.Equal(scene.Retracter1.transform.position.x, scene.pointer.transform.position.x);
+
+		Click(scene.gameObject, "OnRetracter1Click");
+		Engine.Run(1.1f);
+		Assert.True(scene.Retracter2.GetComponent<tk2dButton>().enabled);
+		Assert.Equal(scene.Retracter2.transform.position.x, scene.pointer.transform.position.x);
+		Click(scene.gameObject, "OnRetracter2Click");
+		Engine.Run(1f);
+		Assert.True(scene.woundanim.GetComponent<AudioSource>().enabled);
+		Assert.True(scene.Wound2.activeSelf);
+		Assert.Equal(-4f, pin.transform.position.y, 2);
+
+		Engine.Drag(pin.gameObject, P(0, 3));
+		Engine.Run(0.6f);
+		Assert.True(pin.transform.position.y > 4f);
+		Engine.Run(8.5f);
+		Assert.True(pin.WoundStitchAnim.activeSelf);
+		Assert.Equal(-4f, pin.Bandage.transform.position.y, 2);
+
+		Click(scene.gameObject, "onnextbuttonclick");
+		Assert.Equal("SmilyFace", SceneManager.GetActiveScene().name);
+		NoErrors();
+	}
 }
