@@ -48,6 +48,9 @@ public class iTween : MonoBehaviour
 	{
 		Hashtable lower = new Hashtable();
 		foreach (DictionaryEntry e in args) lower[((string)e.Key).ToLowerInvariant()] = e.Value;
+		// As iTween's ConflictCheck: a tween identical to one still running on the object is dropped, the running one goes on.
+		foreach (Component c in target.components)
+			if (c is iTween r && !r.destroyed && r.isRunning && r.kind == kind && r.method == method && Same(r.args, lower)) return;
 		ForEach(target, kind, t => { t.destroyed = true; target.components.Remove(t); });
 		iTween tween = target.AddComponent<iTween>();
 		tween.kind = kind;
@@ -55,6 +58,13 @@ public class iTween : MonoBehaviour
 		tween.args = lower;
 		tween.duration = lower.ContainsKey("time") ? Number(lower["time"]) : 1f;
 		tween.local = lower["islocal"] is bool l && l;
+	}
+
+	static bool Same(Hashtable a, Hashtable b)
+	{
+		if (a.Count != b.Count) return false;
+		foreach (DictionaryEntry e in b) if (!a.ContainsKey(e.Key) || !Equals(a[e.Key], e.Value)) return false;
+		return true;
 	}
 
 	static float Number(object value) => System.Convert.ToSingle(value);

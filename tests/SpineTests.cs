@@ -491,4 +491,38 @@ public class SpineTests : World
 		Assert.Equal("SmilyFace", SceneManager.GetActiveScene().name);
 		NoErrors();
 	}
+
+	// J33 electrodes the other way round: the second one (DragElectrode2) takes the X-ray through its pulsing pointer,
+	// which asks again and again for the same 2 s machine move; the move still ends (as in iTween) and brings Next.
+	[Fact]
+	public void ElectrodeTwoLastStillEndsTheXrayWithNext()
+	{
+		Sound();
+		Game.isScene = true;
+		DragElectrode1 e1 = Tool<DragElectrode1>("E1", -0.7f, -4.2f);
+		DragElectrode2 e2 = Tool<DragElectrode2>("E2", 1.5f, -4.4f);
+		e1.ElectrodeAfterPick2 = e2.ElectrodeAfterPick;
+		e2.ElectrodeAfterPick2 = e1.ElectrodeAfterPick;
+		foreach (string f in new[] { "Clock", "Background", "Machine", "Xray", "XrayPointer", "NextButton", "BaloonParticle" })
+			Set(e1, f, Field<GameObject>(e2, f));
+		foreach (GameObject o in new[] { e1.Pointer, e1.ElectrodeAfterPick, e2.Pointer, e2.ElectrodeAfterPick, e2.Xray, e2.XrayPointer })
+			o.SetActive(false);
+		Engine.Frame();
+
+		Engine.Drag(e1.gameObject, P(-0.19f, -0.87f));
+		Engine.Run(0.5f);
+		Engine.Drag(e2.gameObject, P(0.67f, -0.79f));
+		Engine.Run(2f);
+		Assert.True(e2.Xray.activeSelf);
+		Assert.True(e2.XrayPointer.activeSelf);
+		Engine.Run(2.5f);
+		Assert.False(e2.Clock.activeSelf);
+		Assert.False(e2.Background.activeSelf);
+		Assert.True(e2.BaloonParticle.activeSelf);
+		Assert.Equal(2.47f, e2.NextButton.transform.position.x, 2);
+		Engine.Run(1f);
+		Assert.Equal(-8f, e2.transform.position.x, 1);
+		Assert.False(Game.isXrayDone);
+		NoErrors();
+	}
 }
