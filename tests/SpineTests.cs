@@ -1,3 +1,4 @@
+using System;
 using UnityEngine.SceneManagement;
 using UnityEngine;
 using UnityHost;
@@ -381,7 +382,7 @@ public class SpineTests : World
 		rod.Hole2 = holes[1];
 		rod.Holes = drill.Holes;
 		rod.Screw = screw.gameObject;
-		GameObject[] placed = Kids(screw.ScrewAfterPlacing, 6, -2.5f, -1, 1, false);
+		GameObject[] placed = Kids(screw.ScrewAfterPlacing, 6, -2.5f, -1, 1);
 		screw.ScrewDriver = driver.gameObject;
 		driver.ScrewAfterPlacing = screw.ScrewAfterPlacing;
 		driver.ScrewDriverAfterPick = Box("Tip", driver.gameObject, 0, -8, false);
@@ -416,11 +417,11 @@ public class SpineTests : World
 		Assert.All(holes, h => Assert.False(h.activeSelf));
 		Assert.Equal(-4f, screw.transform.position.y, 2);
 
-		foreach (GameObject p in placed)
+		for (int i = 0; i < 6; i++)
 		{
-			Engine.Drag(screw.gameObject, p.transform.position);
+			Engine.Drag(screw.gameObject, placed[i].transform.position);
 			Engine.Run(1.2f);
-			Assert.True(p.activeSelf);
+			Assert.Equal(Math.Min(i + 2, 6), Field<int>(screw, "count"));
 		}
 		Assert.Equal(-4f, driver.transform.position.y, 2);
 
