@@ -526,4 +526,23 @@ public class SpineTests : World
 		Assert.False(Game.isXrayDone);
 		NoErrors();
 	}
+
+	[Fact]
+	public void ZoomCameraZoomsInToItsMaximumAndBackOut()
+	{
+		ZoomCamera zoom = Script<ZoomCamera>("Camera");
+		tk2dCamera camera = zoom.gameObject.AddComponent<tk2dCamera>();
+		zoom.maxZoom = 1.5f;
+		zoom.zooming_Rate = 0.1f;
+		Engine.Frame(3);
+		Assert.Equal(1f, camera.ZoomFactor);
+
+		zoom.Zooming = Zoom.zoomIn;
+		Engine.Frame(10);
+		Assert.InRange(camera.ZoomFactor, 1.5f, 1.61f);
+		zoom.Zooming = Zoom.zoomOut;
+		Engine.Frame(10);
+		Assert.Equal(1f, camera.ZoomFactor, 3);
+		NoErrors();
+	}
 }
