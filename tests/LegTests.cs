@@ -412,7 +412,7 @@ public class LegTests : World
 		Assert.True(bandage == null);
 
 		// a free-dragged object follows the mouse only inside the play area
-		DragObject free = Script<DragObject>("Free", 0, 0);
+		DragObject free = Script<DragObject>("Free", -4, 4);
 		Engine.Drag(free.gameObject, new Vector3(2, 2, 0));
 		At(2, 2, free.gameObject);
 		Engine.Drag(free.gameObject, new Vector3(8, 2, 0), 1);

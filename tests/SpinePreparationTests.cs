@@ -7,13 +7,11 @@ public class SpinePreparationTests : World
 {
 	static Vector3 P(float x, float y) => new Vector3(x, y, 0);
 
-	// A tool as the scene has it: no pulsing helper on it or its parts (ScaleTo sets scale z to 0, so no z overlap).
+	// A tool as the scene has it: its pulse (ScaleTo, which sets scale z to 0, so no z overlap) off until the script turns it on.
 	T Tool<T>(string name, float x, float y) where T : MonoBehaviour, new()
 	{
 		T tool = Script<T>(name, x, y);
 		tool.GetComponent<ScaleTo>().enabled = false;
-		foreach (System.Reflection.FieldInfo f in typeof(T).GetFields())
-			if (f.GetValue(tool) is GameObject o) o.GetComponent<ScaleTo>().enabled = false;
 		return tool;
 	}
 

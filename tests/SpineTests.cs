@@ -11,14 +11,12 @@ public class SpineTests : World
 
 	SoundEffectHelper Sound() => Script<SoundEffectHelper>("Sound", 60, 60);
 
-	// A tool as the scene has it: no pulsing helper on it or its parts (ScaleTo sets scale z to 0, so no z overlap).
+	// A tool as the scene has it: its pulse (ScaleTo, which sets scale z to 0, so no z overlap) off until the script turns it on.
 	T Tool<T>(string name, float x, float y, GameObject parent = null) where T : MonoBehaviour, new()
 	{
 		T tool = Script<T>(name, on: parent == null ? null : Box(name, parent, x, y));
 		if (parent == null) tool.transform.position = P(x, y);
 		tool.GetComponent<ScaleTo>().enabled = false;
-		foreach (System.Reflection.FieldInfo f in typeof(T).GetFields())
-			if (f.GetValue(tool) is GameObject o && o.GetComponent<ScaleTo>() != null) o.GetComponent<ScaleTo>().enabled = false;
 		return tool;
 	}
 

@@ -8,14 +8,12 @@ public class SwellingTests : World
 {
 	static Vector3 P(float x, float y, float z = 0) => new Vector3(x, y, z);
 
-	// A tool as the scene has it: its own pulse (ScaleTo, which flattens scale z) off on it and its parts until the script turns it on.
+	// A tool as the scene has it: its pulse (ScaleTo, which flattens scale z) off until the script turns it on.
 	T Tool<T>(string name, float x, float y, bool active = true) where T : MonoBehaviour, new()
 	{
 		T tool = Script<T>(name);
 		tool.transform.position = P(x, y);
 		tool.GetComponent<ScaleTo>().enabled = false;
-		foreach (System.Reflection.FieldInfo f in typeof(T).GetFields())
-			if (f.GetValue(tool) is GameObject o && o.GetComponent<ScaleTo>() != null) o.GetComponent<ScaleTo>().enabled = false;
 		tool.gameObject.SetActive(active);
 		return tool;
 	}

@@ -48,7 +48,8 @@ public abstract class World
 	}
 
 	// A script on a new Box, each of its GameObject fields not yet set given an object of its own, far from the play area,
-	// with the parts the scripts ask of scene objects (sprite, renderer, sound, animator, collider).
+	// with the parts the scripts ask of scene objects (sprite, renderer, sound, animator, collider); a field object's
+	// pulse (ScaleTo) stays off until the game turns it on.
 	protected T Script<T>(string name, float x = 0, float y = 0, GameObject on = null) where T : MonoBehaviour, new()
 	{
 		GameObject o = on ?? Box(name, null, x, y);
@@ -56,7 +57,11 @@ public abstract class World
 		T script = o.AddComponent<T>();
 		foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 			if (f.FieldType == typeof(GameObject) && f.GetValue(script) == null)
-				f.SetValue(script, Parts(Box(f.Name, null, 1000 + 10 * far++, 1000)));
+			{
+				GameObject part = Parts(Box(f.Name, null, 1000 + 10 * far++, 1000));
+				part.GetComponent<ScaleTo>().enabled = false;
+				f.SetValue(script, part);
+			}
 		return script;
 	}
 
