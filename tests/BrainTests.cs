@@ -9,15 +9,6 @@ public class BrainTests : World
 	static GameObject Part(string name, GameObject parent, float x, float y, bool active = true) =>
 		Parts(Box(name, parent, x, y, active));
 
-	static void Hold(GameObject go, Vector3 to, int frames)
-	{
-		Engine.Press(go.transform.position);
-		Engine.Move(to);
-		Engine.Frame(frames);
-		Engine.Release();
-		Engine.Frame();
-	}
-
 	// J08: spray covers the foam spots (the last ones also foam the ear), razor shaves them, tissue wipes the ear foam.
 	[Fact]
 	public void ShavingSprayRazorTissueBringsNext()
@@ -78,7 +69,7 @@ public class BrainTests : World
 		Assert.True(spray.foam == null);
 		Assert.Equal(0f, box.transform.position.x, 2);
 
-		Hold(tissue.gameObject, new Vector3(4, 0, 0), 100);
+		Hold(tissue.gameObject, 100, new Vector3(4, 0, 0));
 		Assert.All(ear, e => Assert.False(e.activeSelf));
 		Assert.True(tissue.Pbar.transform.GetChild(0).localScale.y > 0.3f);
 		Assert.False(scene.Clock.activeSelf);

@@ -5,9 +5,6 @@ using Xunit;
 // J22 chest 1: skin cutting, J23 chest 2: operation, J25 chest 4: stitching.
 public class ChestTests : World
 {
-	static GameObject Child(GameObject parent, string name) =>
-		Box(name, parent, parent.transform.position.x, parent.transform.position.y);
-
 	[Fact]
 	public void MarkerThenScalpelThenFourOpenersOpenTheSkinAndNextLoadsTheNextStep()
 	{
@@ -80,22 +77,6 @@ public class ChestTests : World
 		Click(scene.gameObject, "onNextClick");
 		Assert.Equal(6, Application.loadedLevel);
 		NoErrors();
-	}
-
-	// Press on a tool, hold it at each point for some frames, let go.
-	static void Hold(GameObject tool, int frames, params Vector3[] points)
-	{
-		Engine.Press(tool.transform.position);
-		foreach (Vector3 p in points) { Engine.Move(p); Engine.Frame(frames); }
-		Engine.Release();
-		Engine.Frame();
-	}
-
-	static GameObject[] Wounds(GameObject parent, int count, float x, float y)
-	{
-		GameObject[] kids = Kids(parent, count, x, y, 3);
-		foreach (GameObject k in kids) Parts(k);
-		return kids;
 	}
 
 	// The rib cutter; its next tool comes in by patient (0: the droper, 1: the cream).

@@ -7,7 +7,7 @@ using Xunit;
 // J40 scene effects: each helper animates its object as its fields say and, where set, calls its target when done.
 public class EffectsTests : World
 {
-	static float Alpha(Component c) => c.GetComponent<tk2dSprite>().color.a;
+	static float Alpha(Component c) => Alpha(c.gameObject);
 
 	[Fact]
 	public void ScalersPulseAndCallTheirTargetWhenDone()

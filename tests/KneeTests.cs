@@ -20,13 +20,6 @@ public class KneeTests : World
 		return d;
 	}
 
-	static GameObject Place(GameObject o, float x, float y, bool active)
-	{
-		o.transform.position = new Vector3(x, y, 0);
-		o.SetActive(active);
-		return o;
-	}
-
 	// J30
 	[Fact]
 	public void SkinCutting_MarkerThenFourScalpelCutsThenOpenersOpenTheKnee()

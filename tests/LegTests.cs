@@ -5,16 +5,6 @@ using Xunit;
 // J18-J21 leg: cleaning, skin cutting, operation, skin joining.
 public class LegTests : World
 {
-	// Holds the pressed tool over a point for a number of frames (wiping, icing), then lets go.
-	static void Hold(GameObject tool, Vector3 to, int frames)
-	{
-		Engine.Press(tool.transform.position);
-		Engine.Move(to);
-		Engine.Frame(frames);
-		Engine.Release();
-		Engine.Frame();
-	}
-
 	static void At(float x, float y, GameObject o)
 	{
 		Assert.Equal(x, o.transform.position.x, 2);
@@ -58,16 +48,16 @@ public class LegTests : World
 		Assert.Contains("Level_2_4_1", Engine.events);
 
 		// a short wipe fades the spot but leaves it; the tissue goes back to its box
-		Hold(tissue.gameObject, blood[0].transform.position, 10);
+		Hold(tissue.gameObject, 10, blood[0].transform.position);
 		At(0, -4, tissue.gameObject);
 		Assert.True(blood[0].activeSelf);
 		Assert.InRange(blood[0].GetComponent<tk2dSprite>().color.a, 0.8f, 0.95f);
 		Assert.False(tissue.DustPointers.activeSelf);
 
-		Hold(tissue.gameObject, blood[0].transform.position, 80);
+		Hold(tissue.gameObject, 80, blood[0].transform.position);
 		Assert.False(blood[0].activeSelf);
 		Assert.False(tissue.Bandage.activeSelf);
-		Hold(tissue.gameObject, blood[1].transform.position, 80);
+		Hold(tissue.gameObject, 80, blood[1].transform.position);
 		Assert.False(blood[1].activeSelf);
 		Assert.True(tissue.Bandage.activeSelf);
 		Engine.Run(1.1f);
@@ -92,7 +82,7 @@ public class LegTests : World
 		cleaner.Wound.transform.position = new Vector3(1, 1, 0);
 		cleaner.Picker.transform.position = new Vector3(-9, 4, 0);
 		cleaner.Picker.SetActive(false);
-		Hold(cleaner.gameObject, cleaner.Wound.transform.position, 80);
+		Hold(cleaner.gameObject, 80, cleaner.Wound.transform.position);
 		Assert.False(cleaner.Wound.activeSelf);
 		Assert.True(cleaner.Picker.activeSelf);
 		Engine.Run(1.1f);
@@ -105,13 +95,13 @@ public class LegTests : World
 		PartsKids(ice.bumsPointers, 3, -2, 1);
 		Kids(ice.DustBar, 1);
 		ice.Lazer.SetActive(false);
-		Hold(ice.gameObject, bumps[1].transform.position, 100);
+		Hold(ice.gameObject, 100, bumps[1].transform.position);
 		Engine.Run(0.3f);
 		Assert.Equal(1f, bumps[1].transform.localScale.x);
 		At(0, -4.14f, ice.gameObject);
 		for (int i = 0; i < 3; i++)
 		{
-			Hold(ice.gameObject, bumps[i].transform.position, 80);
+			Hold(ice.gameObject, 80, bumps[i].transform.position);
 			Assert.False(bumps[i].activeSelf);
 			Engine.Run(0.3f);
 		}

@@ -5,9 +5,6 @@ using Xunit;
 // J26 neck 1: X-ray, J27 neck 2-3: surgery, J28 neck 4: stitching.
 public class NeckTests : World
 {
-	static GameObject Child(GameObject parent, string name) =>
-		Box(name, parent, parent.transform.position.x, parent.transform.position.y);
-
 	XrayScene Xray()
 	{
 		XrayScene scene = Script<XrayScene>("Scene", 50, 50);
@@ -106,13 +103,6 @@ public class NeckTests : World
 		Assert.Equal(1, Game.NextLevel);
 		Assert.Equal(30, Application.loadedLevel);
 		NoErrors();
-	}
-
-	static GameObject[] Wounds(GameObject parent, int count, float x, float y)
-	{
-		GameObject[] kids = Kids(parent, count, x, y, 3);
-		foreach (GameObject k in kids) Parts(k);
-		return kids;
 	}
 
 	[Fact]

@@ -5,13 +5,6 @@ using Xunit;
 // J36-J38 skin graft: donor skin, wound cleaning, bandage.
 public class SkinGraftTests : World
 {
-	static GameObject Place(GameObject o, float x, float y, bool active)
-	{
-		o.transform.position = new Vector3(x, y, 0);
-		o.SetActive(active);
-		return o;
-	}
-
 	static void Alpha(GameObject o, float a) => o.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, a);
 
 	static GameObject Deep(GameObject o)
@@ -19,8 +12,6 @@ public class SkinGraftTests : World
 		o.GetComponent<BoxCollider>().size = new Vector3(1, 1, 4);
 		return o;
 	}
-
-	static float Alpha(GameObject o) => o.GetComponent<tk2dSprite>().color.a;
 
 	// J37
 	[Fact]

@@ -30,8 +30,6 @@ public class SpineTests : World
 		Engine.Frame();
 	}
 
-	static float Alpha(GameObject o) => o.GetComponent<tk2dSprite>().color.a;
-
 	void Load(string name, int index)
 	{
 		Engine.AddScene(name, index);

@@ -18,18 +18,7 @@ public class SwellingTests : World
 		return tool;
 	}
 
-	static float Alpha(GameObject o) => o.GetComponent<tk2dSprite>().color.a;
-
 	static void SetAlpha(GameObject o, float a) => o.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, a);
-
-	// Press a tool, hold the mouse `hold` frames on each point in turn, release.
-	static void Rub(GameObject tool, int hold, params Vector3[] points)
-	{
-		Engine.Press(tool.transform.position);
-		foreach (Vector3 p in points) { Engine.Move(p); Engine.Frame(hold); }
-		Engine.Release();
-		Engine.Frame();
-	}
 
 	// J39 swelling: cap -> picker, cotton, bottle, rub -> injection -> ice on 3 bumps -> 6 stitches -> bandage -> Next.
 	[Fact]
@@ -102,7 +91,7 @@ public class SwellingTests : World
 		Assert.False(picker.Bottel.activeSelf);
 		Assert.True(picker.transform.GetChild(2).gameObject.activeSelf);
 		Assert.True(picker.CottonEffect.GetComponent<BoxCollider>().enabled);
-		Rub(picker.gameObject, 110, picker.CottonEffect.transform.position);
+		Hold(picker.gameObject, 110, picker.CottonEffect.transform.position);
 		Assert.False(picker.gameObject.activeSelf);
 		Assert.True(Alpha(picker.CottonEffect) >= 0.99f);
 		Assert.True(injection.gameObject.activeSelf);
@@ -116,7 +105,7 @@ public class SwellingTests : World
 		Assert.True(Alpha(injection.DetEffect) < 1f);
 		Assert.Equal(0f, ice.transform.position.x, 2);
 
-		Rub(ice.gameObject, 80, bumps[0].transform.position, bumps[1].transform.position, bumps[2].transform.position);
+		Hold(ice.gameObject, 80, bumps[0].transform.position, bumps[1].transform.position, bumps[2].transform.position);
 		Assert.All(bumps, b => Assert.False(b.activeSelf));
 		Assert.True(needle.gameObject.activeSelf);
 		Engine.Run(1.2f);
@@ -280,7 +269,7 @@ public class SwellingTests : World
 		Assert.False(bottle.SprayPoint.activeSelf);
 		Engine.Tap(cap.gameObject);
 		Assert.False(cap.gameObject.activeSelf);
-		Rub(bottle.gameObject, 110, P(0, 0));
+		Hold(bottle.gameObject, 110, P(0, 0));
 		Assert.False(bottle.gameObject.activeSelf);
 		Assert.False(bottle.Pbar.activeSelf);
 		Assert.True(picker.activeSelf);

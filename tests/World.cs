@@ -76,6 +76,36 @@ public abstract class World
 		return o;
 	}
 
+	// Press on a tool, rest `frames` frames over each point in turn, let go.
+	protected static void Hold(GameObject tool, int frames, params Vector3[] points)
+	{
+		Engine.Press(tool.transform.position);
+		foreach (Vector3 p in points) { Engine.Move(p); Engine.Frame(frames); }
+		Engine.Release();
+		Engine.Frame();
+	}
+
+	protected static float Alpha(GameObject o) => o.GetComponent<tk2dSprite>().color.a;
+
+	protected static GameObject Place(GameObject o, float x, float y, bool active)
+	{
+		o.transform.position = new Vector3(x, y, 0);
+		o.SetActive(active);
+		return o;
+	}
+
+	// A Box child at its parent's place.
+	protected static GameObject Child(GameObject parent, string name) =>
+		Box(name, parent, parent.transform.position.x, parent.transform.position.y);
+
+	// Kids 3 apart, each with the parts of a scene object.
+	protected static GameObject[] Wounds(GameObject parent, int count, float x, float y)
+	{
+		GameObject[] kids = Kids(parent, count, x, y, 3);
+		foreach (GameObject k in kids) Parts(k);
+		return kids;
+	}
+
 	protected static T Field<T>(object script, string name) =>
 		(T)script.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(script);
 
