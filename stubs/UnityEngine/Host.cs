@@ -86,15 +86,13 @@ namespace UnityHost
 			frameCount++;
 			deltaTime = Step * Time.timeScale;
 			time += deltaTime;
-			foreach (MonoBehaviour b in Behaviours())
-				if (!b.started && Live(b) && b.enabled) { b.started = true; Call(b, "Start", null, false); }
+			foreach (MonoBehaviour b in Behaviours()) StartOnce(b);
 			foreach (MonoBehaviour b in Behaviours())
 			{
-				if (!Live(b) || !b.enabled) continue;
-				if (!b.started) { b.started = true; Call(b, "Start", null, false); }
+				StartOnce(b);
 				if (Live(b) && b.enabled) Call(b, "Update", null, false);
 			}
-			if (pressed != null && pressed.activeInHierarchy) Mouse(pressed, "OnMouseDrag");
+			if (pressed != null) SendMessage(pressed, "OnMouseDrag", null, false);
 			foreach (Timer t in timers.ToArray())
 			{
 				if (t.due > time || !timers.Contains(t)) continue;
@@ -106,6 +104,14 @@ namespace UnityHost
 				if (r.due <= time && r.frame < frameCount && routines.Contains(r)) Advance(r);
 			EndOfFrame();
 			keysDown.Clear();
+		}
+
+		// Start once, before the script's first Update (also for a script added during this frame).
+		static void StartOnce(MonoBehaviour b)
+		{
+			if (b.started || !Live(b) || !b.enabled) return;
+			b.started = true;
+			Call(b, "Start", null, false);
 		}
 
 		static IEnumerable<MonoBehaviour> Behaviours() =>
@@ -127,7 +133,7 @@ namespace UnityHost
 				if (world.x < b.min.x || world.x > b.max.x || world.y < b.min.y || world.y > b.max.y) continue;
 				if (b.min.z < nearest) { nearest = b.min.z; pressed = o; }
 			}
-			if (pressed != null) Mouse(pressed, "OnMouseDown");
+			if (pressed != null) SendMessage(pressed, "OnMouseDown", null, false);
 		}
 
 		public static void Move(Vector3 world)
@@ -141,7 +147,7 @@ namespace UnityHost
 		{
 			GameObject up = pressed;
 			pressed = null;
-			if (up != null && up.activeInHierarchy) Mouse(up, "OnMouseUp");
+			if (up != null) SendMessage(up, "OnMouseUp", null, false);
 		}
 
 		// A player's drag: press on the object, move it to the point over a few frames, let go.
@@ -167,12 +173,6 @@ namespace UnityHost
 		}
 
 		public static void KeyDown(KeyCode key) => keysDown.Add(key);
-
-		static void Mouse(GameObject target, string message)
-		{
-			foreach (Component c in target.components.ToArray())
-				if (c is MonoBehaviour b && !b.destroyed) Call(b, message, null, false);
-		}
 
 		internal static void SendMessage(GameObject target, string method, object value, bool hasValue)
 		{
@@ -213,7 +213,11 @@ namespace UnityHost
 
 		internal static void Added(Component c)
 		{
-			if (!c.gameObject.activeInHierarchy) return;
+			if (c.gameObject.activeInHierarchy) WakeOrDefer(c);
+		}
+
+		static void WakeOrDefer(Component c)
+		{
 			if (building > 0) toWake.Add(c); else Wake(c);
 		}
 
@@ -245,8 +249,8 @@ namespace UnityHost
 			}
 			foreach (Component c in all)
 			{
-				if (!c.awoken) { if (building > 0) toWake.Add(c); else Wake(c); }
-				else if (c is MonoBehaviour b && b.enabled && Live(b)) Call(b, "OnEnable", null, false);
+				if (!c.awoken) WakeOrDefer(c);
+				else if (c is Behaviour b && b.enabled) Enabled(b);
 			}
 		}
 
