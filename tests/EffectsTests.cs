@@ -64,8 +64,10 @@ public class EffectsTests : World
 		ItweenPosition drop = Script<ItweenPosition>("Drop", 7, 3);
 
 		Game.isExpert = true;
+		Time.timeScale = 0;
 		Engine.Frame();
-		Assert.Equal(15f, enter.transform.position.x, 0);
+		Assert.Equal(15f, enter.transform.position.x, 3);
+		Time.timeScale = 1;
 		leave.gameObject.SetActive(true);
 		Engine.Run(1f);
 		Assert.Equal(new Vector3(3, 2, 0).ToString(), slide.transform.position.ToString());
