@@ -135,7 +135,6 @@ public class LegTests : World
 		LegSkinCuttingScene scene = Script<LegSkinCuttingScene>("Scene", 50, 50);
 		foreach (GameObject c in Kids(scene.character, 2, 0, 0, 1, false)) Kids(c, 1, 0, 0, 0, false);
 		GameObject openers = Parts(Obj("Openers", null, 50, -50, false));
-		openers.GetComponent<AudioSource>().playOnAwake = false;
 		scene.gpTools = new[] { scene.marker, scene.scalpel, openers };
 		foreach (GameObject o in new[] { scene.markerLine, scene.markerPointer, scene.scalpel, scene.scalpelPointers, scene.leftOpenerPointer, scene.rightOpenerPointer, scene.Balloons, scene.nextButton })
 			o.SetActive(false);
@@ -467,7 +466,6 @@ public class LegTests : World
 		roll.targetFunctionOnClick = "BandageBtnPressed";
 		roll.targetFunction = "BandageCollidedWithPointer";
 		scene.BandagePointer.transform.position = new Vector3(0, 2, 0);
-		scene.woundStichingAni.GetComponent<AudioSource>().playOnAwake = false;
 		foreach (GameObject o in new[] { scene.needle, scene.bandageRoll, scene.BandagePointer, scene.woundStichingAni, scene.bandage, scene.Balloons, scene.nextButton, scene.rightOpenerPointer })
 			o.SetActive(false);
 		PlayerPrefs.SetInt("GameLevel", 2);

@@ -70,7 +70,7 @@ public abstract class World
 		if (o.GetComponent<BoxCollider>() == null) o.AddComponent<BoxCollider>();
 		if (o.GetComponent<tk2dSprite>() == null) o.AddComponent<tk2dSprite>();
 		if (o.GetComponent<MeshRenderer>() == null) o.AddComponent<MeshRenderer>();
-		if (o.GetComponent<AudioSource>() == null) o.AddComponent<AudioSource>();
+		if (o.GetComponent<AudioSource>() == null) Engine.Build(() => o.AddComponent<AudioSource>().playOnAwake = false);
 		if (o.GetComponent<Animator>() == null) o.AddComponent<Animator>();
 		if (o.GetComponent<ScaleTo>() == null) o.AddComponent<ScaleTo>();
 		return o;
