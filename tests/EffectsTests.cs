@@ -93,6 +93,23 @@ public class EffectsTests : World
 	}
 
 	[Fact]
+	public void MoversByAnAmountKeepTheirFrozenAxis()
+	{
+		MonoBehaviour[] keepY = { Script<moveTo>("Y1", 0, 5), Script<BannermoveTo>("Y2", 0, 5), Script<moveToNew>("Y3", 0, 5), Script<BannermoveToNew>("Y4", 0, 5) };
+		MonoBehaviour[] keepX = { Script<moveTo>("X1", 4), Script<BannermoveTo>("X2", 4), Script<moveToNew>("X3", 4), Script<BannermoveToNew>("X4", 4) };
+		foreach (MonoBehaviour m in keepY.Concat(keepX))
+		{
+			Set(m, "MoveByFlag", true); Set(m, "xPos", 2f); Set(m, "yPos", 2f); Set(m, "time", 1f);
+			Set(m, keepY.Contains(m) ? "freezYpos" : "freezXpos", true);
+		}
+
+		Engine.Run(1.5f);
+		foreach (MonoBehaviour m in keepY) Assert.Equal(new Vector3(2, 5, 0).ToString(), m.transform.position.ToString());
+		foreach (MonoBehaviour m in keepX) Assert.Equal(new Vector3(4, 2, 0).ToString(), m.transform.position.ToString());
+		NoErrors();
+	}
+
+	[Fact]
 	public void FadersRunTheirAlphaOneWayOrBackAndForth()
 	{
 		FadeAnim fadeIn = Script<FadeAnim>("In");

@@ -41,7 +41,7 @@ public class BannermoveTo : MonoBehaviour
 					"x",
 					this.xPos,
 					"y",
-					base.gameObject.transform.position.y,
+					0f,
 					"time",
 					this.time,
 					"easeType",
@@ -53,7 +53,7 @@ public class BannermoveTo : MonoBehaviour
 				iTween.MoveBy(base.gameObject, iTween.Hash(new object[]
 				{
 					"x",
-					base.gameObject.transform.position.x,
+					0f,
 					"y",
 					this.yPos,
 					"time",
@@ -86,7 +86,7 @@ public class BannermoveTo : MonoBehaviour
 					"x",
 					this.xPos,
 					"y",
-					base.gameObject.transform.position.y,
+					0f,
 					"time",
 					this.time,
 					"easeType",
@@ -100,7 +100,7 @@ public class BannermoveTo : MonoBehaviour
 				iTween.MoveBy(base.gameObject, iTween.Hash(new object[]
 				{
 					"x",
-					base.gameObject.transform.position.x,
+					0f,
 					"y",
 					this.yPos,
 					"time",
@@ -241,7 +241,7 @@ public class BannermoveTo : MonoBehaviour
 					"x",
 					this.xPos,
 					"y",
-					base.gameObject.transform.position.y,
+					0f,
 					"time",
 					this.time,
 					"easeType",
@@ -253,7 +253,7 @@ public class BannermoveTo : MonoBehaviour
 				iTween.MoveBy(base.gameObject, iTween.Hash(new object[]
 				{
 					"x",
-					base.gameObject.transform.position.x,
+					0f,
 					"y",
 					this.yPos,
 					"time",
@@ -286,7 +286,7 @@ public class BannermoveTo : MonoBehaviour
 					"x",
 					this.xPos,
 					"y",
-					base.gameObject.transform.position.y,
+					0f,
 					"time",
 					this.time,
 					"easeType",
@@ -300,7 +300,7 @@ public class BannermoveTo : MonoBehaviour
 				iTween.MoveBy(base.gameObject, iTween.Hash(new object[]
 				{
 					"x",
-					base.gameObject.transform.position.x,
+					0f,
 					"y",
 					this.yPos,
 					"time",

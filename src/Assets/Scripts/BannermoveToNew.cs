@@ -47,7 +47,7 @@ public class BannermoveToNew : MonoBehaviour
 					"x",
 					this.xPos,
 					"y",
-					base.gameObject.transform.position.y,
+					0f,
 					"time",
 					this.time,
 					"easeType",
@@ -59,7 +59,7 @@ public class BannermoveToNew : MonoBehaviour
 				iTween.MoveBy(base.gameObject, iTween.Hash(new object[]
 				{
 					"x",
-					base.gameObject.transform.position.x,
+					0f,
 					"y",
 					this.yPos,
 					"time",
@@ -92,7 +92,7 @@ public class BannermoveToNew : MonoBehaviour
 					"x",
 					this.xPos,
 					"y",
-					base.gameObject.transform.position.y,
+					0f,
 					"time",
 					this.time,
 					"easeType",
@@ -106,7 +106,7 @@ public class BannermoveToNew : MonoBehaviour
 				iTween.MoveBy(base.gameObject, iTween.Hash(new object[]
 				{
 					"x",
-					base.gameObject.transform.position.x,
+					0f,
 					"y",
 					this.yPos,
 					"time",
@@ -239,7 +239,7 @@ public class BannermoveToNew : MonoBehaviour
 					"x",
 					this.xPos,
 					"y",
-					base.gameObject.transform.position.y,
+					0f,
 					"time",
 					this.time,
 					"easeType",
@@ -255,7 +255,7 @@ public class BannermoveToNew : MonoBehaviour
 				iTween.MoveBy(base.gameObject, iTween.Hash(new object[]
 				{
 					"x",
-					base.gameObject.transform.position.x,
+					0f,
 					"y",
 					this.yPos,
 					"time",
@@ -348,6 +348,10 @@ public class BannermoveToNew : MonoBehaviour
 
 	private void OnEnable()
 	{
+		if (this.setCustomStartingPosition)
+		{
+			base.gameObject.transform.localPosition = new Vector3(this.CustomXPos, this.CustomYPos, 1f);
+		}
 		if (this.MoveByFlag && !this.callFuncOnEnd)
 		{
 			if (this.freezYpos)
@@ -357,7 +361,7 @@ public class BannermoveToNew : MonoBehaviour
 					"x",
 					this.xPos,
 					"y",
-					base.gameObject.transform.position.y,
+					0f,
 					"time",
 					this.time,
 					"easeType",
@@ -369,7 +373,7 @@ public class BannermoveToNew : MonoBehaviour
 				iTween.MoveBy(base.gameObject, iTween.Hash(new object[]
 				{
 					"x",
-					base.gameObject.transform.position.x,
+					0f,
 					"y",
 					this.yPos,
 					"time",
@@ -402,7 +406,7 @@ public class BannermoveToNew : MonoBehaviour
 					"x",
 					this.xPos,
 					"y",
-					base.gameObject.transform.position.y,
+					0f,
 					"time",
 					this.time,
 					"easeType",
@@ -416,7 +420,7 @@ public class BannermoveToNew : MonoBehaviour
 				iTween.MoveBy(base.gameObject, iTween.Hash(new object[]
 				{
 					"x",
-					base.gameObject.transform.position.x,
+					0f,
 					"y",
 					this.yPos,
 					"time",
@@ -549,7 +553,7 @@ public class BannermoveToNew : MonoBehaviour
 					"x",
 					this.xPos,
 					"y",
-					base.gameObject.transform.position.y,
+					0f,
 					"time",
 					this.time,
 					"easeType",
@@ -565,7 +569,7 @@ public class BannermoveToNew : MonoBehaviour
 				iTween.MoveBy(base.gameObject, iTween.Hash(new object[]
 				{
 					"x",
-					base.gameObject.transform.position.x,
+					0f,
 					"y",
 					this.yPos,
 					"time",
@@ -653,10 +657,6 @@ public class BannermoveToNew : MonoBehaviour
 					"CallTargetFunctionMT"
 				}));
 			}
-		}
-		if (this.setCustomStartingPosition)
-		{
-			base.gameObject.transform.localPosition = new Vector3(this.CustomXPos, this.CustomYPos, 1f);
 		}
 		if (this.MoveOutOfScreen && !this.callFuncOnEnd)
 		{

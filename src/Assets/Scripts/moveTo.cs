@@ -26,11 +26,11 @@ public class moveTo : MonoBehaviour {
 		{
 			if(freezYpos)
 			{
-				iTween.MoveBy(gameObject, iTween.Hash("x", xPos, "y", gameObject.transform.position.y,"time", time, "easeType", iTween.EaseType.linear));
+				iTween.MoveBy(gameObject, iTween.Hash("x", xPos, "y", 0f,"time", time, "easeType", iTween.EaseType.linear));
 			}
 			else if(freezXpos)
 			{
-					iTween.MoveBy(gameObject, iTween.Hash("x", gameObject.transform.position.x , "y", yPos, "time", time, "easeType", iTween.EaseType.linear));
+					iTween.MoveBy(gameObject, iTween.Hash("x", 0f , "y", yPos, "time", time, "easeType", iTween.EaseType.linear));
 			}
 			else
 			{
@@ -41,11 +41,11 @@ public class moveTo : MonoBehaviour {
 		{
 			if(freezYpos)
 			{
-				iTween.MoveBy(gameObject, iTween.Hash("x", xPos, "y", gameObject.transform.position.y,"time", time, "easeType", iTween.EaseType.linear, "loopType", iTween.LoopType.pingPong));
+				iTween.MoveBy(gameObject, iTween.Hash("x", xPos, "y", 0f,"time", time, "easeType", iTween.EaseType.linear, "loopType", iTween.LoopType.pingPong));
 			}
 			else if(freezXpos)
 			{
-					iTween.MoveBy(gameObject, iTween.Hash("x", gameObject.transform.position.x , "y", yPos, "time", time, "easeType", iTween.EaseType.linear, "loopType", iTween.LoopType.pingPong));
+					iTween.MoveBy(gameObject, iTween.Hash("x", 0f , "y", yPos, "time", time, "easeType", iTween.EaseType.linear, "loopType", iTween.LoopType.pingPong));
 			}
 			else
 			{

@@ -28,11 +28,11 @@ public class moveToNew : MonoBehaviour {
 		{
 			if(freezYpos)
 			{
-				iTween.MoveBy(gameObject, iTween.Hash("x", xPos, "y", gameObject.transform.position.y,"time", time, "easeType", iTween.EaseType.linear));
+				iTween.MoveBy(gameObject, iTween.Hash("x", xPos, "y", 0f,"time", time, "easeType", iTween.EaseType.linear));
 			}
 			else if(freezXpos)
 			{
-				iTween.MoveBy(gameObject, iTween.Hash("x", gameObject.transform.position.x , "y", yPos, "time", time, "easeType", iTween.EaseType.linear));
+				iTween.MoveBy(gameObject, iTween.Hash("x", 0f , "y", yPos, "time", time, "easeType", iTween.EaseType.linear));
 			}
 			else
 			{
@@ -43,11 +43,11 @@ public class moveToNew : MonoBehaviour {
 		{
 			if(freezYpos)
 			{
-				iTween.MoveBy(gameObject, iTween.Hash("x", xPos, "y", gameObject.transform.position.y,"time", time, "easeType", iTween.EaseType.linear, "loopType", iTween.LoopType.pingPong));
+				iTween.MoveBy(gameObject, iTween.Hash("x", xPos, "y", 0f,"time", time, "easeType", iTween.EaseType.linear, "loopType", iTween.LoopType.pingPong));
 			}
 			else if(freezXpos)
 			{
-				iTween.MoveBy(gameObject, iTween.Hash("x", gameObject.transform.position.x , "y", yPos, "time", time, "easeType", iTween.EaseType.linear, "loopType", iTween.LoopType.pingPong));
+				iTween.MoveBy(gameObject, iTween.Hash("x", 0f , "y", yPos, "time", time, "easeType", iTween.EaseType.linear, "loopType", iTween.LoopType.pingPong));
 			}
 			else
 			{
@@ -88,11 +88,11 @@ public class moveToNew : MonoBehaviour {
 		{
 			if(freezYpos)
 			{
-				iTween.MoveBy(gameObject, iTween.Hash("x", xPos, "y", gameObject.transform.position.y,"time", time, "easeType", iTween.EaseType.linear,"oncompletetarget", this.gameObject ,"oncomplete", "CallTargetFunctionMT"));
+				iTween.MoveBy(gameObject, iTween.Hash("x", xPos, "y", 0f,"time", time, "easeType", iTween.EaseType.linear,"oncompletetarget", this.gameObject ,"oncomplete", "CallTargetFunctionMT"));
 			}
 			else if(freezXpos)
 			{
-				iTween.MoveBy(gameObject, iTween.Hash("x", gameObject.transform.position.x , "y", yPos, "time", time, "easeType", iTween.EaseType.linear,"oncompletetarget", this.gameObject ,"oncomplete", "CallTargetFunctionMT"));
+				iTween.MoveBy(gameObject, iTween.Hash("x", 0f , "y", yPos, "time", time, "easeType", iTween.EaseType.linear,"oncompletetarget", this.gameObject ,"oncomplete", "CallTargetFunctionMT"));
 			}
 			else
 			{
