@@ -12,8 +12,11 @@ public class DragLegBopener : MonoBehaviour
 	public GameObject StarParticles;
 	public GameObject OpenerAnim;
 	int count = 3;
+	bool isDone = false;
 	void OnMouseDown()
 	{
+		if(isDone)
+			return;
 		screenPoint = Camera.main.WorldToScreenPoint(gameObject.transform.position);
 		offset = gameObject.transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0));
 		pointer.transform.position = OpenerAnim.transform.position;
@@ -34,11 +37,14 @@ public class DragLegBopener : MonoBehaviour
 	
 	void OnMouseDrag()
 	{
+		if(isDone)
+			return;
 		Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0);
 		Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
 		transform.position = curPosition;
 		if(gameObject.GetComponent<BoxCollider>().bounds.Intersects(pointer.GetComponent<BoxCollider>().bounds))
 		{
+			isDone = true;
 			pointer.SetActive(false);	
 			gameObject.GetComponent<MeshRenderer>().enabled = false;
 			OpenerAnim.SetActive(true);

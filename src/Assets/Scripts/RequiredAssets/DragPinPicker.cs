@@ -94,6 +94,7 @@ public class DragPinPicker : MonoBehaviour {
 				{
 					isDone = true;
 					onComplete();
+					break;
 				}
 			}
 		}

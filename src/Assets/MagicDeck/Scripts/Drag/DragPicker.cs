@@ -110,6 +110,7 @@ public class DragPicker : MonoBehaviour
                         
                             isDone = true;
                            onComplete();
+                           break;
                        
                     }
                 }

@@ -73,6 +73,7 @@ public class DragSBandage : MonoBehaviour
 
                 if (count == 1)
                 {
+                    isDone = true;
                     iTween.MoveTo(XrayMachine, iTween.Hash("y", 0.7f, "time", 1f, "easetype", iTween.EaseType.linear, "oncompletetarget", gameObject, "oncomplete", "ShowXray"));
                     Destroy(Pointer);
                     gameObject.GetComponent<MeshRenderer>().enabled = false;

@@ -72,7 +72,7 @@ public class ScalpelDMC : MonoBehaviour
 
         if (rotateFlag)
         {
-            iTween.RotateTo(gameObject, iTween.Hash("x", gameObject.transform.localRotation.x, "y", gameObject.transform.localRotation.y, "z", rotationDegree_OnClick, "time", time, "easeType", iTween.EaseType.linear));
+            iTween.RotateTo(gameObject, iTween.Hash("x", gameObject.transform.localRotation.eulerAngles.x, "y", gameObject.transform.localRotation.eulerAngles.y, "z", rotationDegree_OnClick, "time", time, "easeType", iTween.EaseType.linear));
         }
 
         iTween.Pause(gameObject, "ScaleTo");
@@ -87,7 +87,7 @@ public class ScalpelDMC : MonoBehaviour
         iTween.Resume(gameObject, "ScaleTo");
         gameObject.transform.position = startPosition;
         gameObject.transform.localScale = new Vector3(1f, 1f);
-        gameObject.transform.rotation = startRotation;
+        gameObject.transform.localRotation = startRotation;
     }
 
     void OnMouseDrag()

@@ -63,8 +63,8 @@ public class KSNeedleStiching : MonoBehaviour
 
         if (rotateFlag)
         {
-            iTween.RotateTo(gameObject, iTween.Hash("x", gameObject.transform.localRotation.x, "y",
-                            gameObject.transform.localRotation.y, "z", rotationDegree_OnClick, "time", time,
+            iTween.RotateTo(gameObject, iTween.Hash("x", gameObject.transform.localRotation.eulerAngles.x, "y",
+                            gameObject.transform.localRotation.eulerAngles.y, "z", rotationDegree_OnClick, "time", time,
                             "easeType", iTween.EaseType.linear));
         }
     }
@@ -76,7 +76,7 @@ public class KSNeedleStiching : MonoBehaviour
         iTween.Resume(gameObject, "ScaleTo");
         gameObject.transform.position = startPosition;
             gameObject.transform.localScale = new Vector3(1f, 1f);
-            gameObject.transform.rotation = startRotation;
+            gameObject.transform.localRotation = startRotation;
     }
 
     void OnMouseDrag()
@@ -135,7 +135,8 @@ public class KSNeedleStiching : MonoBehaviour
         {
             KSSkinJoiningScene_Objects.Stiches[stichNumber + 1].transform.GetChild(0).gameObject.SetActive(true);
         }
-        Invoke("EnableDrag", 1f);
+        if (stichNumber < 6)
+            Invoke("EnableDrag", 1f);
     }
     public void EnableDrag()
     {
