@@ -81,6 +81,6 @@ public class FingerBonePlucker : MonoBehaviour {
 		iTween.MoveTo (gameObject, iTween.Hash ("x", -8f, "time", 0.7f, "easetype", iTween.EaseType.linear));
 		Next.SetActive (true);
 		Baloons.SetActive (true);
-		Destroy (gameObject.GetComponent<BonePlucker> ());
+		Destroy (gameObject.GetComponent<FingerBonePlucker> ());
 	}
 }

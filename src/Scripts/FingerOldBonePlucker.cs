@@ -83,6 +83,6 @@ public class FingerOldBonePlucker : MonoBehaviour {
 		iTween.MoveTo (gameObject, iTween.Hash ("x", -8f, "time", 0.7f, "easetype", iTween.EaseType.linear));
 		NextTool.SetActive (true);
 		iTween.MoveTo (NextTool, iTween.Hash ("x", 0f, "time", 0.7f, "easetype", iTween.EaseType.linear));
-		Destroy (gameObject.GetComponent<OldBonePlucker> ());
+		Destroy (gameObject.GetComponent<FingerOldBonePlucker> ());
 	}
 }

@@ -57,6 +57,7 @@ public class InjectionCleaningScript : MonoBehaviour {
 			InjectionPointer.transform.position = InjectionPoint2.transform.position;
 			InjectionPointer.SetActive (false);
 			this.gameObject.transform.position = new Vector3 (1.08f, -0.51f, 0f);
+			InjectionPoint1.GetComponent<BoxCollider> ().enabled = false;
 			iTween.ScaleTo (InjectionPoint1, iTween.Hash ("x", 0f, "y", 0f, "time", 1f, "easetype", iTween.EaseType.linear));
 			iTween.MoveTo (this.gameObject.transform.GetChild (2).gameObject, iTween.Hash ("x", 0f, "y", 1.15f, "time", 1f, "easetype", iTween.EaseType.linear, "islocal", true));
 			iTween.ScaleTo (this.gameObject.transform.GetChild (1).gameObject, iTween.Hash ("y", -0.84f , "time", 1f, "easetype", iTween.EaseType.linear, "oncomplete", "onComplete", "oncompletetarget", this.gameObject));
@@ -71,6 +72,7 @@ public class InjectionCleaningScript : MonoBehaviour {
 			InjectionPointer.transform.position = InjectionPoint3.transform.position;
 			InjectionPointer.SetActive (false);
 			this.gameObject.transform.position = new Vector3 (-1.34f, 0.24f, 0f);
+			InjectionPoint2.GetComponent<BoxCollider> ().enabled = false;
 			iTween.ScaleTo (InjectionPoint2, iTween.Hash ("x", 0f, "y", 0f, "time", 1f, "easetype", iTween.EaseType.linear));
 			iTween.MoveTo (this.gameObject.transform.GetChild (2).gameObject, iTween.Hash ("x", 0f, "y", 1.15f, "time", 1f, "easetype", iTween.EaseType.linear,"islocal",true));
 			iTween.ScaleTo (this.gameObject.transform.GetChild (1).gameObject, iTween.Hash ("y", -0.84f, "time", 1f, "easetype", iTween.EaseType.linear,"oncomplete","onComplete1","oncompletetarget",this.gameObject));
@@ -84,6 +86,7 @@ public class InjectionCleaningScript : MonoBehaviour {
 			isDragging = true;
 			InjectionPointer.SetActive (false);
 			this.gameObject.transform.position = new Vector3 ( -0.77f , -4.04f, 0f);
+			InjectionPoint3.GetComponent<BoxCollider> ().enabled = false;
 			iTween.ScaleTo (InjectionPoint3, iTween.Hash ("x", 0f, "y", 0f, "time", 2f, "easetype", iTween.EaseType.linear));
 			iTween.MoveTo (this.gameObject.transform.GetChild (2).gameObject, iTween.Hash ("x", 0f, "y", 1.15f, "time", 1f, "easetype", iTween.EaseType.linear,"islocal",true));
 			iTween.ScaleTo (this.gameObject.transform.GetChild (1).gameObject, iTween.Hash ("y", -0.84f , "time", 1f, "easetype", iTween.EaseType.linear,"oncomplete","onComplete2","oncompletetarget",this.gameObject));

@@ -82,6 +82,7 @@ public class PickerDrag : MonoBehaviour {
         if (gameObject.GetComponent<BoxCollider>().bounds.Intersects(Bottel.GetComponent<BoxCollider>().bounds) && (Bottel.GetComponent<BoxCollider>().enabled == true))
         {
             HandPointer.SetActive(false);
+            Bottel.GetComponent<BoxCollider>().enabled = false;
             isScale = true;
             gameObject.GetComponent<Animator>().enabled = true;
             gameObject.GetComponent<ScaleTo>().enabled = false;
