@@ -86,8 +86,9 @@ public class SwellingTests : World
 		Engine.Drag(picker.gameObject, picker.Cotton.transform.position);
 		Assert.False(picker.Cotton.activeSelf);
 		Assert.True(picker.transform.GetChild(1).gameObject.activeSelf);
-		Engine.Drag(picker.gameObject, picker.Bottel.transform.position);
-		Engine.Run(5.5f);
+		// Held over the bottle for 3 s, the picker dips once: no late dip brings the bar back after the rub.
+		Hold(picker.gameObject, 150, picker.Bottel.transform.position);
+		Engine.Run(2.2f);
 		Assert.False(picker.Bottel.activeSelf);
 		Assert.True(picker.transform.GetChild(2).gameObject.activeSelf);
 		Assert.True(picker.CottonEffect.GetComponent<BoxCollider>().enabled);
@@ -96,6 +97,8 @@ public class SwellingTests : World
 		Assert.True(Alpha(picker.CottonEffect) >= 0.99f);
 		Assert.True(injection.gameObject.activeSelf);
 		Engine.Run(1f);
+		Assert.False(picker.Pbar.activeSelf);
+		Assert.False(picker.DetolPoint.activeSelf);
 
 		Engine.Drag(injection.gameObject, P(-1, 0.5f));
 		Engine.Run(1.2f);

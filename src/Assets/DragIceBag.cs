@@ -15,6 +15,8 @@ public class DragIceBag : MonoBehaviour
     private int count;
     private void OnMouseDown()
     {
+        if (isDone)
+            return;
         screenPoint = Camera.main.WorldToScreenPoint(gameObject.transform.position);
         offset = gameObject.transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f));
         bumsPointers.SetActive(true);

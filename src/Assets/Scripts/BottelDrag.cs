@@ -70,6 +70,7 @@ public class BottelDrag : MonoBehaviour
 				gameObject.SetActive(false);
 				Pbar.SetActive(false);
 				SprayPoint.SetActive(false);
+				DrayerParticles.SetActive(false);
 				Picker.SetActive(true);
                 iTween.MoveTo(Picker, iTween.Hash("x", 2.48f, "y",-3.25, "time", 0.7f, "easetype", iTween.EaseType.linear));
             }

@@ -53,6 +53,7 @@ public class PickerScript : MonoBehaviour {
 		if (this.gameObject.GetComponent<BoxCollider>().bounds.Intersects(Bottel.GetComponent<BoxCollider>().bounds) && Bottel.GetComponent<BoxCollider>().enabled) 
 		{
 			this.gameObject.GetComponent<Animator>().enabled=true;
+			Bottel.GetComponent<BoxCollider>().enabled=false;
 			Invoke("AfterDip",5f);
 		}
 		if (this.gameObject.GetComponent<BoxCollider>().bounds.Intersects(CottonEffect.GetComponent<BoxCollider>().bounds) && CottonEffect.GetComponent<BoxCollider>().enabled) 
