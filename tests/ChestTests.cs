@@ -120,6 +120,7 @@ public class ChestTests : World
 		PipeCutter pipeCutter = Script<PipeCutter>("PipeCutter", 9, -4.11f);
 		DragLungs lung1 = Script<DragLungs>("Lung1", -2.3f, -3.8f), lung2 = Script<DragLungs>("Lung2", -1.2f, -3.8f);
 		GameObject pipes = Obj("Pipes", null, 0, -10);
+		pipes.transform.localScale = new Vector3(0.8f, 0.8f, 1); // scaled, the pipes' height in it reads back a hair off 1.62
 		DragPipe pipe1 = Script<DragPipe>("Pipe1", -1.65f, -14.09f), pipe2 = Script<DragPipe>("Pipe2", -0.63f, -14.09f);
 		DragBloodPipe blood = Script<DragBloodPipe>("BloodPipe", 9, -4);
 

@@ -22,6 +22,10 @@ public class DragLungsLazer : MonoBehaviour
 
 	private void OnMouseDown()
 	{
+		if (isDone)
+		{
+			return;
+		}
 		screenPoint = Camera.main.WorldToScreenPoint(base.gameObject.transform.position);
 		offset = base.gameObject.transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f));
 		base.gameObject.transform.GetChild(0).gameObject.SetActive(value: true);

@@ -72,6 +72,6 @@ public class DragLungsMarker : MonoBehaviour
 		StarParticle.SetActive(value: true);
 		iTween.MoveTo(base.gameObject, iTween.Hash("x", -8f, "time", 0.5f, "easetype", iTween.EaseType.linear));
 		iTween.MoveTo(NextTool, iTween.Hash("x", 0f, "time", 0.5f, "easetype", iTween.EaseType.linear));
-		UnityEngine.Object.Destroy(base.gameObject.GetComponent<DragMarker>());
+		UnityEngine.Object.Destroy(base.gameObject.GetComponent<DragLungsMarker>());
 	}
 }

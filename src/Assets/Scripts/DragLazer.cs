@@ -14,6 +14,8 @@ public class DragLazer : MonoBehaviour
 	int count = 0;
 	void OnMouseDown()
 	{
+		if(isDone)
+			return;
 			screenPoint = Camera.main.WorldToScreenPoint(gameObject.transform.position);
 			offset = gameObject.transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0));
 			gameObject.transform.GetChild(0).gameObject.SetActive(true);

@@ -76,7 +76,7 @@ public class DragPipe : MonoBehaviour
 
     void onComplete()
     {
-        if (Pipe2.transform.position.y == 1.62f)
+        if (System.Math.Abs(Pipe2.transform.position.y - 1.62f) < 0.001f)
         {
             Pump.GetComponent<Animator>().enabled = true;
             Pump.GetComponent<AudioSource>().enabled = true;
