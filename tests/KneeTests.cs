@@ -194,6 +194,32 @@ public class KneeTests : World
 		NoErrors();
 	}
 
+	// J32: the scene's own stitch counter (NeedleBtnPressed, NeedleCollidedWithPointer, Needle_Reposition) walks the six stitches.
+	[Fact]
+	public void SkinJoining_SceneCounterMovesOnToEachOfTheSixStitches()
+	{
+		KneeSkinJoiningScene scene = Script<KneeSkinJoiningScene>("Scene", 50, 50);
+		scene.Stiches = new GameObject[7];
+		for (int k = 0; k < 7; k++)
+		{
+			scene.Stiches[k] = Parts(Obj("Stitch" + k, null, 0, 0, k == 0));
+			scene.Stiches[k].AddComponent<FadeOut>().enabled = false;
+			Box("Pointer" + k, scene.Stiches[k], 0, 0, k == 1);
+		}
+		Engine.Frame();
+		for (int k = 1; k <= 6; k++)
+		{
+			Click(scene.gameObject, "NeedleBtnPressed");
+			Assert.True(scene.Stiches[k].activeSelf);
+			Click(scene.gameObject, "NeedleCollidedWithPointer");
+			Assert.True(scene.Stiches[k].GetComponent<FadeOut>().enabled);
+			Engine.Run(0.6f);
+			Assert.False(scene.Stiches[k - 1].activeSelf);
+			if (k < 6) Assert.True(scene.Stiches[k + 1].transform.GetChild(0).gameObject.activeSelf);
+		}
+		NoErrors();
+	}
+
 	// A tool of the KneeHeartCleaning family on a new Box: pressed it calls the scene, its tip is itself.
 	T KneeTool<T>(string name, KneeHeartCleaning scene, string onClick, GameObject[] points) where T : MonoBehaviour, new()
 	{
@@ -512,6 +538,9 @@ public class KneeTests : World
 			Assert.True(thorns.BoneInTray[i].activeSelf);
 			Engine.Run(0.6f);
 		}
+		// The tray reset hides all four thorns.
+		thorns.DisableBonesInTray();
+		Assert.All(thorns.BoneInTray, t => Assert.False(t.activeSelf));
 		Engine.Run(2f);
 		Assert.False(scene.tray.activeSelf);
 		Assert.Equal(3, Game.ToolCounter);

@@ -166,7 +166,7 @@ public class ThornPicker : MonoBehaviour
     }
     public void DisableBonesInTray()
     {
-        for (int i = 0; i <= 2; i++)
+        for (int i = 0; i <= 3; i++)
         {
             BoneInTray[i].SetActive(false);
         }
