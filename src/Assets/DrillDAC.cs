@@ -58,7 +58,7 @@ public class DrillDAC : MonoBehaviour
 		else
 			gameObject.transform.localScale = new Vector3(1.2f,1.2f);
 		if(rotateFlag)
-			iTween.RotateTo(gameObject, iTween.Hash("x", gameObject.transform.localRotation.x,"y", gameObject.transform.localRotation.y, "z", rotationDegree_OnClick, "time", time, "easeType", iTween.EaseType.linear));
+			iTween.RotateTo(gameObject, iTween.Hash("x", gameObject.transform.localRotation.eulerAngles.x,"y", gameObject.transform.localRotation.eulerAngles.y, "z", rotationDegree_OnClick, "time", time, "easeType", iTween.EaseType.linear));
 		
 	}
 	
@@ -68,7 +68,7 @@ public class DrillDAC : MonoBehaviour
 			return;
 		gameObject.transform.position = startPosition;
 		gameObject.transform.localScale = new Vector3(1, 1);
-		gameObject.transform.rotation = startRotation;
+		gameObject.transform.localRotation = startRotation;
 	}
 	
 	void OnMouseDrag()

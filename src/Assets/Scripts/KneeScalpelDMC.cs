@@ -68,7 +68,7 @@ public class KneeScalpelDMC : MonoBehaviour
 
 
 				if (rotateFlag == true) {
-						iTween.RotateTo (gameObject, iTween.Hash ("x", gameObject.transform.localRotation.x, "y", gameObject.transform.localRotation.y, "z", rotationDegree_OnClick, "time", time, "easeType", iTween.EaseType.linear));
+						iTween.RotateTo (gameObject, iTween.Hash ("x", gameObject.transform.localRotation.eulerAngles.x, "y", gameObject.transform.localRotation.eulerAngles.y, "z", rotationDegree_OnClick, "time", time, "easeType", iTween.EaseType.linear));
 				}
 		
 
@@ -83,7 +83,7 @@ public class KneeScalpelDMC : MonoBehaviour
 				iTween.Resume (gameObject, "ScaleTo");
 				gameObject.transform.position = startPosition;
 				gameObject.transform.localScale = new Vector3 (1f, 1f);
-				gameObject.transform.rotation = startRotation;
+				gameObject.transform.localRotation = startRotation;
 		}
 
 		void OnMouseDrag ()

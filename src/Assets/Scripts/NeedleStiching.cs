@@ -65,7 +65,7 @@ public class NeedleStiching : MonoBehaviour
 						gameObject.transform.localScale = new Vector3 (1.2f, 1.2f);
 		
 					if (rotateFlag == true) {
-						iTween.RotateTo (gameObject, iTween.Hash ("x", gameObject.transform.localRotation.x, "y", gameObject.transform.localRotation.y, "z", rotationDegree_OnClick, "time", time, "easeType", iTween.EaseType.linear));
+						iTween.RotateTo (gameObject, iTween.Hash ("x", gameObject.transform.localRotation.eulerAngles.x, "y", gameObject.transform.localRotation.eulerAngles.y, "z", rotationDegree_OnClick, "time", time, "easeType", iTween.EaseType.linear));
 						}
 				
 
@@ -81,7 +81,7 @@ public class NeedleStiching : MonoBehaviour
 				iTween.Resume (gameObject, "ScaleTo");
 				gameObject.transform.position = startPosition;
 				gameObject.transform.localScale = new Vector3 (1f, 1f);
-				gameObject.transform.rotation = startRotation;
+				gameObject.transform.localRotation = startRotation;
 
 			
 		}
@@ -118,6 +118,7 @@ public class NeedleStiching : MonoBehaviour
 										SkinJoiningScene_Objects.Stiches [stichNumber].GetComponent<FadeOut> ().enabled = true;
 										if (stichNumber >= 6)
 												StartCoroutine (MoveNeedleOut ());
+										break;
 								}
 						}
 				}

@@ -75,7 +75,7 @@ public class BonePartsPicker : MonoBehaviour
         }
         if(rotateFlag)
         {
-            iTween.RotateTo(gameObject, iTween.Hash("x", gameObject.transform.localRotation.x, "y", gameObject.transform.localRotation.y, "z", rotationDegree_OnClick, "time", time, "easeType", iTween.EaseType.linear));
+            iTween.RotateTo(gameObject, iTween.Hash("x", gameObject.transform.localRotation.eulerAngles.x, "y", gameObject.transform.localRotation.eulerAngles.y, "z", rotationDegree_OnClick, "time", time, "easeType", iTween.EaseType.linear));
         }
     }
 
@@ -85,7 +85,7 @@ public class BonePartsPicker : MonoBehaviour
         {
             return;
         }
-        gameObject.transform.rotation = startRotation;
+        gameObject.transform.localRotation = startRotation;
         gameObject.transform.localScale = new Vector3(1f, 1f);
         if (!isCollided)
         {

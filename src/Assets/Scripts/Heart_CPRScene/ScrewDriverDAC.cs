@@ -65,7 +65,7 @@ public class ScrewDriverDAC : MonoBehaviour {
         }
         if(rotateFlag)
         {
-            iTween.RotateTo(gameObject,iTween.Hash("x",gameObject.transform.localRotation.x,"y",gameObject.transform.localRotation.y,"z",rotationDegree_OnClick,"time",time,"easeType",iTween.EaseType.linear));
+            iTween.RotateTo(gameObject,iTween.Hash("x",gameObject.transform.localRotation.eulerAngles.x,"y",gameObject.transform.localRotation.eulerAngles.y,"z",rotationDegree_OnClick,"time",time,"easeType",iTween.EaseType.linear));
         }
 	}	
 	void OnMouseUp()
@@ -76,7 +76,7 @@ public class ScrewDriverDAC : MonoBehaviour {
         iTween.Resume(gameObject,"ScaleTo");
         gameObject.transform.position = startPosition;
         gameObject.transform.localScale = new Vector3(1.0f,1.0f);
-        gameObject.transform.rotation= startRotation;
+        gameObject.transform.localRotation= startRotation;
 	}
 	void OnMouseDrag()
 	{
@@ -103,6 +103,7 @@ public class ScrewDriverDAC : MonoBehaviour {
 					HeartCleaning_Objects.ChangeSDImage();
 					dirtsCount++;
 					Invoke ("CallTargetFunction",3.5f);
+					break;
 				}
 			}
 		}
@@ -114,6 +115,9 @@ public class ScrewDriverDAC : MonoBehaviour {
 		HeartCleaning_Objects.CancelInvokeScrewDriver();
 		gameObject.GetComponent<BoxCollider>().enabled=true;
 		gameObject.transform.position = startPosition;
+		gameObject.transform.localScale = new Vector3(1.0f,1.0f);
+		gameObject.transform.localRotation= startRotation;
+		iTween.Resume(gameObject,"ScaleTo");
 		if(dirtsCount>=2)
 		{
 			StartCoroutine(MoveCleanerOut());
