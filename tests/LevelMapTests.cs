@@ -199,4 +199,24 @@ public class LevelMapTests : World
 		Assert.Equal(0, Application.loadedLevel);
 		NoErrors();
 	}
+
+	[Fact]
+	public void ASecondLifePackBoughtWhileTheFirstIsCountedTakesItsOwnCoins()
+	{
+		Engine.AddScene("LevelSelection", 2, Map);
+		PlayerPrefs.SetInt("TotalCoins", 100);
+		Application.LoadLevel(2);
+		Engine.Run(1.2f);
+
+		// 25 and then 50 coins: the second count starts while the first still runs.
+		Click(map.gameObject, "onLifeClick", Box("25", null, 500, 500));
+		Engine.Run(0.1f);
+		Click(map.gameObject, "onLifeButtonClick");
+		Click(map.gameObject, "onLifeClick", Box("50", null, 500, 500));
+		Engine.Run(4f);
+		Assert.Equal(25, PlayerPrefs.GetInt("TotalCoins"));
+		Assert.Equal("25", Text(map.CoinsBar));
+		Assert.Equal(3, PlayerPrefs.GetInt("UserLife"));
+		NoErrors();
+	}
 }

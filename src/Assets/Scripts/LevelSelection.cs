@@ -295,8 +295,8 @@ public class LevelSelection : MonoBehaviour {
                 PlayerPrefs.SetInt("UserLife", PlayerPrefs.GetInt("UserLife") + 1);
                 yield return new WaitForSeconds(2.5f);
 
-                MycOINS = coins;
-                SubtractCoins();
+                MycOINS += coins;
+                if (MycOINS == coins) SubtractCoins();
                 LifeBar.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = PlayerPrefs.GetInt("UserLife").ToString();
                 GameObject.Find("Store").transform.GetChild(4).gameObject.SetActive(false);
             }
@@ -305,8 +305,8 @@ public class LevelSelection : MonoBehaviour {
                 GameObject.Find("Store").transform.GetChild(4).transform.GetChild(0).transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "+2";
                 yield return new WaitForSeconds(2.5f);
                 PlayerPrefs.SetInt("UserLife", PlayerPrefs.GetInt("UserLife") + 2);
-                MycOINS = coins;
-                SubtractCoins();
+                MycOINS += coins;
+                if (MycOINS == coins) SubtractCoins();
                 LifeBar.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = PlayerPrefs.GetInt("UserLife").ToString();
                 GameObject.Find("Store").transform.GetChild(4).gameObject.SetActive(false);
             }
@@ -315,8 +315,8 @@ public class LevelSelection : MonoBehaviour {
                 GameObject.Find("Store").transform.GetChild(4).transform.GetChild(0).transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "+5";
                 yield return new WaitForSeconds(2.5f);
                 PlayerPrefs.SetInt("UserLife", PlayerPrefs.GetInt("UserLife") + 5);
-                MycOINS = coins;
-                SubtractCoins();
+                MycOINS += coins;
+                if (MycOINS == coins) SubtractCoins();
                 LifeBar.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = PlayerPrefs.GetInt("UserLife").ToString();
                 GameObject.Find("Store").transform.GetChild(4).gameObject.SetActive(false);
             }
@@ -325,8 +325,8 @@ public class LevelSelection : MonoBehaviour {
                 GameObject.Find("Store").transform.GetChild(4).transform.GetChild(0).transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "+7";
                 yield return new WaitForSeconds(2.5f);
                 PlayerPrefs.SetInt("UserLife", PlayerPrefs.GetInt("UserLife") + 7);
-                MycOINS = coins;
-                SubtractCoins();
+                MycOINS += coins;
+                if (MycOINS == coins) SubtractCoins();
                 LifeBar.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = PlayerPrefs.GetInt("UserLife").ToString();
                 GameObject.Find("Store").transform.GetChild(4).gameObject.SetActive(false);
             }
@@ -335,8 +335,8 @@ public class LevelSelection : MonoBehaviour {
                 GameObject.Find("Store").transform.GetChild(4).transform.GetChild(0).transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "+10";
                 yield return new WaitForSeconds(2.5f);
                 PlayerPrefs.SetInt("UserLife", PlayerPrefs.GetInt("UserLife") + 10);
-                MycOINS = coins;
-                SubtractCoins();
+                MycOINS += coins;
+                if (MycOINS == coins) SubtractCoins();
                 LifeBar.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = PlayerPrefs.GetInt("UserLife").ToString();
                 GameObject.Find("Store").transform.GetChild(4).gameObject.SetActive(false);
             }
@@ -345,8 +345,8 @@ public class LevelSelection : MonoBehaviour {
                 GameObject.Find("Store").transform.GetChild(4).transform.GetChild(0).transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "+20";
                 yield return new WaitForSeconds(2.5f);
                 PlayerPrefs.SetInt("UserLife", PlayerPrefs.GetInt("UserLife") + 20);
-                MycOINS = coins;
-                SubtractCoins();
+                MycOINS += coins;
+                if (MycOINS == coins) SubtractCoins();
                 LifeBar.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = PlayerPrefs.GetInt("UserLife").ToString();
                 GameObject.Find("Store").transform.GetChild(4).gameObject.SetActive(false);
             }
@@ -372,7 +372,7 @@ public class LevelSelection : MonoBehaviour {
         PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins") - 1);
         CoinsBar.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = PlayerPrefs.GetInt("TotalCoins").ToString();
 
-        if (PlayerPrefs.GetInt("TotalCoins") == tOTALcOINS - MycOINS)
+        if (--MycOINS == 0)
         {
             GameObject.Find("Store").transform.GetChild(4).gameObject.SetActive(false);
         }

@@ -32,7 +32,7 @@ public class AvatarLevelScript : MonoBehaviour {
 			Name_Preview.text = Name_InGame.text;
 		} 
 
-		if (PlayerPrefs.GetInt ("Saved_Avatar") != 0) 
+		if (PlayerPrefs.GetInt ("Saved_Avatar") != 0 || PlayerPrefs.GetString ("Saved_Name") != string.Empty) 
 		{
 			Avatar_Number = PlayerPrefs.GetInt ("Saved_Avatar");
 			Dp_Preview.GetComponent<Image> ().sprite = Avatars.transform.GetChild (Avatar_Number).gameObject.GetComponent<Image> ().sprite;
