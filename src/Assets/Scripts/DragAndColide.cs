@@ -87,9 +87,9 @@ public class DragAndColide : MonoBehaviour
 			iTween.RotateTo(base.gameObject, iTween.Hash(new object[]
 			{
 				"x",
-				base.gameObject.transform.localRotation.x,
+				base.gameObject.transform.localRotation.eulerAngles.x,
 				"y",
-				base.gameObject.transform.localRotation.y,
+				base.gameObject.transform.localRotation.eulerAngles.y,
 				"z",
 				this.rotationDegree_OnClick,
 				"time",
@@ -118,7 +118,7 @@ public class DragAndColide : MonoBehaviour
 		iTween.Resume(base.gameObject, "ScaleTo");
 		base.gameObject.transform.position = this.startPosition;
 		base.gameObject.transform.localScale = new Vector3(1f, 1f);
-		base.gameObject.transform.rotation = this.startRotation;
+		base.gameObject.transform.localRotation = this.startRotation;
 	}
 
 	private void OnMouseDrag()

@@ -41,6 +41,7 @@ public class OxiScript : MonoBehaviour
     public void OnMask()
     {
         this.gameObject.GetComponent<MeshRenderer>().enabled = false;
+        this.gameObject.GetComponent<BoxCollider>().enabled = false;
         OxiScreen.transform.GetChild(2).gameObject.SetActive(true);
         OxiScreen.transform.GetChild(0).gameObject.SetActive(true);
         Invoke("AfterMask", 3);
