@@ -124,6 +124,7 @@ public class BrainTests : World
 		Assert.False(marker.Pointer.activeSelf);
 		Assert.True(marker.GetComponent<Animator>().enabled);
 		Engine.Run(1.8f);
+		Assert.True(Alpha(marker.LineEffect) < 1f);
 		Assert.False(marker.gameObject.activeSelf);
 		Assert.True(marker2.gameObject.activeSelf);
 
@@ -147,6 +148,7 @@ public class BrainTests : World
 		Engine.Drag(scalpel.gameObject, new Vector3(0, 0.5f, 0));
 		Assert.False(scalpel.Pointer.activeSelf);
 		Engine.Run(6.8f);
+		Assert.True(Alpha(scalpel.LineEffect) < 1f);
 		Assert.Equal(-3.95f, scalpel.transform.position.y, 2);
 		Engine.Run(1f);
 		Assert.True(scalpel == null);

@@ -112,6 +112,13 @@ public class SpineTests : World
 		Assert.False(cap.Head.activeSelf);
 		Assert.Equal(0f, stethoscopes.transform.position.x, 2);
 
+		// A stethoscope let go before its place goes back at its own size.
+		foreach (GameObject s in new[] { st1.gameObject, st2.gameObject })
+		{
+			Engine.Drag(s, P(3, -4));
+			Engine.Run(0.5f);
+			Assert.Equal(1f, s.transform.localScale.x, 2);
+		}
 		Engine.Drag(st1.gameObject, P(-0.19f, -0.87f));
 		Engine.Run(1.5f);
 		Assert.True(st1.Machine.transform.position.x > 900);

@@ -108,7 +108,7 @@ public class DragBrainMarker : MonoBehaviour {
         {
             if(LineEffect.GetComponent<tk2dSprite>().color.a > 0)
             {
-                LineEffect.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, LineEffect.GetComponent<tk2dSprite>().color.a + 0.004f);
+                LineEffect.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, LineEffect.GetComponent<tk2dSprite>().color.a - 0.004f);
             }
             else
             {

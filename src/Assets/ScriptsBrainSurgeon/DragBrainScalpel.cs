@@ -105,7 +105,7 @@ public class DragBrainScalpel : MonoBehaviour {
         {
             if (LineEffect.GetComponent<tk2dSprite>().color.a > 0)
             {
-                LineEffect.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, LineEffect.GetComponent<tk2dSprite>().color.a + 0.002f);
+                LineEffect.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, LineEffect.GetComponent<tk2dSprite>().color.a - 0.002f);
             }
             else
             {

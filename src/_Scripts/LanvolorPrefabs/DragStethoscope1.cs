@@ -35,7 +35,7 @@ public class DragStethoscope1 : MonoBehaviour {
 			if(!isDrag)
 			{
 			iTween.MoveTo(gameObject,iTween.Hash("x", 0f,  "y", -4.4f, "time", 0.3f));
-			iTween.ScaleTo(gameObject ,iTween.Hash("x",0f ,"y",0f ,"time",0.3f ) );
+			iTween.ScaleTo(gameObject ,iTween.Hash("x",1f ,"y",1f ,"time",0.3f ) );
 			gameObject.GetComponent<MeshRenderer>().enabled = true ;
 			StethoscopeAfterPick.SetActive(false) ;
 			gameObject.GetComponent<Animator>().enabled = true ;

@@ -194,8 +194,7 @@ public class DragSpinalScrew : MonoBehaviour
             if (gameObject.GetComponent<BoxCollider>().bounds.Intersects(
                 ScrewAfterPlacing.transform.GetChild(1).GetComponent<BoxCollider>().bounds))
             {
-                iTween.ScaleTo(gameObject, iTween.Hash("x", 0.5f, "y", 0.5f, "time", 0.5f, "easetype", iTween.EaseType.linear,
-                 "oncompletetarget", gameObject, "oncomplete", "setGameobjectScale"));
+                iTween.ScaleTo(gameObject, iTween.Hash("x", 0.5f, "y", 0.5f, "time", 0.5f, "easetype", iTween.EaseType.linear));
 
                 iTween.MoveTo(gameObject, iTween.Hash("x", ScrewAfterPlacing.transform.GetChild(1).gameObject.transform.position.x, "y",
                 ScrewAfterPlacing.transform.GetChild(1).gameObject.transform.position.y, "time", 0.5f, "easetype", iTween.EaseType.linear,
