@@ -18,6 +18,8 @@ public class ZoomCamera : MonoBehaviour {
 			if(zoomRate <= maxZoom)
 			{	
 				zoomRate = zoomRate + zooming_Rate;
+				if(zoomRate > maxZoom)
+					zoomRate = maxZoom;
 				gameObject.GetComponent<tk2dCamera>().ZoomFactor = zoomRate;
 			}
 		}
@@ -26,6 +28,8 @@ public class ZoomCamera : MonoBehaviour {
 			if(zoomRate >1)
 			{
 				zoomRate = zoomRate - zooming_Rate;
+				if(zoomRate < 1)
+					zoomRate = 1;
 				gameObject.GetComponent<tk2dCamera>().ZoomFactor = zoomRate;
 			}
 		}

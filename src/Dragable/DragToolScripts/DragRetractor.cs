@@ -20,7 +20,6 @@ public class DragRetractor : MonoBehaviour {
 		if (IsZoom)
 		{
 			tk2dCam.GetComponent<tk2dCamera>().ZoomFactor += 0.005f;
-			Invoke("OnZoom", 2.5f);
 		}
 		if (IsZoomOut) 
 		{
@@ -162,6 +161,7 @@ public class DragRetractor : MonoBehaviour {
 				gameObject.GetComponent<MeshRenderer> ().enabled = false;
 
 				IsZoom = true;
+				Invoke("OnZoom", 2.5f);
 
 			}
 

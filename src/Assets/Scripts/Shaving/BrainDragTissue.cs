@@ -77,6 +77,7 @@ public class BrainDragTissue : MonoBehaviour {
 				gameObject.GetComponent<MeshRenderer>().enabled = false;
 				Pbar.SetActive(false);
 				onComplete();
+				break;
 			}
 		}
 	}

@@ -73,7 +73,7 @@ public class DragCap : MonoBehaviour
           ToolParticle.SetActive(true);
 	    StethoScop.GetComponent<Animator>().enabled = true;
         StethoScop.GetComponent<BoxCollider>().enabled = true;
-		Destroy(gameObject.GetComponent<DragShirt>());
+		Destroy(gameObject.GetComponent<DragCap>());
     }
 	//--------------------------------------------------------------------------
 

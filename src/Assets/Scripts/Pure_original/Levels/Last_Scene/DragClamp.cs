@@ -81,7 +81,7 @@ public class DragClamp : MonoBehaviour
     private void onComplete()
     {
             iTween.MoveTo(Tongs,iTween.Hash("y",-4f,"time",0.3f));
-        	Destroy(gameObject.GetComponent<DragShirt>());
+        	Destroy(gameObject.GetComponent<DragClamp>());
     }
 	//--------------------------------------------------------------------------
 	
