@@ -129,7 +129,7 @@ public class HeartCleaning : MonoBehaviour {
 		BoneStraightner.transform.localPosition = new Vector3(0.17f,1.35f,0f);
 		BoneStraightner.GetComponent<Animator>().enabled = true;
 		LegBone.GetComponent<AudioSource>().Play();
-		iTween.RotateTo(LegBone, iTween.Hash("x",LegBone.transform.position.x,"y",LegBone.transform.position.y, "z", 0f, "time", 1f, "easeType", iTween.EaseType.linear));
+		iTween.RotateTo(LegBone, iTween.Hash("x",LegBone.transform.rotation.eulerAngles.x,"y",LegBone.transform.rotation.eulerAngles.y, "z", 0f, "time", 1f, "easeType", iTween.EaseType.linear));
 		StartCoroutine(MoveBSOut());
 
 	}

@@ -77,7 +77,7 @@ public class LazerDMC : MonoBehaviour
 			gameObject.transform.localScale = new Vector3 (1.2f, 1.2f);
 		}
 		if (rotateFlag) {
-			iTween.RotateTo (gameObject, iTween.Hash ("x", gameObject.transform.localRotation.x, "y", gameObject.transform.localRotation.y, "z", rotationDegree_OnClick, "time", time, "easeType", iTween.EaseType.linear));
+			iTween.RotateTo (gameObject, iTween.Hash ("x", gameObject.transform.localRotation.eulerAngles.x, "y", gameObject.transform.localRotation.eulerAngles.y, "z", rotationDegree_OnClick, "time", time, "easeType", iTween.EaseType.linear));
 		}
 	}
 
@@ -88,7 +88,7 @@ public class LazerDMC : MonoBehaviour
 		iTween.Resume (gameObject, "ScaleTo");
 		gameObject.transform.position = startPosition;
 		gameObject.transform.localScale = new Vector3 (1.0f, 1.0f);
-		gameObject.transform.rotation = startRotation;
+		gameObject.transform.localRotation = startRotation;
 	}
 
 	void OnMouseDrag ()

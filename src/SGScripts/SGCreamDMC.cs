@@ -78,7 +78,7 @@ public class SGCreamDMC : MonoBehaviour
 			gameObject.transform.localScale = new Vector3 (1.2f, 1.2f);
 		}
 		if (rotateFlag) {
-			iTween.RotateTo (gameObject, iTween.Hash ("x", gameObject.transform.localRotation.x, "y", gameObject.transform.localRotation.y, "z", rotationDegree_OnClick, "time", time, "easeType", iTween.EaseType.linear));
+			iTween.RotateTo (gameObject, iTween.Hash ("x", gameObject.transform.localRotation.eulerAngles.x, "y", gameObject.transform.localRotation.eulerAngles.y, "z", rotationDegree_OnClick, "time", time, "easeType", iTween.EaseType.linear));
 		}
 	}
 
@@ -89,7 +89,7 @@ public class SGCreamDMC : MonoBehaviour
 		iTween.Resume (gameObject, "ScaleTo");
 		gameObject.transform.position = startPosition;
 		gameObject.transform.localScale = new Vector3 (1.0f, 1.0f);
-		gameObject.transform.rotation = startRotation;
+		gameObject.transform.localRotation = startRotation;
 	}
 
 	void OnMouseDrag ()

@@ -18,8 +18,12 @@ public class DragScissor : MonoBehaviour
 
 	public bool isSkinCutting;
 
+	bool isCollide;
+
 	void OnMouseDown()
 	{
+		if (isCollide == true)
+			return;
 		screenPoint = Camera.main.WorldToScreenPoint(this.gameObject.transform.position);
 		offset = gameObject.transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0));
 		this.gameObject.GetComponent<ScaleTo>().enabled = false;
@@ -54,6 +58,8 @@ public class DragScissor : MonoBehaviour
 
 	void OnMouseDrag()
 	{
+		if (isCollide == true)
+			return;
 
 		Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0);
 		Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
@@ -64,6 +70,7 @@ public class DragScissor : MonoBehaviour
 		
 		if (this.gameObject.GetComponent<BoxCollider>().bounds.Intersects(pointer.GetComponent<BoxCollider>().bounds))
 		{
+			isCollide = true;
 			pointer.SetActive(false);
 			ScissorAnim.SetActive(true);
 			this.gameObject.GetComponent<MeshRenderer>().enabled = false;
