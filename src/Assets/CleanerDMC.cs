@@ -113,6 +113,7 @@ public class CleanerDMC : MonoBehaviour
 
 								if (dirtsCount >= 3)
 									StartCoroutine (MoveCleanerOut ());
+								break;
 							}
 				}
 		}
@@ -126,6 +127,9 @@ public class CleanerDMC : MonoBehaviour
 		isDragging = false;
 		gameObject.GetComponent<BoxCollider>().enabled = true;
 		gameObject.transform.position = startPosition;
+		gameObject.transform.localScale = new Vector3(1, 1);
+		gameObject.transform.localRotation = startRotation;
+		iTween.Resume(gameObject, "ScaleTo");
 	}
 	
 	IEnumerator MoveCleanerOut()

@@ -110,6 +110,7 @@ public class CreamDMC : MonoBehaviour
 										Invoke ("CallTargetFunction", 2.2f);
 											if (BumpsCount >= 5)
 													StartCoroutine (MoveLazerOut ());
+											break;
 							 }// if (collidingObject.Get
 				 } // if (col
 		} //for
@@ -122,6 +123,9 @@ public class CreamDMC : MonoBehaviour
 		gameObject.GetComponent<BoxCollider>().enabled = true;
 		HeartCleaning_Objects.Drop.SetActive(false);
 		gameObject.transform.position = startPosition;
+		gameObject.transform.localScale = new Vector3(1, 1);
+		gameObject.transform.localRotation = startRotation;
+		iTween.Resume(gameObject, "ScaleTo");
 		Bumps[woundNumber].GetComponent<ScaleUpDownNew>().enabled = true;
 	}
 	

@@ -99,6 +99,7 @@ public class DrillDAC : MonoBehaviour
 													Invoke ("CallTargetFunction", 3f);
 													if (dirtsCount >= 2)
 															StartCoroutine (MoveCleanerOut ());
+													break;
 											}
 								}
 			}
@@ -110,6 +111,8 @@ public class DrillDAC : MonoBehaviour
 		gameObject.GetComponent<moveTo>().enabled = false;
 		gameObject.GetComponent<BoxCollider>().enabled = true;
 		gameObject.transform.position = startPosition;
+		gameObject.transform.localScale = new Vector3(1, 1);
+		gameObject.transform.localRotation = startRotation;
 	}
 	
 	IEnumerator MoveCleanerOut()

@@ -132,7 +132,7 @@ public class KneeHeartCleaning : MonoBehaviour {
 				BoneStraightner.transform.localPosition = new Vector3 (0.17F, 1.35f, 0);
 				BoneStraightner.GetComponent<Animator> ().enabled = true;
 				LegBone.GetComponent<AudioSource> ().Play ();
-				iTween.RotateTo (LegBone, iTween.Hash ("x", LegBone.transform.position.x, "y", LegBone.transform.position.y, "z", 0f, "time", 1f, "easeType", iTween.EaseType.linear));
+				iTween.RotateTo (LegBone, iTween.Hash ("x", LegBone.transform.rotation.eulerAngles.x, "y", LegBone.transform.rotation.eulerAngles.y, "z", 0f, "time", 1f, "easeType", iTween.EaseType.linear));
 				StartCoroutine (MoveBSOut ());
 		}
 

@@ -27,7 +27,7 @@ public class DragTube : MonoBehaviour {
 			screenPoint = Camera.main.WorldToScreenPoint (this.gameObject.transform.position);
 			offset = this.gameObject.transform.position - Camera.main.ScreenToWorldPoint (new Vector3 (Input.mousePosition.x, Input.mousePosition.y, 0.0f));
 			this.gameObject.transform.localScale = new Vector3(1,1,1);
-			iTween.RotateTo(gameObject, iTween.Hash("x", gameObject.transform.localRotation.x,"y",gameObject.transform.localRotation.y ,"z", rotationDegree_OnClick ,"time",time , "easeType", iTween.EaseType.linear));
+			iTween.RotateTo(gameObject, iTween.Hash("x", gameObject.transform.localRotation.eulerAngles.x,"y",gameObject.transform.localRotation.eulerAngles.y ,"z", rotationDegree_OnClick ,"time",time , "easeType", iTween.EaseType.linear));
 			this.gameObject.GetComponent<ScaleTo>().enabled =false;
 			
 			Pointers.SetActive(true);

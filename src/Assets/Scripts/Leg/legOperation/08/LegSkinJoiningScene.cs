@@ -67,7 +67,7 @@ public class LegSkinJoiningScene : MonoBehaviour {
     public void Needle_Reposition()
     {
         Stiches[stich_Number - 1].SetActive(false);
-        if (stich_Number >= 5)
+        if (stich_Number < 6)
         {
             stich_Number++;
             Stiches[stich_Number].transform.GetChild(0).gameObject.SetActive(true);
