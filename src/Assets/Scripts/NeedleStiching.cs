@@ -140,6 +140,7 @@ public class NeedleStiching : MonoBehaviour
 				SkinJoiningScene_Objects.Stiches [stichNumber - 1].SetActive (false);
 		if(stichNumber<6)
 				SkinJoiningScene_Objects.Stiches [stichNumber + 1].transform.GetChild (0).gameObject.SetActive (true);
+		if(stichNumber<6)
 				Invoke ("EnableDrag", 1);
 				
 
