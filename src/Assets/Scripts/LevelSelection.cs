@@ -20,8 +20,8 @@ public class LevelSelection : MonoBehaviour {
     public GameObject CoinsBar;
     public GameObject LifeCoins;
 
-    int MycOINS;
-    int tOTALcOINS;
+    int coinsToSubtract;
+    int totalCoins;
     int CurPos;
     int nextPos;
     int count;
@@ -283,7 +283,7 @@ public class LevelSelection : MonoBehaviour {
     {
         int coins = int.Parse(Life.name);
         Debug.Log(coins);
-        tOTALcOINS = PlayerPrefs.GetInt("TotalCoins");
+        totalCoins = PlayerPrefs.GetInt("TotalCoins");
         if (PlayerPrefs.GetInt("TotalCoins") >= coins)
         {
             GameObject.Find("Store").transform.GetChild(4).gameObject.SetActive(true);
@@ -295,8 +295,8 @@ public class LevelSelection : MonoBehaviour {
                 PlayerPrefs.SetInt("UserLife", PlayerPrefs.GetInt("UserLife") + 1);
                 yield return new WaitForSeconds(2.5f);
 
-                MycOINS += coins;
-                if (MycOINS == coins) SubtractCoins();
+                coinsToSubtract += coins;
+                if (coinsToSubtract == coins) SubtractCoins();
                 LifeBar.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = PlayerPrefs.GetInt("UserLife").ToString();
                 GameObject.Find("Store").transform.GetChild(4).gameObject.SetActive(false);
             }
@@ -305,8 +305,8 @@ public class LevelSelection : MonoBehaviour {
                 GameObject.Find("Store").transform.GetChild(4).transform.GetChild(0).transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "+2";
                 yield return new WaitForSeconds(2.5f);
                 PlayerPrefs.SetInt("UserLife", PlayerPrefs.GetInt("UserLife") + 2);
-                MycOINS += coins;
-                if (MycOINS == coins) SubtractCoins();
+                coinsToSubtract += coins;
+                if (coinsToSubtract == coins) SubtractCoins();
                 LifeBar.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = PlayerPrefs.GetInt("UserLife").ToString();
                 GameObject.Find("Store").transform.GetChild(4).gameObject.SetActive(false);
             }
@@ -315,8 +315,8 @@ public class LevelSelection : MonoBehaviour {
                 GameObject.Find("Store").transform.GetChild(4).transform.GetChild(0).transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "+5";
                 yield return new WaitForSeconds(2.5f);
                 PlayerPrefs.SetInt("UserLife", PlayerPrefs.GetInt("UserLife") + 5);
-                MycOINS += coins;
-                if (MycOINS == coins) SubtractCoins();
+                coinsToSubtract += coins;
+                if (coinsToSubtract == coins) SubtractCoins();
                 LifeBar.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = PlayerPrefs.GetInt("UserLife").ToString();
                 GameObject.Find("Store").transform.GetChild(4).gameObject.SetActive(false);
             }
@@ -325,8 +325,8 @@ public class LevelSelection : MonoBehaviour {
                 GameObject.Find("Store").transform.GetChild(4).transform.GetChild(0).transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "+7";
                 yield return new WaitForSeconds(2.5f);
                 PlayerPrefs.SetInt("UserLife", PlayerPrefs.GetInt("UserLife") + 7);
-                MycOINS += coins;
-                if (MycOINS == coins) SubtractCoins();
+                coinsToSubtract += coins;
+                if (coinsToSubtract == coins) SubtractCoins();
                 LifeBar.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = PlayerPrefs.GetInt("UserLife").ToString();
                 GameObject.Find("Store").transform.GetChild(4).gameObject.SetActive(false);
             }
@@ -335,8 +335,8 @@ public class LevelSelection : MonoBehaviour {
                 GameObject.Find("Store").transform.GetChild(4).transform.GetChild(0).transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "+10";
                 yield return new WaitForSeconds(2.5f);
                 PlayerPrefs.SetInt("UserLife", PlayerPrefs.GetInt("UserLife") + 10);
-                MycOINS += coins;
-                if (MycOINS == coins) SubtractCoins();
+                coinsToSubtract += coins;
+                if (coinsToSubtract == coins) SubtractCoins();
                 LifeBar.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = PlayerPrefs.GetInt("UserLife").ToString();
                 GameObject.Find("Store").transform.GetChild(4).gameObject.SetActive(false);
             }
@@ -345,8 +345,8 @@ public class LevelSelection : MonoBehaviour {
                 GameObject.Find("Store").transform.GetChild(4).transform.GetChild(0).transform.GetChild(0).GetComponent<tk2dTextMesh>().text = "+20";
                 yield return new WaitForSeconds(2.5f);
                 PlayerPrefs.SetInt("UserLife", PlayerPrefs.GetInt("UserLife") + 20);
-                MycOINS += coins;
-                if (MycOINS == coins) SubtractCoins();
+                coinsToSubtract += coins;
+                if (coinsToSubtract == coins) SubtractCoins();
                 LifeBar.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = PlayerPrefs.GetInt("UserLife").ToString();
                 GameObject.Find("Store").transform.GetChild(4).gameObject.SetActive(false);
             }
@@ -372,7 +372,7 @@ public class LevelSelection : MonoBehaviour {
         PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins") - 1);
         CoinsBar.transform.GetChild(0).GetComponent<tk2dTextMesh>().text = PlayerPrefs.GetInt("TotalCoins").ToString();
 
-        if (--MycOINS == 0)
+        if (--coinsToSubtract == 0)
         {
             GameObject.Find("Store").transform.GetChild(4).gameObject.SetActive(false);
         }
