@@ -49,9 +49,9 @@ public class AvatarLevelScript : MonoBehaviour {
 		Name_Preview.text = Entered_Name.text;
 	}
 
-	public void ChangeDP(GameObject Obj)
+	public void ChangeDP(GameObject avatar)
 	{
-		Avatar_Number = int.Parse (Obj.name);
+		Avatar_Number = int.Parse (avatar.name);
 		Debug.Log("AVATAR NUMBER IS = "+ Avatar_Number);
 
 		Avatars.transform.GetChild (Avatar_Number).gameObject.SetActive(true);
