@@ -137,9 +137,8 @@ public class DragAndColide : MonoBehaviour
 			base.gameObject.transform.localScale = new Vector3(1.2f, 1.2f);
 		}
 		iTween.Pause(base.gameObject, "ScaleTo");
-		Vector3 position = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
-		Vector3 position2 = Camera.main.ScreenToWorldPoint(position) + this.offset;
-		base.transform.position = position2;
+		Vector3 mousePosition = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
+		base.transform.position = Camera.main.ScreenToWorldPoint(mousePosition) + this.offset;
 		if (this.collidingObject == null && this.collisionObject.activeSelf && this.collisionObject.GetComponent<BoxCollider>() != null && this.collisionObject.GetComponent<BoxCollider>().enabled)
 		{
 			if (base.gameObject.GetComponent<BoxCollider>().bounds.Intersects(this.collisionObject.GetComponent<BoxCollider>().bounds))
