@@ -95,9 +95,9 @@ public class Picker2Drag : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 position = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
-		Vector3 position2 = Camera.main.ScreenToWorldPoint(position) + this.Offset;
-		base.transform.position = position2;
+		Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
+		Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenPoint) + this.Offset;
+		base.transform.position = curPosition;
 		if (base.gameObject.GetComponent<BoxCollider>().bounds.Intersects(PickerStuff1.GetComponent<BoxCollider>().bounds) && base.gameObject.transform.GetChild(0).gameObject.activeSelf)
 		{
 			this.IsDone = true;
