@@ -37,9 +37,9 @@ public class DragCollar : MonoBehaviour
 
 	private void OnMouseDrag()
 	{
-		Vector3 position = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
-		Vector3 position2 = Camera.main.ScreenToWorldPoint(position) + this.offset;
-		base.transform.position = position2;
+		Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
+		Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenPoint) + this.offset;
+		base.transform.position = curPosition;
 		if (base.gameObject.GetComponent<BoxCollider>().bounds.Intersects(this.pointer.GetComponent<BoxCollider>().bounds))
 		{
 			this.Clock.SetActive(false);
