@@ -109,7 +109,7 @@ public class CreamDMC : MonoBehaviour
 
 										Invoke ("CallTargetFunction", 2.2f);
 											if (BumpsCount >= 5)
-													StartCoroutine (MoveLazerOut ());
+													StartCoroutine (MoveCreamOut ());
 											break;
 							 }// if (collidingObject.Get
 				 } // if (col
@@ -129,7 +129,7 @@ public class CreamDMC : MonoBehaviour
 		Bumps[woundNumber].GetComponent<ScaleUpDownNew>().enabled = true;
 	}
 	
-	IEnumerator MoveLazerOut()
+	IEnumerator MoveCreamOut()
 	{
 		
 		yield return new WaitForSeconds(3f);
