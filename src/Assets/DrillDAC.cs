@@ -22,7 +22,7 @@ public class DrillDAC : MonoBehaviour
 	public bool isDragging;
 	public bool rotateFlag, sizeFlag,changeToolFlag;
 	Vector3 startPosition;
-	int dirtsCount;
+	int holesDrilled;
 	public GameObject[] collisionObjects;
 	public GameObject[] Holes;
 	// Use this for initialization
@@ -95,10 +95,10 @@ public class DrillDAC : MonoBehaviour
 															gameObject.GetComponent<moveTo> ().enabled = true;
 															collisionObjects [i].SetActive (false);	
 															Holes [i].GetComponent<FadeOut> ().enabled = true;
-															dirtsCount++;
+															holesDrilled++;
 													Invoke ("CallTargetFunction", 3f);
-													if (dirtsCount >= 2)
-															StartCoroutine (MoveCleanerOut ());
+													if (holesDrilled >= 2)
+															StartCoroutine (MoveDrillOut ());
 													break;
 											}
 								}
@@ -115,7 +115,7 @@ public class DrillDAC : MonoBehaviour
 		gameObject.transform.localRotation = startRotation;
 	}
 	
-	IEnumerator MoveCleanerOut()
+	IEnumerator MoveDrillOut()
 	{
 		yield return new WaitForSeconds(1f);
 		gameObject.GetComponent<moveTo>().enabled = false;
