@@ -25,7 +25,7 @@ public class ScrewDriverDAC : MonoBehaviour {
     public bool sizeFlag;
     public bool changeToolFlag;
 	private Vector3 startPosition;
-	private int dirtsCount=0;
+	private int screwsTightened=0;
 	
 	public GameObject[] collisionObjects;
 	
@@ -101,7 +101,7 @@ public class ScrewDriverDAC : MonoBehaviour {
 					collisionObjects[i].SetActive(false);
 					gameObject.transform.localPosition=new Vector3(collisionObjects[i].transform.position.x,collisionObjects[i].transform.position.y,1.0f);
 					HeartCleaning_Objects.ChangeSDImage();
-					dirtsCount++;
+					screwsTightened++;
 					Invoke ("CallTargetFunction",3.5f);
 					break;
 				}
@@ -118,12 +118,12 @@ public class ScrewDriverDAC : MonoBehaviour {
 		gameObject.transform.localScale = new Vector3(1.0f,1.0f);
 		gameObject.transform.localRotation= startRotation;
 		iTween.Resume(gameObject,"ScaleTo");
-		if(dirtsCount>=2)
+		if(screwsTightened>=2)
 		{
-			StartCoroutine(MoveCleanerOut());
+			StartCoroutine(MoveScrewDriverOut());
 		}
 	}
-	IEnumerator MoveCleanerOut()
+	IEnumerator MoveScrewDriverOut()
 	{
 		yield return new WaitForSeconds(1.0f);
 		isDragging = true;
