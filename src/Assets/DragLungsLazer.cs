@@ -61,7 +61,7 @@ public class DragLungsLazer : MonoBehaviour
 				continue;
 			}
 			base.gameObject.transform.GetChild(1).gameObject.SetActive(value: true);
-			if (!((double)germs.transform.GetChild(i).transform.localScale.x > 0.4))
+			if (!(germs.transform.GetChild(i).transform.localScale.x > 0.4))
 			{
 				germs.transform.GetChild(i).gameObject.SetActive(value: false);
 				if (count == germs.transform.childCount - 1)
