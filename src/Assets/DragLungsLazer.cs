@@ -51,8 +51,8 @@ public class DragLungsLazer : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 vector = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
-		Vector3 position = Camera.main.ScreenToWorldPoint(vector) + offset;
+		Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
+		Vector3 position = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
 		base.transform.position = position;
 		for (int i = 0; i < germs.transform.childCount; i++)
 		{

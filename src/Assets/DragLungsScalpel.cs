@@ -58,8 +58,8 @@ public class DragLungsScalpel : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 vector = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
-		Vector3 position = Camera.main.ScreenToWorldPoint(vector) + offset;
+		Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
+		Vector3 position = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
 		base.transform.position = position;
 		if (ScalCollider.GetComponent<BoxCollider>().bounds.Intersects(Pointer.GetComponent<BoxCollider>().bounds))
 		{

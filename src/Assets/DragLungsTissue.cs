@@ -54,8 +54,8 @@ public class DragLungsTissue : MonoBehaviour
 	{
 		if (!isDone)
 		{
-			Vector3 vector = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
-			Vector3 position = Camera.main.ScreenToWorldPoint(vector) + offset;
+			Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
+			Vector3 position = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
 			base.transform.position = position;
 			if (TissueAfterPick.GetComponent<BoxCollider>().bounds.Intersects(Dirt.GetComponent<BoxCollider>().bounds))
 			{
