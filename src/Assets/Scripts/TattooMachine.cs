@@ -87,9 +87,9 @@ public class TattooMachine : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 position = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
-		Vector3 position2 = Camera.main.ScreenToWorldPoint(position) + this.Offset;
-		base.transform.position = position2;
+		Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
+		Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenPoint) + this.Offset;
+		base.transform.position = curPosition;
 		for (int i = 0; i < this.Mask.Length; i++)
 		{
 			if (base.gameObject.transform.GetChild(0).GetComponent<BoxCollider>().bounds.Intersects(this.Mask[i].gameObject.GetComponent<BoxCollider>().bounds) && this.Mask[i].gameObject.GetComponent<BoxCollider>().enabled)
