@@ -41,9 +41,9 @@ public class WoundBandage : MonoBehaviour
 
 	void OnMouseDrag()
 	{
-		Vector3 position = new Vector3(Input.mousePosition.x, Input.mousePosition.y, (0f));
-		Vector3 localPosition = Camera.main.ScreenToWorldPoint(position) + offset;
-		transform.position = localPosition;
+		Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
+		Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
+		transform.position = curPosition;
 		if (gameObject.GetComponent<BoxCollider>().bounds.Intersects(Pointer.GetComponent<BoxCollider>().bounds))
 		{
 			Pointer.SetActive(false);
