@@ -23,7 +23,7 @@ public class DragSpinalPicker : MonoBehaviour
         isDrag,
         iscollide;
     private float
-        tmp;
+        swabProgress;
 
     private void OnMouseDown()
     {
@@ -204,9 +204,9 @@ public class DragSpinalPicker : MonoBehaviour
                 Pointer.SetActive(false);
                 if (CottonEffect.GetComponent<tk2dSprite>().color.a < 1f)
                 {
-                    tmp += 0.01f;
-                    Pbar.transform.GetChild(0).transform.localScale = new Vector3(1f, (tmp), 1f);
-                    CottonEffect.GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, tmp);
+                    swabProgress += 0.01f;
+                    Pbar.transform.GetChild(0).transform.localScale = new Vector3(1f, swabProgress, 1f);
+                    CottonEffect.GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, swabProgress);
                 }
             }
             else
