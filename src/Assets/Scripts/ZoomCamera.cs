@@ -5,7 +5,7 @@ public class ZoomCamera : MonoBehaviour {
 	public float maxZoom;
 	public float zooming_Rate;
 	public Zoom Zooming = Zoom.none;
-	private float zoomRate = 1;
+	private float zoomFactor = 1;
 	
 	void Start()
 	{
@@ -15,22 +15,22 @@ public class ZoomCamera : MonoBehaviour {
 	{
 		 if (Zooming == Zoom.zoomIn)
 		{
-			if(zoomRate <= maxZoom)
+			if(zoomFactor <= maxZoom)
 			{	
-				zoomRate = zoomRate + zooming_Rate;
-				if(zoomRate > maxZoom)
-					zoomRate = maxZoom;
-				gameObject.GetComponent<tk2dCamera>().ZoomFactor = zoomRate;
+				zoomFactor = zoomFactor + zooming_Rate;
+				if(zoomFactor > maxZoom)
+					zoomFactor = maxZoom;
+				gameObject.GetComponent<tk2dCamera>().ZoomFactor = zoomFactor;
 			}
 		}
 		else if( Zooming == Zoom.zoomOut)
 		{
-			if(zoomRate >1)
+			if(zoomFactor >1)
 			{
-				zoomRate = zoomRate - zooming_Rate;
-				if(zoomRate < 1)
-					zoomRate = 1;
-				gameObject.GetComponent<tk2dCamera>().ZoomFactor = zoomRate;
+				zoomFactor = zoomFactor - zooming_Rate;
+				if(zoomFactor < 1)
+					zoomFactor = 1;
+				gameObject.GetComponent<tk2dCamera>().ZoomFactor = zoomFactor;
 			}
 		}
 	}
