@@ -73,7 +73,7 @@ public class DragInjection : MonoBehaviour
 			HappyFace.transform.GetChild(GameManager.Instance.characterID).gameObject.SetActive(value: false);
 			SadFace.transform.GetChild(GameManager.Instance.characterID).gameObject.SetActive(value: true);
 		}
-		iTween.MoveTo(Pullar, iTween.Hash("x", Pullar.transform.position.x - 0.45f, "y", (double)Pullar.transform.position.y - 0.3, "time", 1.7f, "easetype", iTween.EaseType.linear, "oncompletetarget", base.gameObject, "oncomplete", "MoveOut"));
+		iTween.MoveTo(Pullar, iTween.Hash("x", Pullar.transform.position.x - 0.45f, "y", Pullar.transform.position.y - 0.3f, "time", 1.7f, "easetype", iTween.EaseType.linear, "oncompletetarget", base.gameObject, "oncomplete", "MoveOut"));
 		iTween.ScaleTo(Filler, iTween.Hash("y", 0f, "time", 2f, "easetype", iTween.EaseType.linear));
 	}
 
