@@ -91,9 +91,9 @@ public class DragInjection : MonoBehaviour
 	{
 		if (!isDrag)
 		{
-			Vector3 vector = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
-			Vector3 position = Camera.main.ScreenToWorldPoint(vector) + offset;
-			base.transform.position = position;
+			Vector3 cursorPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
+			Vector3 cursorPosition = Camera.main.ScreenToWorldPoint(cursorPoint) + offset;
+			base.transform.position = cursorPosition;
 			if (InjectionCollider.GetComponent<BoxCollider>().bounds.Intersects(Pointer.GetComponent<BoxCollider>().bounds))
 			{
 				iscollide = true;
