@@ -74,9 +74,9 @@ public class SteelPlateDrag : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 position = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
-		Vector3 position2 = Camera.main.ScreenToWorldPoint(position) + this.Offset;
-		base.transform.position = position2;
+		Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
+		Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenPoint) + this.Offset;
+		base.transform.position = curPosition;
 		if (base.gameObject.GetComponent<BoxCollider>().bounds.Intersects(this.Tray.GetComponent<BoxCollider>().bounds) && this.Tray.GetComponent<BoxCollider>().enabled)
 		{
 			base.gameObject.GetComponent<ScaleTo>().enabled = false;
