@@ -1,8 +1,8 @@
 using UnityEngine;
 
 public class FadeinOut : MonoBehaviour {
-	bool isFadeOut;
-	bool isFadein=  true;
+	bool isFadingIn;
+	bool isFadingOut=  true;
 	// Use this for initialization
 	void Start () {
 	
@@ -10,23 +10,23 @@ public class FadeinOut : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (isFadein == true) {
+		if (isFadingOut == true) {
 
 			gameObject.GetComponent<tk2dSprite>().color = new Color(1,1,1,gameObject.GetComponent<tk2dSprite>().color.a-0.01f);
 			if(gameObject.GetComponent<tk2dSprite>().color.a < 0.01)
 			{
-				isFadein = false;
-				isFadeOut = true;
+				isFadingOut = false;
+				isFadingIn = true;
 			}
 
 		}
-		if (isFadeOut == true) {
+		if (isFadingIn == true) {
 			
 			gameObject.GetComponent<tk2dSprite>().color = new Color(1,1,1,gameObject.GetComponent<tk2dSprite>().color.a+0.01f);
 			if(gameObject.GetComponent<tk2dSprite>().color.a > 0.99)
 			{
-				isFadein = true;
-				isFadeOut = false;
+				isFadingOut = true;
+				isFadingIn = false;
 			}
 		
 		}
