@@ -73,7 +73,7 @@ public class DragInjection : MonoBehaviour
 			HappyFace.transform.GetChild(GameManager.Instance.characterID).gameObject.SetActive(value: false);
 			SadFace.transform.GetChild(GameManager.Instance.characterID).gameObject.SetActive(value: true);
 		}
-		iTween.MoveTo(Pullar, iTween.Hash("x", Pullar.transform.position.x - 0.45f, "y", (double)Pullar.transform.position.y - 0.3, "time", 1.7f, "easetype", iTween.EaseType.linear, "oncompletetarget", base.gameObject, "oncomplete", "MoveOut"));
+		iTween.MoveTo(Pullar, iTween.Hash("x", Pullar.transform.position.x - 0.45f, "y", Pullar.transform.position.y - 0.3f, "time", 1.7f, "easetype", iTween.EaseType.linear, "oncompletetarget", base.gameObject, "oncomplete", "MoveOut"));
 		iTween.ScaleTo(Filler, iTween.Hash("y", 0f, "time", 2f, "easetype", iTween.EaseType.linear));
 	}
 
@@ -91,9 +91,9 @@ public class DragInjection : MonoBehaviour
 	{
 		if (!isDrag)
 		{
-			Vector3 vector = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
-			Vector3 position = Camera.main.ScreenToWorldPoint(vector) + offset;
-			base.transform.position = position;
+			Vector3 cursorPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
+			Vector3 cursorPosition = Camera.main.ScreenToWorldPoint(cursorPoint) + offset;
+			base.transform.position = cursorPosition;
 			if (InjectionCollider.GetComponent<BoxCollider>().bounds.Intersects(Pointer.GetComponent<BoxCollider>().bounds))
 			{
 				iscollide = true;
