@@ -2,14 +2,14 @@ using UnityEngine;
 using UnityHost;
 using Xunit;
 
-// J08-J11: the four brain surgery steps (shaving; marking and incision; cleaning and skull screws; stitching and bandage).
+// The four brain surgery steps (shaving; marking and incision; cleaning and skull screws; stitching and bandage).
 public class BrainTests : World
 {
 	// A scene object with the parts the scripts ask of it, under a parent.
 	static GameObject Part(string name, GameObject parent, float x, float y, bool active = true) =>
 		Parts(Box(name, parent, x, y, active));
 
-	// J08: spray covers the foam spots (the last ones also foam the ear), razor shaves them, tissue wipes the ear foam.
+	// Shaving: spray covers the foam spots (the last ones also foam the ear), razor shaves them, tissue wipes the ear foam.
 	[Fact]
 	public void ShavingSprayRazorTissueBringsNext()
 	{
@@ -83,7 +83,7 @@ public class BrainTests : World
 		NoErrors();
 	}
 
-	// J09: marker onto its pointer draws, marker 2 and marker 3 are tapped, the line shows, the scalpel cuts and leaves.
+	// Marking and incision: marker onto its pointer draws, marker 2 and marker 3 are tapped, the line shows, the scalpel cuts and leaves.
 	[Fact]
 	public void MarkingAndIncisionBringTheScalpelWhichCutsAndLeaves()
 	{
@@ -158,7 +158,7 @@ public class BrainTests : World
 		NoErrors();
 	}
 
-	// J10: picker lifts the bone piece to the tray and brings the droper; 3 drops on each of 2 wounds -> Next.
+	// Cleaning: picker lifts the bone piece to the tray and brings the droper; 3 drops on each of 2 wounds -> Next.
 	// Then the skull screws: 4 screws tightened bring the second picker, which lays the skin back and brings the needle.
 	[Fact]
 	public void CleaningPickerDroperThenScrewsAndSkinBack()
@@ -287,7 +287,7 @@ public class BrainTests : World
 		NoErrors();
 	}
 
-	// J11: 4 stitches bring the bandage, 3 strips show balloons and Next; Next raises GameLevel and loads "Last".
+	// Stitching: 4 stitches bring the bandage, 3 strips show balloons and Next; Next raises GameLevel and loads "Last".
 	[Fact]
 	public void StitchesThenBandageThenNextOpensLast()
 	{
@@ -355,7 +355,7 @@ public class BrainTests : World
 		NoErrors();
 	}
 
-	// J11 rule: patient 1's surgery unlocks level 11; a level already reached is never lowered.
+	// Rule: patient 1's surgery unlocks level 11; a level already reached is never lowered.
 	[Fact]
 	public void StitchNextRaisesGameLevelPerPatientWithoutLoweringIt()
 	{

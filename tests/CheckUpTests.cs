@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityHost;
 using Xunit;
 
-// J06 check-up (bone) and J07 check-up (vitals, oxygen).
+// Check-up (bone) and check-up (vitals, oxygen).
 public class CheckUpTests : World
 {
 	// A check-up tool as the scene has it: slides in to x = -3 and sends its messages to the scene.

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityHost;
 using Xunit;
 
-// J24 chest 3: ribs joining.
+// Chest 3: ribs joining.
 public class ChestRibsTests : World
 {
 	[Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityHost;
 using Xunit;
 
-// J22 chest 1: skin cutting, J23 chest 2: operation, J25 chest 4: stitching.
+// Chest 1: skin cutting, chest 2: operation, chest 4: stitching.
 public class ChestTests : World
 {
 	[Fact]

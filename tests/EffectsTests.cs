@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityHost;
 using Xunit;
 
-// J40 scene effects: each helper animates its object as its fields say and, where set, calls its target when done.
+// Scene effects: each helper animates its object as its fields say and, where set, calls its target when done.
 public class EffectsTests : World
 {
 	static float Alpha(Component c) => Alpha(c.gameObject);

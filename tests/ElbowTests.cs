@@ -3,7 +3,7 @@ using UnityHost;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J12-J15: the four elbow surgery steps.
+// The four elbow surgery steps.
 public class ElbowTests : World
 {
 	// Press on the tool, bring it to a point and hold it there for some frames, let go.
@@ -23,7 +23,7 @@ public class ElbowTests : World
 		return kids;
 	}
 
-	// J12: machine over 2 wounds, tissue wipe, injection on 4 swellings, droper 2 wounds x 3 taps -> X-ray -> Next;
+	// Step 1: machine over 2 wounds, tissue wipe, injection on 4 swellings, droper 2 wounds x 3 taps -> X-ray -> Next;
 	// cream on 3 wound parts -> blanket in; Next -> next scene.
 	[Fact]
 	public void ElbowCleaningMachineTissueInjectionDroperThenCream()
@@ -135,7 +135,7 @@ public class ElbowTests : World
 		NoErrors();
 	}
 
-	// J13: marker -> scalpel -> retractor to both sides -> skin open, balloons, Next; Next -> next scene.
+	// Step 2: marker -> scalpel -> retractor to both sides -> skin open, balloons, Next; Next -> next scene.
 	[Fact]
 	public void ElbowSkinCuttingMarkerScalpelTwoRetractors()
 	{
@@ -208,7 +208,7 @@ public class ElbowTests : World
 		NoErrors();
 	}
 
-	// J14: bone placed and turned -> drill 3 holes -> rod -> 3 screws tightened -> Next.
+	// Step 3: bone placed and turned -> drill 3 holes -> rod -> 3 screws tightened -> Next.
 	[Fact]
 	public void ElbowBonePlacedDrilledRodAndScrewsTightened()
 	{
@@ -345,7 +345,7 @@ public class ElbowTests : World
 		NoErrors();
 	}
 
-	// J15: retractor 1 then 2 -> needle in; 6 stitches -> bandage in; 5 wraps -> balloons, Next;
+	// Step 4: retractor 1 then 2 -> needle in; 6 stitches -> bandage in; 5 wraps -> balloons, Next;
 	// Next -> GameLevel 2, NextLevel +1, "Last".
 	[Fact]
 	public void ElbowStitchingRetractorsSixStitchesFiveWrapsThenLast()

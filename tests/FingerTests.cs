@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityHost;
 using Xunit;
 
-// J16 finger/bone 1: cleaning game, and J17 finger/bone 3: bone replacement.
+// Finger/bone 1: cleaning game, and finger/bone 3: bone replacement.
 public class FingerTests : World
 {
 	// Press a tool, let the game run, hold it at each point for some frames, let go.

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityHost;
 using Xunit;
 
-// J29-J32 knee: cleaning, skin cutting, bone fixing, skin joining.
+// Knee: cleaning, skin cutting, bone fixing, skin joining.
 public class KneeTests : World
 {
 	// A DragAndColide tool as the scene sets it: slides to its own x, calls the scene on press and on meeting its pointer.
@@ -20,7 +20,6 @@ public class KneeTests : World
 		return d;
 	}
 
-	// J30
 	[Fact]
 	public void SkinCutting_MarkerThenFourScalpelCutsThenOpenersOpenTheKnee()
 	{
@@ -99,7 +98,6 @@ public class KneeTests : World
 		NoErrors();
 	}
 
-	// J32
 	[Fact]
 	public void SkinJoining_OpenersOffThenSixStitchesThenBandageAndNextSavesTheLevel()
 	{
@@ -194,7 +192,7 @@ public class KneeTests : World
 		NoErrors();
 	}
 
-	// J32: the scene's own stitch counter (NeedleBtnPressed, NeedleCollidedWithPointer, Needle_Reposition) walks the six stitches.
+	// The scene's own stitch counter (NeedleBtnPressed, NeedleCollidedWithPointer, Needle_Reposition) walks the six stitches.
 	[Fact]
 	public void SkinJoining_SceneCounterMovesOnToEachOfTheSixStitches()
 	{
@@ -246,7 +244,6 @@ public class KneeTests : World
 		return spots;
 	}
 
-	// J31
 	[Fact]
 	public void BoneFixing_EachToolInTurnCountsUpToTheScrewdriverThenNext()
 	{
@@ -411,7 +408,6 @@ public class KneeTests : World
 		return f;
 	}
 
-	// J29
 	[Fact]
 	public void Cleaning_GelRubbedTowelWipesFourThornsToTrayXrayThenNext()
 	{

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityHost;
 using Xunit;
 
-// J18-J21 leg: cleaning, skin cutting, operation, skin joining.
+// Leg: cleaning, skin cutting, operation, skin joining.
 public class LegTests : World
 {
 	static void At(float x, float y, GameObject o)

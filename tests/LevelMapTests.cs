@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityHost;
 using Xunit;
 
-// J03 level map and lives store.
+// Level map and lives store.
 public class LevelMapTests : World
 {
 	LevelSelection map;

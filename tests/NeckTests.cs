@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityHost;
 using Xunit;
 
-// J26 neck 1: X-ray, J27 neck 2-3: surgery, J28 neck 4: stitching.
+// Neck 1: X-ray, neck 2-3: surgery, neck 4: stitching.
 public class NeckTests : World
 {
 	XrayScene Xray()

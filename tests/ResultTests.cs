@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using UnityHost;
 using Xunit;
 
-// J05 result screen, rank, profile.
+// Result screen, rank, profile.
 public class ResultTests : World
 {
 	static Text Label(string name) => Obj(name, null, 2000, 2000).AddComponent<Text>();

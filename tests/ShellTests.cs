@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityHost;
 using Xunit;
 
-// J01 start, main menu, intro.
+// Start, main menu, intro.
 public class ShellTests : World
 {
 	// The background music and the popup layer, as the first scene holds them (kept across loads).

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityHost;
 using Xunit;
 
-// J36-J38 skin graft: donor skin, wound cleaning, bandage.
+// Skin graft: donor skin, wound cleaning, bandage.
 public class SkinGraftTests : World
 {
 	static void Alpha(GameObject o, float a) => o.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, a);
@@ -13,7 +13,6 @@ public class SkinGraftTests : World
 		return o;
 	}
 
-	// J37
 	[Fact]
 	public void WoundCleaning_LaserOnFourBumpsCreamOnFourWoundsThenWoundCreamShowsNext()
 	{
@@ -143,7 +142,6 @@ public class SkinGraftTests : World
 		return scene;
 	}
 
-	// J38
 	[Fact]
 	public void Bandage_OntoTheSkinShowsNextAndNextUnlocksExpert()
 	{
@@ -190,7 +188,7 @@ public class SkinGraftTests : World
 		NoErrors();
 	}
 
-	// J38: the second patient's last step completes the game.
+	// The second patient's last step completes the game.
 	[Fact]
 	public void Bandage_NextForTheSecondPatientCompletesTheGame()
 	{
@@ -214,7 +212,7 @@ public class SkinGraftTests : World
 		NoErrors();
 	}
 
-	// J38: the scissor that trims the placed skin (isSkinCutting) keeps the scene's pointer, removes the skin, shows Next.
+	// The scissor that trims the placed skin (isSkinCutting) keeps the scene's pointer, removes the skin, shows Next.
 	[Fact]
 	public void SkinTrim_ScissorOnItsPointerRemovesTheSkinPartsAndShowsNext()
 	{
@@ -249,7 +247,6 @@ public class SkinGraftTests : World
 		NoErrors();
 	}
 
-	// J36
 	[Fact]
 	public void DonorSkin_CottonMarkerMachineScissorPickerTissueAndFourBandagesThenNext()
 	{
@@ -379,7 +376,7 @@ public class SkinGraftTests : World
 		NoErrors();
 	}
 
-	// J36: the tattoo machine run over every end point takes the skin off and brings the forceps in.
+	// The tattoo machine run over every end point takes the skin off and brings the forceps in.
 	[Fact]
 	public void DonorSkin_TattooMachineOverAllPointsBringsTheForcepsIn()
 	{

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityHost;
 using Xunit;
 
-// J33 spine preparation, one tool after another: cap -> shirt -> oxygen mask -> stethoscope -> Next.
+// Spine preparation, one tool after another: cap -> shirt -> oxygen mask -> stethoscope -> Next.
 public class SpinePreparationTests : World
 {
 	static Vector3 P(float x, float y) => new Vector3(x, y, 0);

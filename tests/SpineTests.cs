@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityHost;
 using Xunit;
 
-// J33-J35 spine: preparation and X-ray, treatment and incision, surgery.
+// Spine: preparation and X-ray, treatment and incision, surgery.
 public class SpineTests : World
 {
 	static Vector3 P(float x, float y, float z = 0) => new Vector3(x, y, z);
@@ -37,7 +37,7 @@ public class SpineTests : World
 		Engine.Frame();
 	}
 
-	// J33: blanket -> mask -> cap and shirt (any order) -> two stethoscopes -> two electrodes -> X-ray -> Next.
+	// Preparation: blanket -> mask -> cap and shirt (any order) -> two stethoscopes -> two electrodes -> X-ray -> Next.
 	[Fact]
 	public void PreparationThenXrayShowsNextAndNextLoadsTheNextStep()
 	{
@@ -148,7 +148,7 @@ public class SpineTests : World
 		NoErrors();
 	}
 
-	// J34: caps -> cotton dipped and rubbed -> injection filled and given -> 5 marker lines -> cut -> 2 retractors, zoom -> Next.
+	// Treatment: caps -> cotton dipped and rubbed -> injection filled and given -> 5 marker lines -> cut -> 2 retractors, zoom -> Next.
 	[Fact]
 	public void TreatmentAndIncisionOpenTheSkinThenNextLoadsTheNextStep()
 	{
@@ -254,7 +254,7 @@ public class SpineTests : World
 		NoErrors();
 	}
 
-	// J35: bones to tray -> clamp -> tongs -> fusion bone -> 6 wrench turns -> retractors -> pin -> bandage -> Next -> "Last".
+	// Surgery: bones to tray -> clamp -> tongs -> fusion bone -> 6 wrench turns -> retractors -> pin -> bandage -> Next -> "Last".
 	[Fact]
 	public void SurgeryFusesTheBonesStitchesAndNextSavesTheLevel()
 	{
@@ -366,7 +366,7 @@ public class SpineTests : World
 		NoErrors();
 	}
 
-	// J35 fixation: drill 2 holes -> 2 rods -> 6 screws -> 6 turns -> clamp in; rib picker closes the rib -> stapler -> Next in.
+	// Fixation: drill 2 holes -> 2 rods -> 6 screws -> 6 turns -> clamp in; rib picker closes the rib -> stapler -> Next in.
 	[Fact]
 	public void HolesRodsScrewsAndTurnsBringTheClampThenRibStapledShowsNext()
 	{
@@ -454,7 +454,7 @@ public class SpineTests : World
 		NoErrors();
 	}
 
-	// J35 stitching scene: retractor 1 then 2 -> wound -> pin in; the pin (out of the surgery scene) stitches -> bandage in; Next -> "SmilyFace".
+	// Stitching scene: retractor 1 then 2 -> wound -> pin in; the pin (out of the surgery scene) stitches -> bandage in; Next -> "SmilyFace".
 	[Fact]
 	public void StitchingSceneRetractorsThenPinAndNextLoadsSmilyFace()
 	{
@@ -496,7 +496,7 @@ public class SpineTests : World
 		NoErrors();
 	}
 
-	// J33 electrodes the other way round: the second one (DragElectrode2) takes the X-ray through its pulsing pointer,
+	// Electrodes the other way round: the second one (DragElectrode2) takes the X-ray through its pulsing pointer,
 	// which asks again and again for the same 2 s machine move; the move still ends (as in iTween) and brings Next.
 	[Fact]
 	public void ElectrodeTwoLastStillEndsTheXrayWithNext()

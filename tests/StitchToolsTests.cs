@@ -2,12 +2,12 @@ using UnityEngine;
 using UnityHost;
 using Xunit;
 
-// J39 injection -> sole needle -> bandage; J29 tissue wiping the blood.
+// Injection -> sole needle -> bandage; the knee's tissue wiping the blood.
 public class StitchToolsTests : World
 {
 	static Vector3 P(float x, float y) => new Vector3(x, y, 0);
 
-	// J39: the injection onto its point brings the needle (its Scalpel, slid to the needle's own x 2.51);
+	// The injection onto its point brings the needle (its Scalpel, slid to the needle's own x 2.51);
 	// 6 stitches bring the bandage. DragNeedle is the very same code as DragSoleNeedle (same fields,
 	// positions, tweens and callbacks), so playing DragSoleNeedle covers both.
 	[Fact]
@@ -65,7 +65,7 @@ public class StitchToolsTests : World
 		NoErrors();
 	}
 
-	// J29: the tissue held on the blood fades it while the bar grows; when faint the blood, the dust pointer and
+	// The tissue held on the blood fades it while the bar grows; when faint the blood, the dust pointer and
 	// the bar go, the next tool slides in and the tissue box slides out and is destroyed.
 	[Fact]
 	public void TissueWipesTheBloodThenBringsTheNextTool()

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityHost;
 using Xunit;
 
-// J02 patient selection, J04 coins bought.
+// Patient selection, coins bought.
 public class StoreTests : World
 {
 	[Fact]

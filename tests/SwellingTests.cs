@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityHost;
 using Xunit;
 
-// J39 swelling, sole and bee stings; plate and rod fixation.
+// Swelling, sole and bee stings; plate and rod fixation.
 public class SwellingTests : World
 {
 	static Vector3 P(float x, float y, float z = 0) => new Vector3(x, y, z);
@@ -20,7 +20,7 @@ public class SwellingTests : World
 
 	static void SetAlpha(GameObject o, float a) => o.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, a);
 
-	// J39 swelling: cap -> picker, cotton, bottle, rub -> injection -> ice on 3 bumps -> 6 stitches -> bandage -> Next.
+	// Swelling: cap -> picker, cotton, bottle, rub -> injection -> ice on 3 bumps -> 6 stitches -> bandage -> Next.
 	[Fact]
 	public void SwellingTreatedStitchedAndBandagedThenNextSavesTheLevel()
 	{
@@ -140,7 +140,7 @@ public class SwellingTests : World
 		NoErrors();
 	}
 
-	// J39 fixation: plate onto its place -> 2 rods -> screws -> 6 turns -> Next; Next with LevelAchieved reaching its target stays for LevelUp.
+	// Fixation: plate onto its place -> 2 rods -> screws -> 6 turns -> Next; Next with LevelAchieved reaching its target stays for LevelUp.
 	[Fact]
 	public void PlateRodsScrewsAndTurnsShowNextAndNextOnTargetShowsLevelUp()
 	{
@@ -223,7 +223,7 @@ public class SwellingTests : World
 		NoErrors();
 	}
 
-	// J39 bee stings: spray 3 bees (each falls dead) -> bottle, picker, cotton in; bottle cap -> spray until the bar fills -> picker in.
+	// Bee stings: spray 3 bees (each falls dead) -> bottle, picker, cotton in; bottle cap -> spray until the bar fills -> picker in.
 	[Fact]
 	public void BeesSprayedThenDetolSprayedBringsThePickerIn()
 	{
@@ -285,7 +285,7 @@ public class SwellingTests : World
 		NoErrors();
 	}
 
-	// J39 fat removal and sole stitching: suction gun on 2 places x 22 fat pieces -> needle in; 6 stitches -> bandage in.
+	// Fat removal and sole stitching: suction gun on 2 places x 22 fat pieces -> needle in; 6 stitches -> bandage in.
 	[Fact]
 	public void SuctionTakesAllFatThenSixSoleStitchesBringTheBandage()
 	{
