@@ -97,7 +97,6 @@ static class Program
 	static void Play(float seconds)
 	{
 		string scene = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
-		int seen = Engine.events.Count;
 		for (float t = 0; t < seconds; t += Engine.Step)
 		{
 			Engine.Frame();

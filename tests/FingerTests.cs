@@ -6,7 +6,7 @@ using Xunit;
 public class FingerTests : World
 {
 	// Press a tool, let the game run, hold it at each point for some frames, let go.
-	static void Hold(GameObject tool, int frames, params Vector3[] at)
+	static void LiftThenHold(GameObject tool, int frames, params Vector3[] at)
 	{
 		Engine.Press(tool.transform.position);
 		Engine.Run(0.8f);
@@ -18,8 +18,6 @@ public class FingerTests : World
 		Engine.Release();
 		Engine.Frame();
 	}
-
-	static Vector3 At(float x, float y) => new Vector3(x, y, 0);
 
 	[Fact]
 	public void CleaningGameDirtIceInjectionsLaserAndTubeThenNextLoadsTheNextStep()
@@ -46,13 +44,13 @@ public class FingerTests : World
 		for (int i = 0; i < 3; i++)
 			foreach (GameObject o in new[] { dirt[i], points[i], wounds[i], after[i] })
 			{
-				o.transform.position = At(-2 + 2 * i, o == dirt[i] ? 2 : 1);
+				o.transform.position = P(-2 + 2 * i, o == dirt[i] ? 2 : 1);
 				o.GetComponent<BoxCollider>().enabled = false;
 			}
 		Kids(picker.gameObject, 2, 2.48f, -3.25f, 0)[1].SetActive(false);
-		picker.Tray.transform.position = At(-5, -3);
+		picker.Tray.transform.position = P(-5, -3);
 		Kids(picker.Tray, 3, -5, -3, 0, false);
-		ice.D8Effect.transform.position = At(0, 0);
+		ice.D8Effect.transform.position = P(0, 0);
 		GameObject iceBar = Kids(ice.Pbar, 1, 1000, 0)[0];
 		Kids(inj.gameObject, 3, 9, -3.5f, 0);
 		Kids(laser.gameObject, 5, 9, -6.592f, 0, false);
@@ -63,14 +61,14 @@ public class FingerTests : World
 		Assert.Contains("Level_2_3_1", Engine.events);
 
 		// Dirt taken and dropped short of the tray stays on the picker; nothing is counted.
-		Hold(picker.gameObject, 1, dirt[0].transform.position, At(-1.78f, 0));
+		LiftThenHold(picker.gameObject, 1, dirt[0].transform.position, P(-1.78f, 0));
 		Assert.False(dirt[0].activeSelf);
-		Assert.Equal(At(2.48f, -3.25f), picker.transform.position);
+		Assert.Equal(P(2.48f, -3.25f), picker.transform.position);
 		Assert.False(picker.Tray.transform.GetChild(0).gameObject.activeSelf);
 		Assert.False(dirt[1].GetComponent<BoxCollider>().enabled);
 
-		Hold(picker.gameObject, 1, At(-1.78f, -3));
-		for (int i = 1; i < 3; i++) Hold(picker.gameObject, 1, dirt[i].transform.position, At(-1.78f, -3));
+		LiftThenHold(picker.gameObject, 1, P(-1.78f, -3));
+		for (int i = 1; i < 3; i++) LiftThenHold(picker.gameObject, 1, dirt[i].transform.position, P(-1.78f, -3));
 		for (int i = 0; i < 3; i++) Assert.True(picker.Tray.transform.GetChild(i).gameObject.activeSelf);
 		Assert.False(picker.gameObject.activeSelf);
 		Engine.Run(1f);
@@ -78,10 +76,10 @@ public class FingerTests : World
 		Assert.Equal(-3.26f, ice.transform.position.y, 2);
 
 		// Ice held on the swelling fills the bar; let go early, it comes back and the bar keeps what it had.
-		Hold(ice.gameObject, 40, At(0, 0));
-		Assert.Equal(At(2.45f, -3.26f), ice.transform.position);
+		LiftThenHold(ice.gameObject, 40, P(0, 0));
+		Assert.Equal(P(2.45f, -3.26f), ice.transform.position);
 		Assert.InRange(iceBar.transform.localScale.y, 0.35f, 0.45f);
-		Hold(ice.gameObject, 70, At(0, 0));
+		LiftThenHold(ice.gameObject, 70, P(0, 0));
 		Assert.False(ice.gameObject.activeSelf);
 		Assert.False(ice.D8Effect.activeSelf);
 		Engine.Run(0.7f);
@@ -89,7 +87,7 @@ public class FingerTests : World
 
 		for (int i = 0; i < 3; i++)
 		{
-			Hold(inj.gameObject, 1, points[i].transform.position);
+			LiftThenHold(inj.gameObject, 1, points[i].transform.position);
 			Engine.Run(1.6f);
 			Assert.False(points[i].activeSelf);
 		}
@@ -99,7 +97,7 @@ public class FingerTests : World
 
 		for (int i = 0; i < 3; i++)
 		{
-			Hold(laser.gameObject, 110, wounds[i].transform.position);
+			LiftThenHold(laser.gameObject, 110, wounds[i].transform.position);
 			Assert.False(wounds[i].activeSelf);
 		}
 		Assert.False(laser.gameObject.activeSelf);
@@ -108,7 +106,7 @@ public class FingerTests : World
 
 		for (int i = 0; i < 3; i++)
 		{
-			Hold(tube.gameObject, 1, after[i].transform.position);
+			LiftThenHold(tube.gameObject, 1, after[i].transform.position);
 			Assert.True(after[i].GetComponent<tk2dSprite>().color.a < 1);   // the tube's cream fades the wound
 			Engine.Run(1.6f);
 			Assert.False(after[i].activeSelf);
@@ -132,9 +130,9 @@ public class FingerTests : World
 		picker.isCleaning = true;
 		Kids(picker.gameObject, 3, 2.59f, -3.13f, 0)[1].SetActive(false);
 		picker.transform.GetChild(2).gameObject.SetActive(false);
-		picker.Cotton.transform.position = At(-2, -3);
-		picker.Bottel.transform.position = At(-2, 2);
-		picker.CottonEffect.transform.position = At(0.5f, 0.5f);
+		picker.Cotton.transform.position = P(-2, -3);
+		picker.Bottel.transform.position = P(-2, 2);
+		picker.CottonEffect.transform.position = P(0.5f, 0.5f);
 		picker.Bottel.GetComponent<BoxCollider>().enabled = false;
 		picker.CottonEffect.GetComponent<BoxCollider>().enabled = false;
 		GameObject bar = Kids(picker.Pbar, 1, 1000, 0)[0];
@@ -142,15 +140,15 @@ public class FingerTests : World
 		Engine.Frame();
 
 		// Rubbing before the cotton is dipped does nothing; the picker goes back.
-		Hold(picker.gameObject, 20, At(0.5f, 0.5f));
-		Assert.Equal(At(2.59f, -3.13f), picker.transform.position);
+		LiftThenHold(picker.gameObject, 20, P(0.5f, 0.5f));
+		Assert.Equal(P(2.59f, -3.13f), picker.transform.position);
 		Assert.Equal(1f, picker.CottonEffect.GetComponent<tk2dSprite>().color.a);
 
-		Hold(picker.gameObject, 1, At(-2, -3));
+		LiftThenHold(picker.gameObject, 1, P(-2, -3));
 		Assert.False(picker.Cotton.activeSelf);
 		Assert.True(picker.transform.GetChild(1).gameObject.activeSelf);
 		Assert.True(picker.HandPointer.activeSelf);
-		Hold(picker.gameObject, 1, At(-2, 2));
+		LiftThenHold(picker.gameObject, 1, P(-2, 2));
 		Assert.False(picker.HandPointer.activeSelf);
 		Assert.True(picker.GetComponent<Animator>().enabled);
 		Engine.Run(3f);
@@ -159,7 +157,7 @@ public class FingerTests : World
 		Assert.True(picker.Pbar.activeSelf);
 		Assert.True(picker.DetolPoint.activeSelf);
 
-		Hold(picker.gameObject, 110, At(0.5f, 0.5f));
+		LiftThenHold(picker.gameObject, 110, P(0.5f, 0.5f));
 		Assert.False(picker.gameObject.activeSelf);
 		Assert.False(picker.CottonEffect.activeSelf);
 		Assert.InRange(bar.transform.localScale.y, 0.99f, 1.02f);
@@ -175,7 +173,7 @@ public class FingerTests : World
 	{
 		for (int i = 0; i < spots.Length; i++)
 		{
-			spots[i].transform.position = At(-3 + 2 * i, y);
+			spots[i].transform.position = P(-3 + 2 * i, y);
 			spots[i].GetComponent<BoxCollider>().enabled = false;
 		}
 		return spots;
@@ -183,7 +181,7 @@ public class FingerTests : World
 
 	static void Away(params GameObject[] tools)
 	{
-		foreach (GameObject o in tools) { o.transform.position = At(9, -4.4f); o.SetActive(false); }
+		foreach (GameObject o in tools) { o.transform.position = P(9, -4.4f); o.SetActive(false); }
 	}
 
 	[Fact]
@@ -203,7 +201,7 @@ public class FingerTests : World
 		GameObject[] points = Spots(-1, plucker.BonePoint1, plucker.BonePoint2, plucker.BonePoint3);
 		foreach (GameObject tray in new[] { picker.Tray, old.Tray })
 		{
-			tray.transform.position = At(-6, -2.5f);
+			tray.transform.position = P(-6, -2.5f);
 			tray.GetComponent<BoxCollider>().enabled = false;
 			Kids(tray, 3, -6, -2.5f, 0, false);
 		}
@@ -217,11 +215,11 @@ public class FingerTests : World
 		foreach (GameObject bone in newBones) Kids(bone, 1, bone.transform.position.x, 5, 0, false);
 		foreach (GameObject o in points) o.SetActive(false);
 		plucker.BoneAngel.GetComponent<BoxCollider>().enabled = false;
-		plucker.Drill.transform.position = At(8, 0);
+		plucker.Drill.transform.position = P(8, 0);
 		Engine.Run(0.8f);
 		Assert.Equal(0.07f, picker.transform.position.x, 2);
 
-		foreach (GameObject piece in pieces) Hold(picker.gameObject, 1, piece.transform.position, At(-1.7f, -2.5f));
+		foreach (GameObject piece in pieces) LiftThenHold(picker.gameObject, 1, piece.transform.position, P(-1.7f, -2.5f));
 		for (int i = 0; i < 3; i++) Assert.True(picker.Tray.transform.GetChild(i).gameObject.activeSelf);
 		Assert.False(picker.gameObject.activeSelf);
 		Engine.Run(0.7f);
@@ -229,7 +227,7 @@ public class FingerTests : World
 
 		foreach (GameObject d in dirt)
 		{
-			Hold(tube.gameObject, 1, d.transform.position);
+			LiftThenHold(tube.gameObject, 1, d.transform.position);
 			Engine.Run(1.6f);
 			Assert.True(d.GetComponent<tk2dSprite>().color.a < 1);
 			Assert.False(d.activeSelf);
@@ -238,15 +236,15 @@ public class FingerTests : World
 		Assert.Equal(2.22f, cleaner.transform.position.x, 2);
 
 		// The cleaner dropped away from the spot goes back; the spot stays.
-		Hold(cleaner.gameObject, 1, At(4, 4));
-		Assert.Equal(At(2.22f, -7.87f), cleaner.transform.position);
+		LiftThenHold(cleaner.gameObject, 1, P(4, 4));
+		Assert.Equal(P(2.22f, -7.87f), cleaner.transform.position);
 		Engine.Run(2f);
 		Assert.True(spots[0].activeSelf);
 		Assert.False(spots[1].GetComponent<BoxCollider>().enabled);
 
 		foreach (GameObject d in spots)
 		{
-			Hold(cleaner.gameObject, 1, d.transform.position);
+			LiftThenHold(cleaner.gameObject, 1, d.transform.position);
 			Engine.Run(1.6f);
 			Assert.False(d.activeSelf);
 		}
@@ -254,7 +252,7 @@ public class FingerTests : World
 		Engine.Run(0.7f);
 		Assert.Equal(0.18f, old.transform.position.x, 2);
 
-		foreach (GameObject bone in oldBones) Hold(old.gameObject, 1, bone.transform.position, At(-1.74f, -2.5f));
+		foreach (GameObject bone in oldBones) LiftThenHold(old.gameObject, 1, bone.transform.position, P(-1.74f, -2.5f));
 		for (int i = 0; i < 3; i++) Assert.True(old.Tray.transform.GetChild(i).gameObject.activeSelf);
 		Assert.False(old.gameObject.activeSelf);
 		Engine.Run(0.7f);
@@ -262,7 +260,7 @@ public class FingerTests : World
 
 		for (int i = 0; i < 3; i++)
 		{
-			Hold(plucker.gameObject, 1, newBones[i].transform.position, points[i].transform.position);
+			LiftThenHold(plucker.gameObject, 1, newBones[i].transform.position, points[i].transform.position);
 			Assert.False(newBones[i].activeSelf);
 			Assert.False(points[i].activeSelf);
 		}
@@ -285,8 +283,8 @@ public class FingerTests : World
 		FingerOldBonePlucker old = Script<FingerOldBonePlucker>("OldPlucker", 0.18f, -4.34f);
 		FingerBonePlucker plucker = Script<FingerBonePlucker>("Plucker", 9, -4.34f, old.NextTool);
 		plucker.Tray = old.Tray;
-		plucker.transform.position = At(9, -4.34f);
-		old.Tray.transform.position = At(-6, -2.5f);
+		plucker.transform.position = P(9, -4.34f);
+		old.Tray.transform.position = P(-6, -2.5f);
 		Kids(old.Tray, 3, -6, -2.5f, 0, false);
 		Kids(old.OldBones, 3, -2, 3, 2);
 		Kids(plucker.NewBones, 3, -2, 3, 2, false);
@@ -296,14 +294,14 @@ public class FingerTests : World
 		Engine.Frame();
 
 		// Dragged past the bone's pointer, the plucker comes back empty.
-		Hold(old.gameObject, 1, At(2, -1));
-		Assert.Equal(At(0.18f, -4.34f), old.transform.position);
+		LiftThenHold(old.gameObject, 1, P(2, -1));
+		Assert.Equal(P(0.18f, -4.34f), old.transform.position);
 		Assert.True(old.OldBones.transform.GetChild(0).gameObject.activeSelf);
 		Assert.False(old.Pointer.activeSelf);
 
 		for (int i = 0; i < 3; i++)
 		{
-			Hold(old.gameObject, 1, old.OldBones.transform.GetChild(i).position, At(-1.74f, -2.5f));
+			LiftThenHold(old.gameObject, 1, old.OldBones.transform.GetChild(i).position, P(-1.74f, -2.5f));
 			Assert.False(old.OldBones.transform.GetChild(i).gameObject.activeSelf);
 			Assert.True(old.Tray.transform.GetChild(i).gameObject.activeSelf);
 		}
@@ -311,10 +309,10 @@ public class FingerTests : World
 		Assert.Equal(-8f, old.transform.position.x, 2);
 		Assert.Equal(0f, plucker.transform.position.x, 2);
 
-		plucker.transform.position = At(0.18f, -4.34f);
+		plucker.transform.position = P(0.18f, -4.34f);
 		for (int i = 0; i < 3; i++)
 		{
-			Hold(plucker.gameObject, 1, At(-1.74f, -2.5f), plucker.NewBones.transform.GetChild(i).position);
+			LiftThenHold(plucker.gameObject, 1, P(-1.74f, -2.5f), plucker.NewBones.transform.GetChild(i).position);
 			Assert.False(old.Tray.transform.GetChild(i).gameObject.activeSelf);
 			Assert.True(plucker.NewBones.transform.GetChild(i).gameObject.activeSelf);
 		}
@@ -338,7 +336,7 @@ public class FingerTests : World
 		BoneSceneScript scene = Script<BoneSceneScript>("Scene", 50, 50);
 		scene.isFinger = true;
 		BoneDrag first = Script<BoneDrag>("Bone0", -3, 3);
-		first.Tray.transform.position = At(-5, -3);
+		first.Tray.transform.position = P(-5, -3);
 		Kids(first.Tray, 13, -5, -3, 0, false);
 		foreach (GameObject o in new[] { first.NextButton, first.BaloonPart }) o.SetActive(false);
 		BoneDrag[] bones = new BoneDrag[13];
@@ -358,13 +356,13 @@ public class FingerTests : World
 		Assert.Contains("Level_2_3_3", Engine.events);
 
 		// A bone let go before the tray goes back to its place.
-		Hold(bones[0].gameObject, 1, At(-1.7f, 0));
-		Assert.Equal(At(-3, 3), bones[0].transform.position);
+		LiftThenHold(bones[0].gameObject, 1, P(-1.7f, 0));
+		Assert.Equal(P(-3, 3), bones[0].transform.position);
 		Assert.Equal(0, Game.BoneCount);
 
 		for (int i = 0; i < 13; i++)
 		{
-			Hold(bones[i].gameObject, 1, At(-1.7f, -3));
+			LiftThenHold(bones[i].gameObject, 1, P(-1.7f, -3));
 			Assert.False(bones[i].gameObject.activeSelf);
 			Assert.True(first.Tray.transform.GetChild(i).gameObject.activeSelf);
 			Assert.Equal(i < 12, first.Clock.activeSelf);

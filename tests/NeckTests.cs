@@ -42,7 +42,7 @@ public class NeckTests : World
 		Assert.Equal(new Vector3(2.15f, -0.28f, 0), camera.transform.position);
 		Assert.Equal(9, Application.loadedLevel);
 		Engine.Run(1f);
-		Assert.Equal("MiniGame", SceneManager().name);
+		Assert.Equal("MiniGame", ActiveScene().name);
 
 		Application.LoadLevel(9);
 		Engine.Frame();
@@ -55,7 +55,7 @@ public class NeckTests : World
 		NoErrors();
 	}
 
-	static UnityEngine.SceneManagement.Scene SceneManager() => UnityEngine.SceneManagement.SceneManager.GetActiveScene();
+	static UnityEngine.SceneManagement.Scene ActiveScene() => UnityEngine.SceneManagement.SceneManager.GetActiveScene();
 
 	[Fact]
 	public void RetractorOneThenTwoBringsThePinAndNextRaisesTheLevel()

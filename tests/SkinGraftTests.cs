@@ -5,8 +5,6 @@ using Xunit;
 // Skin graft: donor skin, wound cleaning, bandage.
 public class SkinGraftTests : World
 {
-	static void Alpha(GameObject o, float a) => o.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, a);
-
 	static GameObject Deep(GameObject o)
 	{
 		o.GetComponent<BoxCollider>().size = new Vector3(1, 1, 4);
@@ -259,7 +257,7 @@ public class SkinGraftTests : World
 		picker.Pointer = pointer;
 		Place(picker.Cotton, 3, -2, true);
 		Place(picker.Bottle, -3, -1, true);
-		Alpha(Place(picker.CottonEffect, 0, 1.5f, true), 0);
+		SetAlpha(Place(picker.CottonEffect, 0, 1.5f, true), 0);
 		Obj("Bar", picker.pbar);
 		foreach (GameObject o in new[] { picker.PickerWithCotton, picker.PickerWithMedic, picker.HandPointer, picker.pbar }) o.SetActive(false);
 		DragSGMarker marker = Script<DragSGMarker>("Marker", on: Place(picker.Marker, -8, -4.19f, false));
@@ -276,7 +274,7 @@ public class SkinGraftTests : World
 		sPicker.Machine = scene.Machine;
 		sPicker.MarkerLines = marker.MarkerLines;
 		Obj("Holding", sPicker.gameObject, 8, -4.27f, false);
-		Alpha(Place(sPicker.Blood, 0, 0.5f, false), 1);
+		SetAlpha(Place(sPicker.Blood, 0, 0.5f, false), 1);
 		Place(sPicker.TisseBox, 8, -3, false);
 		GameObject tissueObject = Parts(Box("Tissue", sPicker.TisseBox));
 		tissueObject.transform.localPosition = new Vector3(-0.09f, 0.74f, 0);

@@ -5,8 +5,6 @@ using Xunit;
 // Spine preparation, one tool after another: cap -> shirt -> oxygen mask -> stethoscope -> Next.
 public class SpinePreparationTests : World
 {
-	static Vector3 P(float x, float y) => new Vector3(x, y, 0);
-
 	// A tool as the scene has it: its pulse (ScaleTo, which sets scale z to 0, so no z overlap) off until the script turns it on.
 	T Tool<T>(string name, float x, float y) where T : MonoBehaviour, new()
 	{

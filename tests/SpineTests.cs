@@ -7,8 +7,6 @@ using Xunit;
 // Spine: preparation and X-ray, treatment and incision, surgery.
 public class SpineTests : World
 {
-	static Vector3 P(float x, float y, float z = 0) => new Vector3(x, y, z);
-
 	SoundEffectHelper Sound() => Script<SoundEffectHelper>("Sound", 60, 60);
 
 	// A tool as the scene has it: its pulse (ScaleTo, which sets scale z to 0, so no z overlap) off until the script turns it on.

@@ -5,8 +5,6 @@ using Xunit;
 // Injection -> sole needle -> bandage; the knee's tissue wiping the blood.
 public class StitchToolsTests : World
 {
-	static Vector3 P(float x, float y) => new Vector3(x, y, 0);
-
 	// The injection onto its point brings the needle (its Scalpel, slid to the needle's own x 2.51);
 	// 6 stitches bring the bandage. DragNeedle is the very same code as DragSoleNeedle (same fields,
 	// positions, tweens and callbacks), so playing DragSoleNeedle covers both.

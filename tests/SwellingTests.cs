@@ -6,8 +6,6 @@ using Xunit;
 // Swelling, sole and bee stings; plate and rod fixation.
 public class SwellingTests : World
 {
-	static Vector3 P(float x, float y, float z = 0) => new Vector3(x, y, z);
-
 	// A tool as the scene has it: its pulse (ScaleTo, which flattens scale z) off until the script turns it on.
 	T Tool<T>(string name, float x, float y, bool active = true) where T : MonoBehaviour, new()
 	{
@@ -17,8 +15,6 @@ public class SwellingTests : World
 		tool.gameObject.SetActive(active);
 		return tool;
 	}
-
-	static void SetAlpha(GameObject o, float a) => o.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, a);
 
 	// Swelling: cap -> picker, cotton, bottle, rub -> injection -> ice on 3 bumps -> 6 stitches -> bandage -> Next.
 	[Fact]

@@ -85,7 +85,11 @@ public abstract class World
 		Engine.Frame();
 	}
 
+	protected static Vector3 P(float x, float y, float z = 0) => new Vector3(x, y, z);
+
 	protected static float Alpha(GameObject o) => o.GetComponent<tk2dSprite>().color.a;
+
+	protected static void SetAlpha(GameObject o, float a) => o.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, a);
 
 	protected static GameObject Place(GameObject o, float x, float y, bool active)
 	{
