@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityHost;
 using Xunit;
 
-// J26 neck 1: X-ray, J27 neck 2-3: surgery, J28 neck 4: stitching.
+// Neck 1: X-ray, neck 2-3: surgery, neck 4: stitching.
 public class NeckTests : World
 {
 	XrayScene Xray()
@@ -42,7 +42,7 @@ public class NeckTests : World
 		Assert.Equal(new Vector3(2.15f, -0.28f, 0), camera.transform.position);
 		Assert.Equal(9, Application.loadedLevel);
 		Engine.Run(1f);
-		Assert.Equal("MiniGame", SceneManager().name);
+		Assert.Equal("MiniGame", ActiveScene().name);
 
 		Application.LoadLevel(9);
 		Engine.Frame();
@@ -55,7 +55,7 @@ public class NeckTests : World
 		NoErrors();
 	}
 
-	static UnityEngine.SceneManagement.Scene SceneManager() => UnityEngine.SceneManagement.SceneManager.GetActiveScene();
+	static UnityEngine.SceneManagement.Scene ActiveScene() => UnityEngine.SceneManagement.SceneManager.GetActiveScene();
 
 	[Fact]
 	public void RetractorOneThenTwoBringsThePinAndNextRaisesTheLevel()

@@ -2,18 +2,15 @@ using UnityEngine;
 using UnityHost;
 using Xunit;
 
-// J36-J38 skin graft: donor skin, wound cleaning, bandage.
+// Skin graft: donor skin, wound cleaning, bandage.
 public class SkinGraftTests : World
 {
-	static void Alpha(GameObject o, float a) => o.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, a);
-
 	static GameObject Deep(GameObject o)
 	{
 		o.GetComponent<BoxCollider>().size = new Vector3(1, 1, 4);
 		return o;
 	}
 
-	// J37
 	[Fact]
 	public void WoundCleaning_LaserOnFourBumpsCreamOnFourWoundsThenWoundCreamShowsNext()
 	{
@@ -143,7 +140,6 @@ public class SkinGraftTests : World
 		return scene;
 	}
 
-	// J38
 	[Fact]
 	public void Bandage_OntoTheSkinShowsNextAndNextUnlocksExpert()
 	{
@@ -190,7 +186,7 @@ public class SkinGraftTests : World
 		NoErrors();
 	}
 
-	// J38: the second patient's last step completes the game.
+	// The second patient's last step completes the game.
 	[Fact]
 	public void Bandage_NextForTheSecondPatientCompletesTheGame()
 	{
@@ -214,7 +210,7 @@ public class SkinGraftTests : World
 		NoErrors();
 	}
 
-	// J38: the scissor that trims the placed skin (isSkinCutting) keeps the scene's pointer, removes the skin, shows Next.
+	// The scissor that trims the placed skin (isSkinCutting) keeps the scene's pointer, removes the skin, shows Next.
 	[Fact]
 	public void SkinTrim_ScissorOnItsPointerRemovesTheSkinPartsAndShowsNext()
 	{
@@ -249,7 +245,6 @@ public class SkinGraftTests : World
 		NoErrors();
 	}
 
-	// J36
 	[Fact]
 	public void DonorSkin_CottonMarkerMachineScissorPickerTissueAndFourBandagesThenNext()
 	{
@@ -262,7 +257,7 @@ public class SkinGraftTests : World
 		picker.Pointer = pointer;
 		Place(picker.Cotton, 3, -2, true);
 		Place(picker.Bottle, -3, -1, true);
-		Alpha(Place(picker.CottonEffect, 0, 1.5f, true), 0);
+		SetAlpha(Place(picker.CottonEffect, 0, 1.5f, true), 0);
 		Obj("Bar", picker.pbar);
 		foreach (GameObject o in new[] { picker.PickerWithCotton, picker.PickerWithMedic, picker.HandPointer, picker.pbar }) o.SetActive(false);
 		DragSGMarker marker = Script<DragSGMarker>("Marker", on: Place(picker.Marker, -8, -4.19f, false));
@@ -279,7 +274,7 @@ public class SkinGraftTests : World
 		sPicker.Machine = scene.Machine;
 		sPicker.MarkerLines = marker.MarkerLines;
 		Obj("Holding", sPicker.gameObject, 8, -4.27f, false);
-		Alpha(Place(sPicker.Blood, 0, 0.5f, false), 1);
+		SetAlpha(Place(sPicker.Blood, 0, 0.5f, false), 1);
 		Place(sPicker.TisseBox, 8, -3, false);
 		GameObject tissueObject = Parts(Box("Tissue", sPicker.TisseBox));
 		tissueObject.transform.localPosition = new Vector3(-0.09f, 0.74f, 0);
@@ -379,7 +374,7 @@ public class SkinGraftTests : World
 		NoErrors();
 	}
 
-	// J36: the tattoo machine run over every end point takes the skin off and brings the forceps in.
+	// The tattoo machine run over every end point takes the skin off and brings the forceps in.
 	[Fact]
 	public void DonorSkin_TattooMachineOverAllPointsBringsTheForcepsIn()
 	{
