@@ -44,9 +44,9 @@ public class DragETissue : MonoBehaviour {
 	{
 		if(isDone)
 			return;
-		Vector3 point = new Vector3 (Input.mousePosition.x,Input.mousePosition.y , 0.0f);
-		Vector3 p = Camera.main.ScreenToWorldPoint (point) + offset;
-		transform.position = p;
+		Vector3 curScreenPoint = new Vector3 (Input.mousePosition.x,Input.mousePosition.y , 0.0f);
+		Vector3 curPosition = Camera.main.ScreenToWorldPoint (curScreenPoint) + offset;
+		transform.position = curPosition;
 		if(this.gameObject.GetComponent<BoxCollider>().bounds.Intersects(Blood.GetComponent<BoxCollider> ().bounds))
 		{
 			this.gameObject.GetComponent<AudioSource>().enabled=true;

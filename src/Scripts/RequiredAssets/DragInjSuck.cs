@@ -66,9 +66,9 @@ public class DragInjSuck : MonoBehaviour {
 	{
 		if(isDrag)
 			return;
-		Vector3 point = new Vector3 (Input.mousePosition.x,Input.mousePosition.y , 0.0f);
-		Vector3 p = Camera.main.ScreenToWorldPoint (point) + offset;
-		transform.position = p;
+		Vector3 curScreenPoint = new Vector3 (Input.mousePosition.x,Input.mousePosition.y , 0.0f);
+		Vector3 curPosition = Camera.main.ScreenToWorldPoint (curScreenPoint) + offset;
+		transform.position = curPosition;
 	
 		for(int i = 0;i<Wounds.transform.childCount;i++)
 		{
