@@ -40,8 +40,8 @@ public class DragBonePlacer : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 vector = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
-		Vector3 position = Camera.main.ScreenToWorldPoint(vector) + this.offset;
+		Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
+		Vector3 position = Camera.main.ScreenToWorldPoint(curScreenPoint) + this.offset;
 		this.transform.position = position;
 		if (base.gameObject.GetComponent<BoxCollider>().bounds.Intersects(this.pointer.GetComponent<BoxCollider>().bounds))
 		{
@@ -200,8 +200,8 @@ public class DragDroper : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 vector = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
-		Vector3 position = Camera.main.ScreenToWorldPoint(vector) + this.offset;
+		Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
+		Vector3 position = Camera.main.ScreenToWorldPoint(curScreenPoint) + this.offset;
 		this.transform.position = position;
 		for (int i = 0; i < this.Wounds.transform.childCount; i++)
 		{
@@ -441,8 +441,8 @@ public class DragECreame : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 vector = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
-		Vector3 position = Camera.main.ScreenToWorldPoint(vector) + this.offset;
+		Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
+		Vector3 position = Camera.main.ScreenToWorldPoint(curScreenPoint) + this.offset;
 		this.transform.position = position;
 		for (int i = 0; i < this.Wound.transform.childCount; i++)
 		{
@@ -568,8 +568,8 @@ public class DragEDrill : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 vector = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
-		Vector3 position = Camera.main.ScreenToWorldPoint(vector) + this.offset;
+		Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
+		Vector3 position = Camera.main.ScreenToWorldPoint(curScreenPoint) + this.offset;
 		this.transform.position = position;
 		if (base.gameObject.transform.GetChild(1).GetComponent<BoxCollider>().bounds.Intersects(this.Pointer.GetComponent<BoxCollider>().bounds))
 		{
@@ -681,8 +681,8 @@ public class DragERod : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 vector = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
-		Vector3 position = Camera.main.ScreenToWorldPoint(vector) + this.offset;
+		Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
+		Vector3 position = Camera.main.ScreenToWorldPoint(curScreenPoint) + this.offset;
 		this.transform.position = position;
 		if (base.gameObject.GetComponent<BoxCollider>().bounds.Intersects(this.Pointer.GetComponent<BoxCollider>().bounds))
 		{
@@ -756,8 +756,8 @@ public class DragEScrewDriver : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 vector = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
-		Vector3 position = Camera.main.ScreenToWorldPoint(vector) + this.offset;
+		Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
+		Vector3 position = Camera.main.ScreenToWorldPoint(curScreenPoint) + this.offset;
 		this.transform.position = position;
 		if (base.gameObject.transform.GetChild(0).GetComponent<BoxCollider>().bounds.Intersects(this.Pointer.GetComponent<BoxCollider>().bounds))
 		{
