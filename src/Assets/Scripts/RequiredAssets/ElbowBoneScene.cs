@@ -1,5 +1,5 @@
 using UnityEngine;
-using Analytics = UnityEngine.Analytics.Analytics;
+using UnityEngine.Analytics;
 
 public class ElbowBoneScene : MonoBehaviour {
 
