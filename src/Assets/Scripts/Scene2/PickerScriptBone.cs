@@ -20,7 +20,7 @@ public class PickerScriptBone : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        iTween.MoveTo(this.gameObject, iTween.Hash("x", 0.07, "time", 0.7f, "easetype", iTween.EaseType.linear));
+        iTween.MoveTo(this.gameObject, iTween.Hash("x", 0.07f, "time", 0.7f, "easetype", iTween.EaseType.linear));
         BonePiece1.GetComponent<BoxCollider>().enabled = true;
     }
 
