@@ -13,9 +13,9 @@ public class TubeDrag : MonoBehaviour {
     public GameObject Clock;
     private Vector3 ScreenPoint;
     private Vector3 Offset;
-    private bool IsUpdate=false;
-    private bool IsUpdate1 = false;
-    private bool IsUpdate2 = false;
+    private bool isFading1=false;
+    private bool isFading2 = false;
+    private bool isFading3 = false;
     private bool IsDone=false;
     private bool isDragging=false;
 	// Use this for initialization
@@ -25,11 +25,11 @@ public class TubeDrag : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        if (IsUpdate == true)
+        if (isFading1 == true)
             WoundAfter1.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, WoundAfter1.GetComponent<tk2dSprite>().color.a - 0.005f);
-        if (IsUpdate1 == true)
+        if (isFading2 == true)
             WoundAfter2.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, WoundAfter2.GetComponent<tk2dSprite>().color.a - 0.005f);
-        if (IsUpdate2 == true)
+        if (isFading3 == true)
             WoundAfter3.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, WoundAfter3.GetComponent<tk2dSprite>().color.a - 0.005f);
 	}
     void OnMouseDown()
@@ -67,7 +67,7 @@ public class TubeDrag : MonoBehaviour {
         if (gameObject.GetComponent<BoxCollider>().bounds.Intersects(WoundAfter1.GetComponent<BoxCollider>().bounds) && (WoundAfter1.GetComponent<BoxCollider>().enabled == true)) {
             gameObject.GetComponent<AudioSource>().enabled=true;
             TubePointer.SetActive(false);
-            IsUpdate = true;
+            isFading1 = true;
             gameObject.transform.GetChild(0).gameObject.SetActive(true);
             gameObject.transform.position = new Vector3(1.1f, -0.67f , 0f);
             IsDone = true;
@@ -79,7 +79,7 @@ public class TubeDrag : MonoBehaviour {
             TubePointer.SetActive(false);
             IsDone = true;
             isDragging = true;
-            IsUpdate1 = true;
+            isFading2 = true;
             gameObject.transform.GetChild(0).gameObject.SetActive(true);
             gameObject.transform.position = new Vector3(-0.87f, 1.77f , 0f);
             Invoke("OnComplete2", 1.5f);
@@ -89,7 +89,7 @@ public class TubeDrag : MonoBehaviour {
             TubePointer.SetActive(false);
             IsDone = true;
             isDragging = true;
-            IsUpdate2 = true;
+            isFading3 = true;
             gameObject.transform.GetChild(0).gameObject.SetActive(true);
             gameObject.transform.position = new Vector3(-0.69f, -1.64f , 0f);
 			Invoke ("OnComplete3",1.5f);
@@ -108,7 +108,7 @@ public class TubeDrag : MonoBehaviour {
         iTween.ScaleTo(gameObject, iTween.Hash("x", 0.7f, "y", 0.7f, "time", 0.2f, "easetype", iTween.EaseType.linear));
         iTween.RotateTo(gameObject, iTween.Hash("z", 0, "time", 0.2f, "easetype", iTween.EaseType.linear));
         WoundAfter1.SetActive(false);
-        IsUpdate = false;
+        isFading1 = false;
         gameObject.GetComponent<ScaleTo>().enabled = true;
     }
     public void OnComplete2()
@@ -124,7 +124,7 @@ public class TubeDrag : MonoBehaviour {
         iTween.ScaleTo(gameObject, iTween.Hash("x", 0.7f, "y", 0.7f, "time", 0.2f, "easetype", iTween.EaseType.linear));
         iTween.RotateTo(gameObject, iTween.Hash("z", 0, "time", 0.2f, "easetype", iTween.EaseType.linear));
         WoundAfter2.SetActive(false);
-        IsUpdate1 = false;
+        isFading2 = false;
         gameObject.GetComponent<ScaleTo>().enabled = true;
     }
     public void OnComplete3()
@@ -137,7 +137,7 @@ public class TubeDrag : MonoBehaviour {
         iTween.RotateTo(gameObject, iTween.Hash("z", 0, "time", 0.2f, "easetype", iTween.EaseType.linear));
         WoundAfter3.GetComponent<BoxCollider>().enabled = false;
         WoundAfter3.SetActive(false);
-        IsUpdate2 = false;
+        isFading3 = false;
         Clock.SetActive(false);
 		StarParticles.SetActive(true);
 		gameObject.SetActive (false);

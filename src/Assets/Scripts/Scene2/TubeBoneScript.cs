@@ -15,10 +15,10 @@ public class TubeBoneScript : MonoBehaviour
     Vector3 ScreenPoint;
     Vector3 Offset;
 
-    bool IsUpdate;
-    bool IsUpdate1;
-    bool IsUpdate2;
-    bool IsUpdate3;
+    bool isFading1;
+    bool isFading2;
+    bool isFading3;
+    bool isFading4;
 
     bool IsDone;
     bool isDragging;
@@ -32,23 +32,23 @@ public class TubeBoneScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (IsUpdate)
+        if (isFading1)
         {
             d1.GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, d1.GetComponent<tk2dSprite>().color.a - 0.01f); 
            
         }
 
-        if (IsUpdate1)
+        if (isFading2)
         {
             d2.GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, d2.GetComponent<tk2dSprite>().color.a - 0.01f);
         }
 
-        if (IsUpdate2)
+        if (isFading3)
         {
             d3.GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, d3.GetComponent<tk2dSprite>().color.a - 0.01f);
         }
 
-        if (IsUpdate3)
+        if (isFading4)
         {
             d4.GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, d4.GetComponent<tk2dSprite>().color.a - 0.01f);
 
@@ -124,7 +124,7 @@ public class TubeBoneScript : MonoBehaviour
 
             iTween.RotateTo(this.gameObject, iTween.Hash("z", 0f, "time", 0.5f, "easetype", iTween.EaseType.linear));
 
-            IsUpdate = true;
+            isFading1 = true;
 
             this.gameObject.transform.GetChild(1).gameObject.SetActive(true);
 
@@ -145,7 +145,7 @@ public class TubeBoneScript : MonoBehaviour
 
             IsDone = true;
             isDragging = true;
-            IsUpdate1 = true;
+            isFading2 = true;
 
             this.gameObject.transform.GetChild(0).gameObject.SetActive(true);
 
@@ -163,7 +163,7 @@ public class TubeBoneScript : MonoBehaviour
 
             IsDone = true;
             isDragging = true;
-            IsUpdate2 = true;
+            isFading3 = true;
 
             this.gameObject.transform.GetChild(0).gameObject.SetActive(true);
 
@@ -179,7 +179,7 @@ public class TubeBoneScript : MonoBehaviour
             TubePointer.SetActive(false);
             IsDone = true;
             isDragging = true;
-            IsUpdate3 = true;
+            isFading4 = true;
            
             this.gameObject.transform.GetChild(0).gameObject.SetActive(true);
             this.gameObject.transform.position = new Vector3(1.0212f, -2.82f, 0);
@@ -212,7 +212,7 @@ public class TubeBoneScript : MonoBehaviour
         iTween.RotateTo(this.gameObject, iTween.Hash("z", 0f, "time", 0.2f, "easetype", iTween.EaseType.linear));
 
         d1.SetActive(false);
-        IsUpdate = false;
+        isFading1 = false;
         this.gameObject.GetComponent<ScaleTo>().enabled = true;
     }
 
@@ -234,7 +234,7 @@ public class TubeBoneScript : MonoBehaviour
         iTween.RotateTo(this.gameObject, iTween.Hash("z", 0f, "time", 0.2f, "easetype", iTween.EaseType.linear));
 
         d2.SetActive(false);
-        IsUpdate1 = false;
+        isFading2 = false;
         this.gameObject.GetComponent<ScaleTo>().enabled = true;
     }
 
@@ -256,7 +256,7 @@ public class TubeBoneScript : MonoBehaviour
         iTween.RotateTo(this.gameObject, iTween.Hash("z", 0f, "time", 0.2f, "easetype", iTween.EaseType.linear));
 
         d3.SetActive(false);
-        IsUpdate2 = false;
+        isFading3 = false;
         this.gameObject.GetComponent<ScaleTo>().enabled = true;
 
     }
@@ -275,7 +275,7 @@ public class TubeBoneScript : MonoBehaviour
 
         d4.GetComponent<BoxCollider>().enabled = false;
         d4.SetActive(false);
-        IsUpdate3 = false;
+        isFading4 = false;
 
         StarParticles.SetActive(true);
 
