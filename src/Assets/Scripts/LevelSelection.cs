@@ -21,7 +21,6 @@ public class LevelSelection : MonoBehaviour {
     public GameObject LifeCoins;
 
     int coinsToSubtract;
-    int totalCoins;
     int CurPos;
     int nextPos;
     int count;
@@ -283,7 +282,6 @@ public class LevelSelection : MonoBehaviour {
     {
         int coins = int.Parse(Life.name);
         Debug.Log(coins);
-        totalCoins = PlayerPrefs.GetInt("TotalCoins");
         if (PlayerPrefs.GetInt("TotalCoins") >= coins)
         {
             GameObject.Find("Store").transform.GetChild(4).gameObject.SetActive(true);
